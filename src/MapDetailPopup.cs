@@ -64,7 +64,7 @@ public class MapDetailPopup : BasePopup {
 		OnMapDetailPage();
 	}
 
-	public void Init(MapData mapData, bool isPopup) {
+	public void Init(MapData mapData, bool isPopup = true) {
 		Reset();
 		MapData = mapData;
 		// Clear the previous map's texture before the async load, so the old preview never shows

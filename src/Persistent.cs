@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using DataClass;
-using Wings;
 using Common;
 using CoroutineMgr = Common.CoroutineMgr;
 

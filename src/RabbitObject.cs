@@ -667,7 +667,7 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
         QueuedMessage.Enqueue(queued);
     }
 
-    public void DispatchMessage(string message, RabbitObject obj)
+    public void DispatchMessage(string message, RabbitObject obj = null)
     {
         // The sender handles the message first. Then each listener gets it, except the object
         // named as the source, inactive objects, dead objects and objects marked CheckIgnore.

@@ -8,7 +8,6 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Framework;
 using UnityEngine;
 using DataClass;
 

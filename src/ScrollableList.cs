@@ -118,7 +118,7 @@ public class ScrollableList : MonoBehaviour
     /// <summary>
     /// Must finish before CalcPanelSize and Add, which read _templateRect and the pool size.
     /// </summary>
-    public IEnumerator Init(Action<int, GameObject> onIndexChanged)
+    public IEnumerator Init(Action<int, GameObject> onIndexChanged = null)
     {
         Reset();
 

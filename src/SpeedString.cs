@@ -1,7 +1,6 @@
 /*
- * Builds on-screen text in one fixed-capacity StringBuilder and hands out the string object read
- * from its private _str field, so text can be rebuilt without allocating new strings; callers
- * Clear, Append, then SetText or GetString.
+ * Builds on-screen text in one fixed-capacity StringBuilder and hands out its current text;
+ * callers Clear, Append, then SetText or GetString.
  */
 using System.Reflection;
 using System.Text;
@@ -10,7 +9,8 @@ using UnityEngine.UI;
 public class SpeedString
 {
     private readonly StringBuilder _builder;
-    private readonly string _string;
+    // .NET's StringBuilder has no private _str to share, so the text is read from the builder.
+    private string _string => _builder.ToString();
     /// <summary>
     /// Eleven chars fit a minus sign plus the ten digits of the largest uint.
     /// </summary>
@@ -21,7 +21,6 @@ public class SpeedString
         // Setting the maximum capacity equal to the capacity keeps the builder from growing;
         // appending past it throws.
         _builder = new StringBuilder(capacity, capacity);
-        _string = (string)_builder.GetType().GetField("_str", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_builder);
         _builder.Length = 0;
 
         for (var i = 0; i < _builder.Capacity; i++)

@@ -34,7 +34,7 @@ public class SceneMgr
 	/// With loading set, a Normal change loads LoadingScene first, and that scene then loads the
 	/// real target.
 	/// </summary>
-	public void MoveScene(string sceneType, SceneChangeType changeType, bool loading)
+	public void MoveScene(string sceneType, SceneChangeType changeType, bool loading = true)
 	{
 		bool isLoadingScene = false;
 		

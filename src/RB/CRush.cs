@@ -1,4 +1,3 @@
-using DefineLibrary;
 using UnityEngine;
 
 namespace RB

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static DataClass;
+using DataClass;
 
 namespace RB
 {

@@ -244,7 +244,7 @@ namespace RB
 
             // The count is read again from AccountMgr so that scrolled panels show the current
             // amount, not the cached list value.
-            UserGachaBoxData data = GameMgr.AccountMgr.GetUserGachaBoxData(_userGachaDatas[index].GachaBoxId);
+            UserGachaBoxData data = GameMgr.AccountMgr.GetUserGachaBoxData(GachaBoxData.GetKey(_userGachaDatas[index].GachaBoxId));
             panel.SetData(data.GachaBoxId, data.Amount);
         }
 

@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.IO;
 using MiniJSON;
-using Facebook.Unity;
 
 namespace RB {
 

@@ -8,7 +8,7 @@ namespace RB
     {
         public static LobbyScene.MainMenu LastMenu;
 
-        public static DataClass.MapData LastMapData = null;
+        public static DataClass.MapData LastMapData = default;
         public static RB.RabbitScene RabbitScene = null;
         public static RB.Player Player = null;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Common;
-using Facebook.Unity;
 
-using BackEnd;
 
 namespace RB {
     public class RBBaseScene : BaseScene {

@@ -7,7 +7,6 @@ using MiniJSON;
 
 using Common;
 
-using DataClass = RB.DataClass;
 
 namespace RB
 {

@@ -73,7 +73,7 @@ namespace RB
         /// Coroutine that resets the world, loads the map property and instantiates every object
         /// synchronously inside the load callback.
         /// </summary>
-        public static IEnumerator CreateMap(MapData mapData, Action<RabbitObject> onStatic, Action<RabbitObject> onDynamic)
+        public static IEnumerator CreateMap(MapData mapData, Action<RabbitObject> onStatic, Action<RabbitObject> onDynamic = null)
         {
             GameWorld.Reset();
 

@@ -12,7 +12,7 @@ namespace RB
 {
     public class RabbitScene : RBBaseScene
     {
-        public SceneData SceneData = null;
+        public SceneData SceneData = default;
 
         //맵
         public Transform MapRoot = null; //맵 상위 다른 변환을 그룹화 하기 위해 사용
@@ -178,7 +178,7 @@ namespace RB
             if (GameMgr.IsPlay())
             {
                 // The clock stops once the player is dead, but objects keep updating.
-                if (!Player.PlayerObject.HasFlag(RB.StateFlag.Dead))
+                if (!Player.PlayerObject.HasFlag(StateFlag.Dead))
                 {
                     UpdateTimeText(); // 시간 업데이트
                 }

@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DataClass;
+using Common;
 
 namespace RB
 {
