@@ -9,9 +9,9 @@ public static class CryptHelper
 #pragma warning disable 0414
 #endif
 
-    private static byte[] SignatureHash = Encoding.UTF8.GetBytes("SIGNATURE_HASH_PLACEHOLDER");
+    private static byte[] SignatureHash = Encoding.UTF8.GetBytes("63c6bc5ec497053d4a7c6939699bbd604bba6b719f128c262193a8078231be5d");
 
-    private static byte[] SBoxPartialHash = Encoding.UTF8.GetBytes("SBOX_PARTIAL_HASH_PLACEHOLDER");
+    private static byte[] SBoxPartialHash = Encoding.UTF8.GetBytes("3e004fb387edd18c0bae52346885c86fdaed95a1ba6907b61701804e31c3c31c");
 
     private static string _signature;
 
