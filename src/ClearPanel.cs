@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using Common;
 using DataClass;
-using RB;
+using RabbitObjectMgr = RB.RabbitObjectMgr;
 using static RB.Mediator;
 using UnityEngine;
 using UnityEngine.UI;

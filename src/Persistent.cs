@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using DataClass;
 using Common;
-using CoroutineMgr = Common.CoroutineMgr;
 
 /// <summary>
 /// Single persistent controller. Awake stores the instance, Start runs Init and then opens the

@@ -48,6 +48,17 @@ public class RBPaymentMgr : MonoBehaviour
                     }
                 }
                 break;
+            case DataClass.PriceType.Cash:
+                {
+                    // Real money: the server issues a token and the platform store answers through
+                    // PaymentMgr; nothing is granted here.
+                    Persistent.LoadingMgr.StartNetworkLoading();
+                    StartCoroutine(Persistent.ConnectionMgr.Request<PaymentRequest, PaymentResponse>(
+                        new PaymentRequest { Uuid = GameMgr.AccountMgr.GetUuid(), ShopId = shopId.ToString() },
+                        response => Persistent.PaymentMgr.PlatformPaymentMgr.Request(shopData.GetStockId().ToString(), shopData.SaleType.ToString(), response.Token),
+                        response => Persistent.PaymentMgr.ResponseFailed(response.BaseErrorCode)));
+                }
+                return;
         }
 
         GameMgr.AccountMgr.SaveLocalAccountData();

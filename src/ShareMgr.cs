@@ -7,8 +7,6 @@
  */
 using UnityEngine;
 using VoxelBusters.NativePlugins;
-using VoxelBusters.Utility;
-using VoxelBusters.NativePlugins.Demo;
 
 public class ShareMgr
 {

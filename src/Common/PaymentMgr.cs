@@ -11,6 +11,9 @@ namespace Common
 {
     public class PaymentMgr : MonoBehaviour
     {
+        // Store price type; real money is the same value as DataClass.PriceType.Cash.
+        public enum PriceType { DollarWithWorkingCurrency = DataClass.PriceType.Cash }
+
         public static Action<int> Request = null;    // 구입 요청
         public static Action<int> OnResponseSuccess = null; // 구매 성공
 

@@ -41,7 +41,8 @@ namespace RB
             Persistent.LoadingMgr.SetSpinnerText("UI_Initializing");
 
             // 버전 체크
-            yield return Persistent.AppVersionMgr.SetCurrentVersion();
+            yield return Persistent.Instance.InitAppConfig();
+            yield return Persistent.Instance.CheckAppVersion();
 
             // 게임 데이터 로드 (version을 체크해서 강제 종료 되서는 안된다. 데이터 없음은 강제 종료이다)
             GameMgr.DataMgr.LoadDataTables(Persistent.Instance.UseRawData);
@@ -50,6 +51,8 @@ namespace RB
 
             // 게임 설정
             GameMgr.Instance.Init();
+
+            yield return ShowTermsPopup();
 
             // 로그인 하면서 계정 데이터 로드
             yield return GameMgr.AccountMgr.Login(delegate { NextSceneButton.interactable = true; });

@@ -54,7 +54,7 @@ namespace RB
             // An OnArrive zone must be allowed to receive arrivals, so CheckIgnore is removed.
             if(Options.IsOnArrive) RemoveFlag(StateFlag.CheckIgnore);
             // 참조를 했을 때 문제가 발생할 수 있으니까 안전하게 null 체크를 해줍니다.
-            if (MonoSingleton<Persistent>.Instance)
+            if (Persistent.Instance)
             {
                 // Outside the map editor the zone is not drawn.
                 if (Persistent.SceneMgr.CurrentScene.GetSceneType() != SceneType.MapEditScene.ToString() &&

@@ -1,0 +1,123 @@
+// Stands in for a person at the device: reads console commands and drives the player loop.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine.Headless
+{
+	public static class Console
+	{
+		const string Help = "commands: wait <seconds> | screen | click <button> | type <input> <text> | key <KeyCode> | tap <x> <y> | send <object> <Method> [arg] | quit";
+
+		// Runs commands one a line until quit (by command or by the game) or the end of input.
+		public static void Run(TextReader input)
+		{
+			// Commands from a file or pipe are echoed, so the transcript reads like a session.
+			bool echo = input != System.Console.In || System.Console.IsInputRedirected;
+			string line;
+			while (!PlayerHost.QuitRequested && (line = input.ReadLine()) != null)
+			{
+				if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+					continue;
+				if (echo)
+					System.Console.WriteLine("> " + line.Trim());
+				Execute(line);
+			}
+			if (!PlayerHost.QuitRequested)
+				Application.Quit();
+			PlayerLoop.SendToAll("OnApplicationQuit");
+			PlayerPrefs.Save();
+		}
+
+		// Runs one command; what it shows goes to stdout.
+		public static void Execute(string line)
+		{
+			string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				return;
+			string arg1 = words.Length > 1 ? words[1] : null;
+			string rest = words.Length > 2 ? words[2] : null;
+			try
+			{
+				switch (words[0])
+				{
+					case "wait":
+						int frames = Math.Max(1, (int)Math.Round(Float(arg1) / Time.FrameSeconds));
+						for (int i = 0; i < frames && !PlayerHost.QuitRequested; i++)
+							PlayerLoop.RunFrame();
+						break;
+					case "screen":
+						System.Console.WriteLine(UiConsole.Describe());
+						break;
+					case "click":
+						if (!UiConsole.Click(line.Trim().Substring(words[0].Length).Trim()))
+							System.Console.WriteLine("no active button or toggle: " + arg1);
+						break;
+					case "type":
+						if (arg1 == null)
+							throw new FormatException();
+						if (!UiConsole.Type(arg1, rest ?? ""))
+							System.Console.WriteLine("no active input field: " + arg1);
+						break;
+					case "key":
+						Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg1, true));
+						PlayerLoop.RunFrame();
+						PlayerLoop.RunFrame();
+						break;
+					case "tap":
+						UiConsole.Tap(new Vector2(Float(arg1), Float(rest)));
+						break;
+					case "send":
+						Send(arg1, rest);
+						break;
+					case "quit":
+						Application.Quit();
+						break;
+					default:
+						System.Console.WriteLine(Help);
+						break;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException)
+			{
+				System.Console.WriteLine("bad command: " + line.Trim() + " (" + Help + ")");
+			}
+		}
+
+		static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+		// "send <object> <Method> [arg]": SendMessage with the argument converted to the method's parameter type.
+		static void Send(string objectName, string rest)
+		{
+			string[] parts = (rest ?? "").Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (objectName == null || parts.Length == 0)
+				throw new FormatException();
+			GameObject go = GameObject.Find(objectName) ?? GameObject.All.Find(g => g != null && g.name == objectName);
+			if (go == null)
+			{
+				System.Console.WriteLine("no object: " + objectName);
+				return;
+			}
+			string method = parts[0];
+			if (parts.Length == 1)
+			{
+				go.SendMessage(method, SendMessageOptions.RequireReceiver);
+				return;
+			}
+			Type param = ParameterType(go, method);
+			go.SendMessage(method, param == null ? parts[1] : Prefab.Convert(parts[1].Trim(), param), SendMessageOptions.RequireReceiver);
+		}
+
+		// The parameter type of a one-argument method of that name on the object's behaviours (any access level).
+		static Type ParameterType(GameObject go, string method)
+		{
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+				for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (m.Name == method && m.GetParameters().Length == 1)
+							return m.GetParameters()[0].ParameterType;
+			return null;
+		}
+	}
+}

@@ -1,0 +1,63 @@
+// Stands in for the Unity player host: where the project and the app's data folder are, and the quit flag.
+using System;
+using System.IO;
+
+namespace UnityEngine.Headless
+{
+	public static class PlayerHost
+	{
+		static string _dataPath;
+		static string _projectDir;
+
+		static PlayerHost()
+		{
+			PlayerLoop.Resetting += () => QuitRequested = false;
+		}
+
+		/// <summary>The app's data folder (persistentDataPath): set by the player's --data option, else env RB_DATA_DIR.</summary>
+		public static string DataPath
+		{
+			get
+			{
+				if (_dataPath == null)
+				{
+					_dataPath = Environment.GetEnvironmentVariable("RB_DATA_DIR");
+					if (string.IsNullOrEmpty(_dataPath))
+						_dataPath = Path.Combine(Path.GetTempPath(), "rb-data");
+				}
+				Directory.CreateDirectory(_dataPath);
+				return _dataPath;
+			}
+			set { _dataPath = value == null ? null : Path.GetFullPath(value); }
+		}
+
+		/// <summary>The folder holding Game.sln (env RB_PROJECT_DIR, else found upwards from the current directory or the executable).</summary>
+		public static string ProjectDir
+		{
+			get
+			{
+				if (_projectDir == null)
+				{
+					_projectDir = Environment.GetEnvironmentVariable("RB_PROJECT_DIR");
+					if (string.IsNullOrEmpty(_projectDir))
+						_projectDir = FindUp(Directory.GetCurrentDirectory()) ?? FindUp(AppContext.BaseDirectory) ?? Directory.GetCurrentDirectory();
+				}
+				return _projectDir;
+			}
+			set { _projectDir = value == null ? null : Path.GetFullPath(value); }
+		}
+
+		/// <summary>Set by Application.Quit (and the console's quit): the loop stops.</summary>
+		public static bool QuitRequested { get; set; }
+
+		static string FindUp(string dir)
+		{
+			for (var d = new DirectoryInfo(dir); d != null; d = d.Parent)
+			{
+				if (File.Exists(Path.Combine(d.FullName, "Game.sln")))
+					return d.FullName;
+			}
+			return null;
+		}
+	}
+}

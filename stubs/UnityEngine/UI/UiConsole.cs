@@ -1,0 +1,126 @@
+// Stand-in for what a player sees and touches on the UI: the console's screen, click, type and tap.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace UnityEngine.Headless
+{
+	internal static class UiConsole
+	{
+		// The scene name, then the active texts, buttons and input fields under their GameObject paths
+		public static string Describe()
+		{
+			var sb = new StringBuilder();
+			sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+			foreach (var t in Active<Text>())
+				sb.AppendLine("text   " + PathOf(t.gameObject) + ": \"" + t.text + "\"");
+			foreach (var t in Active<TMPro.TextMeshPro>())
+				sb.AppendLine("text   " + PathOf(t.gameObject) + ": \"" + t.text + "\"");
+			foreach (var b in Active<Button>())
+				sb.AppendLine("button " + PathOf(b.gameObject) + (b.interactable ? "" : " (not interactable)"));
+			foreach (var f in Active<InputField>())
+				sb.AppendLine("input  " + PathOf(f.gameObject) + ": \"" + f.text + "\"");
+			return sb.ToString();
+		}
+
+		// Invokes the onClick of an active button found by GameObject name or path
+		public static bool Click(string name)
+		{
+			var button = Active<Button>().FirstOrDefault(b => Matches(b.gameObject, name));
+			if (button == null)
+				return false;
+			if (!button.interactable)
+			{
+				Debug.Log("button " + name + " is not interactable");
+				return false;
+			}
+			button.onClick.Invoke();
+			return true;
+		}
+
+		// Sets the text of an active input field, cut to its character limit as typing would
+		public static bool Type(string name, string text)
+		{
+			var field = Active<InputField>().FirstOrDefault(f => Matches(f.gameObject, name));
+			if (field == null)
+				return false;
+			if (field.characterLimit > 0 && text.Length > field.characterLimit)
+				text = text.Substring(0, field.characterLimit);
+			field.text = text;
+			return true;
+		}
+
+		// A pointer down frame then an up frame at the point, the events sent in the EventSystem's Update.
+		// They go to the handlers of one GameObject: the last created one whose RectTransform (with a size)
+		// contains the point in world (overlay screen) coordinates; failing that, the last created one
+		// that is not a Selectable (a full-screen touch area; placeholder buttons are never hit by chance).
+		public static void Tap(Vector2 screenPoint)
+		{
+			var target = PickTarget(screenPoint);
+			var eventSystem = EventSystem.current;
+			var data = new PointerEventData(eventSystem) { position = screenPoint };
+
+			Input.SetPointer(screenPoint, true);
+			eventSystem.Pending.Add(() => Send<IPointerDownHandler>(target, h => h.OnPointerDown(data)));
+			PlayerLoop.RunFrame();
+
+			Input.SetPointer(screenPoint, false);
+			eventSystem.Pending.Add(() =>
+			{
+				Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+				Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+			});
+			PlayerLoop.RunFrame();
+		}
+
+		private static GameObject PickTarget(Vector2 point)
+		{
+			var owners = Object.FindAll(typeof(IEventSystemHandler), false)
+				.Cast<Behaviour>().Where(b => b.isActiveAndEnabled).Select(b => b.gameObject).Distinct().ToList();
+			var corners = new Vector3[4];
+			GameObject hit = null, fallback = null;
+			foreach (var go in owners)
+			{
+				var rt = go.transform as RectTransform;
+				if (rt != null && rt.rect.width > 0 && rt.rect.height > 0)
+				{
+					rt.GetWorldCorners(corners);
+					if (point.x >= corners[0].x && point.x <= corners[2].x && point.y >= corners[0].y && point.y <= corners[2].y)
+						hit = go;
+				}
+				if (go.GetComponent<Selectable>() == null)
+					fallback = go;
+			}
+			return hit ?? fallback;
+		}
+
+		private static void Send<T>(GameObject target, System.Action<T> call) where T : class
+		{
+			if (target == null)
+				return;
+			foreach (var c in target.GetComponents<Component>())
+				if (c is T handler && c is Behaviour b && b.isActiveAndEnabled)
+					call(handler);
+		}
+
+		private static IEnumerable<T> Active<T>() where T : Behaviour
+			=> Object.FindAll(typeof(T), false).Cast<T>().Where(c => c.isActiveAndEnabled);
+
+		private static bool Matches(GameObject go, string name)
+		{
+			string path = PathOf(go);
+			return go.name == name || path == name || path.EndsWith("/" + name);
+		}
+
+		private static string PathOf(GameObject go)
+		{
+			string path = go.name;
+			for (var t = go.transform.parent; t != null; t = t.parent)
+				path = t.name + "/" + path;
+			return path;
+		}
+	}
+}
