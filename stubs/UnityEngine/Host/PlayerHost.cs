@@ -50,6 +50,18 @@ namespace UnityEngine.Headless
 		/// <summary>Set by Application.Quit (and the console's quit): the loop stops.</summary>
 		public static bool QuitRequested { get; set; }
 
+		/// <summary>Opens objects the host built for the first scene: their unwired fields get placeholders, as a scene file would
+		/// hold them, then they are activated (Awake, OnEnable) in the order given.</summary>
+		public static void OpenFirstScene(params GameObject[] roots)
+		{
+			foreach (GameObject root in roots)
+				foreach (Component c in root.GetComponentsInChildren<Component>(true))
+					if (!Serializer.IsEngine(c.GetType()))
+						Placeholders.Fill(c);
+			foreach (GameObject root in roots)
+				root.SetActive(true);
+		}
+
 		static string FindUp(string dir)
 		{
 			for (var d = new DirectoryInfo(dir); d != null; d = d.Parent)
