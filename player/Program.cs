@@ -12,7 +12,7 @@ using UnityEngine.Headless;
 using UnityEngine.SceneManagement;
 using Console = UnityEngine.Headless.Console;
 
-static class Program
+public static class Program
 {
 	static void Main(string[] args)
 	{
@@ -36,7 +36,7 @@ static class Program
 	}
 
 	// The first scene: Persistent (with its Manager's components, Toaster, GeneralPopup) and GameMgr.
-	static void BuildFirstScene()
+	public static void BuildFirstScene()
 	{
 		var persistentObject = new GameObject("Persistent");
 		persistentObject.SetActive(false);

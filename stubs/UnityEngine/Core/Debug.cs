@@ -10,6 +10,8 @@ namespace UnityEngine
 		public static void Log(object message) => Write("", message);
 		public static void LogWarning(object message) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
-		public static void LogException(Exception exception) => Write("Exception: ", exception);
+		// The reflection frames of the message dispatch are left out.
+		public static void LogException(Exception exception) =>
+			Write("Exception: ", string.Join("\n", Array.FindAll(exception.ToString().Split('\n'), l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_"))));
 	}
 }

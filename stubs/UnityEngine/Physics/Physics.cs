@@ -76,28 +76,39 @@ namespace UnityEngine
 					((Rigidbody)o).Integrate(dt);
 
 			List<Collider> all = Active();
-			var bodies = new Rigidbody[all.Count];
-			var boxes = new Bounds[all.Count];
-			for (int i = 0; i < all.Count; i++)
+			int n = all.Count;
+			var bodies = new Rigidbody[n];
+			var centers = new Vector3[n];
+			var extents = new Vector3[n];
+			var movers = new List<int>();
+			for (int i = 0; i < n; i++)
 			{
 				bodies[i] = all[i].attachedRigidbody;
-				boxes[i] = all[i].WorldBounds;
+				Bounds box = all[i].WorldBounds;
+				centers[i] = box.center;
+				extents[i] = box.extents;
+				if (!ReferenceEquals(bodies[i], null))
+					movers.Add(i);
 			}
 
 			var triggers = new HashSet<(Collider, Collider)>();
 			var collisions = new HashSet<(Collider, Collider)>();
-			for (int i = 0; i < all.Count; i++)
+			foreach (int i in movers)
 			{
 				Collider a = all[i];
 				Rigidbody ra = bodies[i];
-				if (ra == null)
-					continue;
-				for (int j = 0; j < all.Count; j++)
+				Vector3 ca = centers[i], ea = extents[i];
+				for (int j = 0; j < n; j++)
 				{
-					Collider b = all[j];
 					Rigidbody rb = bodies[j];
 					// Each pair once; colliders of one body never touch
-					if (j == i || (rb != null && j < i) || rb == ra || !BoxesOverlap(boxes[i], boxes[j]) || !a.Overlaps(b))
+					if (j == i || (!ReferenceEquals(rb, null) && (j < i || ReferenceEquals(rb, ra))))
+						continue;
+					Vector3 cb = centers[j], eb = extents[j];
+					if (Math.Abs(ca.x - cb.x) >= ea.x + eb.x || Math.Abs(ca.y - cb.y) >= ea.y + eb.y || Math.Abs(ca.z - cb.z) >= ea.z + eb.z)
+						continue;
+					Collider b = all[j];
+					if (!a.Overlaps(b))
 						continue;
 					var pair = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
 					if (a.isTrigger || b.isTrigger)
@@ -188,15 +199,20 @@ namespace UnityEngine
 		// World axis-aligned box of a local box under a transform
 		internal static Bounds WorldBox(Transform t, Vector3 center, Vector3 size)
 		{
-			Vector3 e = size * 0.5f;
-			var b = new Bounds(t.TransformPoint(center), Vector3.zero);
-			for (int i = 0; i < 8; i++)
-				b.Encapsulate(t.TransformPoint(center + Vector3.Scale(e, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-			return b;
+			Vector3 e = Vector3.Scale(size * 0.5f, t.lossyScale);
+			Quaternion r = t.rotation;
+			Vector3 ax = r * new Vector3(e.x, 0f, 0f), ay = r * new Vector3(0f, e.y, 0f), az = r * new Vector3(0f, 0f, e.z);
+			var ext = new Vector3(
+				Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
+				Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y),
+				Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+			return new Bounds(t.TransformPoint(center), ext * 2f);
 		}
 
 		internal static bool BoxesOverlap(Bounds a, Bounds b)
-			=> a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
+			=> Math.Abs(a.center.x - b.center.x) < a.extents.x + b.extents.x
+			&& Math.Abs(a.center.y - b.center.y) < a.extents.y + b.extents.y
+			&& Math.Abs(a.center.z - b.center.z) < a.extents.z + b.extents.z;
 
 		// Ray against a box from outside
 		internal static bool RayBox(Ray ray, Bounds b, out float distance, out Vector3 normal)

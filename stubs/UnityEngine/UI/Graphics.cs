@@ -6,7 +6,7 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : UIBehaviour
 	{
-		public virtual Color color { get; set; } = Color.white;
+		public Color color { get; set; } = Color.white;
 		public RectTransform rectTransform => GetComponent<RectTransform>();
 	}
 
@@ -16,13 +16,13 @@ namespace UnityEngine.UI
 	{
 		private readonly TextGenerator _generator = new TextGenerator();
 
-		public virtual string text { get; set; } = "";
+		public string text { get; set; } = "";
 		public TextAnchor alignment { get; set; }
 		public int fontSize { get; set; } = 14;
 		public TextGenerator cachedTextGenerator => _generator;
 
 		// One line per text line at fontSize pixels, at least one line
-		public virtual float preferredHeight => fontSize * Mathf.Max(1, string.IsNullOrEmpty(text) ? 1 : text.Split('\n').Length);
+		public float preferredHeight => fontSize * (string.IsNullOrEmpty(text) ? 1 : text.Split('\n').Length);
 	}
 
 	public class Image : MaskableGraphic { }

@@ -9,6 +9,15 @@ namespace UnityEngine.UI
 	{
 		public bool interactable { get; set; } = true;
 		public Animator animator => GetComponent<Animator>();
+
+		// As Unity: a CanvasGroup above that is not interactable turns the control off
+		internal bool IsInteractable()
+		{
+			foreach (var group in GetComponentsInParent<CanvasGroup>())
+				if (!group.interactable)
+					return false;
+			return interactable;
+		}
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -20,7 +29,7 @@ namespace UnityEngine.UI
 		// A click reaches onClick only while the button is active and interactable
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (isActiveAndEnabled && interactable)
+			if (isActiveAndEnabled && IsInteractable())
 				onClick.Invoke();
 		}
 	}

@@ -10,29 +10,30 @@ namespace UnityEngine.Headless
 {
 	internal static class UiConsole
 	{
-		// The scene name, then the active texts, buttons and input fields under their GameObject paths
+		// The scene name, then the visible non-empty texts, buttons and input fields under their GameObject paths
 		public static string Describe()
 		{
 			var sb = new StringBuilder();
 			sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
-			foreach (var t in Active<Text>())
+			foreach (var t in Visible<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
 				sb.AppendLine("text   " + PathOf(t.gameObject) + ": \"" + t.text + "\"");
-			foreach (var t in Active<TMPro.TextMeshPro>())
+			foreach (var t in Visible<TMPro.TextMeshPro>().Where(t => !string.IsNullOrEmpty(t.text)))
 				sb.AppendLine("text   " + PathOf(t.gameObject) + ": \"" + t.text + "\"");
-			foreach (var b in Active<Button>())
-				sb.AppendLine("button " + PathOf(b.gameObject) + (b.interactable ? "" : " (not interactable)"));
-			foreach (var f in Active<InputField>())
+			foreach (var b in Visible<Button>())
+				sb.AppendLine("button " + PathOf(b.gameObject) + (b.IsInteractable() ? "" : " (not interactable)"));
+			foreach (var f in Visible<InputField>())
 				sb.AppendLine("input  " + PathOf(f.gameObject) + ": \"" + f.text + "\"");
 			return sb.ToString();
 		}
 
-		// Invokes the onClick of an active button found by GameObject name or path
+		// Invokes the onClick of a visible button found by GameObject name or path (an interactable one first)
 		public static bool Click(string name)
 		{
-			var button = Active<Button>().FirstOrDefault(b => Matches(b.gameObject, name));
+			var found = Visible<Button>().Where(b => Matches(b.gameObject, name)).ToList();
+			var button = found.FirstOrDefault(b => b.IsInteractable()) ?? found.FirstOrDefault();
 			if (button == null)
 				return false;
-			if (!button.interactable)
+			if (!button.IsInteractable())
 			{
 				Debug.Log("button " + name + " is not interactable");
 				return false;
@@ -41,10 +42,10 @@ namespace UnityEngine.Headless
 			return true;
 		}
 
-		// Sets the text of an active input field, cut to its character limit as typing would
+		// Sets the text of a visible input field, cut to its character limit as typing would
 		public static bool Type(string name, string text)
 		{
-			var field = Active<InputField>().FirstOrDefault(f => Matches(f.gameObject, name));
+			var field = Visible<InputField>().FirstOrDefault(f => Matches(f.gameObject, name));
 			if (field == null)
 				return false;
 			if (field.characterLimit > 0 && text.Length > field.characterLimit)
@@ -54,9 +55,10 @@ namespace UnityEngine.Headless
 		}
 
 		// A pointer down frame then an up frame at the point, the events sent in the EventSystem's Update.
-		// They go to the handlers of one GameObject: the last created one whose RectTransform (with a size)
-		// contains the point in world (overlay screen) coordinates; failing that, the last created one
-		// that is not a Selectable (a full-screen touch area; placeholder buttons are never hit by chance).
+		// They go to the handlers of one GameObject (none under a CanvasGroup that blocks raycasts off):
+		// the last created one whose RectTransform (with a size) contains the point in world (overlay
+		// screen) coordinates; failing that, the last created one that is not a Selectable (a full-screen
+		// touch area; placeholder buttons are never hit by chance).
 		public static void Tap(Vector2 screenPoint)
 		{
 			var target = PickTarget(screenPoint);
@@ -79,7 +81,8 @@ namespace UnityEngine.Headless
 		private static GameObject PickTarget(Vector2 point)
 		{
 			var owners = Object.FindAll(typeof(IEventSystemHandler), false)
-				.Cast<Behaviour>().Where(b => b.isActiveAndEnabled).Select(b => b.gameObject).Distinct().ToList();
+				.Cast<Behaviour>().Where(b => b.isActiveAndEnabled && b.GetComponentsInParent<CanvasGroup>().All(g => g.blocksRaycasts))
+				.Select(b => b.gameObject).Distinct().ToList();
 			var corners = new Vector3[4];
 			GameObject hit = null, fallback = null;
 			foreach (var go in owners)
@@ -106,8 +109,10 @@ namespace UnityEngine.Headless
 					call(handler);
 		}
 
-		private static IEnumerable<T> Active<T>() where T : Behaviour
-			=> Object.FindAll(typeof(T), false).Cast<T>().Where(c => c.isActiveAndEnabled);
+		// Active and enabled, and not under a CanvasGroup faded out to alpha 0
+		private static IEnumerable<T> Visible<T>() where T : Behaviour
+			=> Object.FindAll(typeof(T), false).Cast<T>()
+				.Where(c => c.isActiveAndEnabled && c.GetComponentsInParent<CanvasGroup>().All(g => g.alpha > 0f));
 
 		private static bool Matches(GameObject go, string name)
 		{

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using UnityEngine.Headless;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Boots the game in-process the way the player does, with the server stand-in on its shipped port.
+static class TestGame
+{
+	static bool _serverStarted;
+
+	public static string NewDataDir()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "rb-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	public static void Boot(string dataDir = null)
+	{
+		StartServer();
+		PlayerLoop.Reset();
+		PlayerHost.DataPath = dataDir ?? NewDataDir();
+		Directory.SetCurrentDirectory(PlayerHost.ProjectDir);
+		Plugins.Billing.Install();
+		Program.BuildFirstScene();
+	}
+
+	// Runs console commands and returns what they printed.
+	public static string Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		TextWriter old = System.Console.Out;
+		System.Console.SetOut(output);
+		try
+		{
+			foreach (string command in commands)
+				UnityEngine.Headless.Console.Execute(command);
+		}
+		finally
+		{
+			System.Console.SetOut(old);
+		}
+		return output.ToString();
+	}
+
+	public static string Screen() => Run("screen");
+
+	// Frames until the condition holds (at most the given seconds of game time).
+	public static bool WaitFor(Func<bool> condition, float seconds = 20f)
+	{
+		for (float t = 0; t < seconds; t += 1f / 60f)
+		{
+			if (condition())
+				return true;
+			PlayerLoop.RunFrame();
+		}
+		return condition();
+	}
+
+	static void StartServer()
+	{
+		if (_serverStarted)
+			return;
+		_serverStarted = true;
+		if (PortOpen(5080))
+			return;
+		MethodInfo main = Assembly.Load("Server").EntryPoint;
+		string dir = Path.GetDirectoryName(main.Module.Assembly.Location);
+		var thread = new Thread(() => main.Invoke(null, new object[] { new[] { "5080", Path.Combine(dir, "config.json"), Path.Combine(dir, "records.json") } }))
+		{ IsBackground = true };
+		thread.Start();
+		for (int i = 0; i < 100 && !PortOpen(5080); i++)
+			Thread.Sleep(50);
+	}
+
+	static bool PortOpen(int port)
+	{
+		try
+		{
+			using var client = new TcpClient("127.0.0.1", port);
+			return true;
+		}
+		catch (SocketException)
+		{
+			return false;
+		}
+	}
+}
