@@ -16,7 +16,7 @@ namespace UnityEngine.Headless
 			if (routine == null) return null;
 			if (owner._destroyed || !owner._gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			var c = new Coroutine { Owner = owner, Routine = routine, Name = name };

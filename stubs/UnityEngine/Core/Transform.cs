@@ -88,7 +88,11 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t._parent is not null) t = t._parent; return t; } }
 		public int childCount => _children.Count;
 		public Transform GetChild(int index) => _children[index];
-		public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
+		// By index over the live list, as Unity does (destroying or moving children while enumerating skips some).
+		public IEnumerator GetEnumerator()
+		{
+			for (int i = 0; i < _children.Count; i++) yield return _children[i];
+		}
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
