@@ -51,7 +51,7 @@ public class Persistent : MonoBehaviour
     
     #endregion
     
-    private ServerPolicy _serverPolicy;
+    private ServerPolicy _serverPolicy = new ServerPolicy();
     private DataClass.CountryCode _countryCode;
 
     #region Managers
@@ -245,7 +245,7 @@ public class Persistent : MonoBehaviour
             Version = AppVersionMgr.AppVersion
         };
 
-        // On failure _serverPolicy keeps its previous value, which may be null.
+        // On failure _serverPolicy keeps its previous value (blank at first), so CheckAppVersion times out.
         yield return ConnectionMgr.Request<ServerPolicyRequest, ServerPolicyResponse>(request,
         response =>
         {

@@ -11,13 +11,16 @@ namespace UnityEngine.Headless
 		// Fills the null serialized Object fields of a game component (and of its plain serialized classes).
 		internal static void Fill(Component component) => Fill(component, component.gameObject, 0);
 
-		static void Fill(object target, GameObject owner, int depth)
+		// As Fill, leaving alone the fields a descriptor wired (set, "null" or "self").
+		internal static void Fill(Component component, Func<string, bool> wired) => Fill(component, component.gameObject, 0, wired);
+
+		static void Fill(object target, GameObject owner, int depth, Func<string, bool> wired = null)
 		{
 			if (depth >= MaxDepth || target == null)
 				return;
 			foreach (FieldInfo f in Serializer.Fields(target.GetType()))
 			{
-				if (Serializer.IsEngine(f.DeclaringType) || f.IsDefined(typeof(HideInInspector), false))
+				if (Serializer.IsEngine(f.DeclaringType) || f.IsDefined(typeof(HideInInspector), false) || (wired != null && wired(f.Name)))
 					continue;
 				Type t = f.FieldType;
 				object value = f.GetValue(target);
@@ -37,19 +40,30 @@ namespace UnityEngine.Headless
 			}
 		}
 
-		// A child GameObject named after the field, carrying the field's component type.
-		static Object Child(GameObject owner, string name, Type type, int depth)
+		// A child GameObject named after the field, carrying the field's component type; a game component
+		// that the owner or an ancestor carries (e.g. the scene's own class) is referred to instead, as in a scene.
+		internal static Object Child(GameObject owner, string name, Type type, int depth)
 		{
 			if (type.IsAbstract)
 				return null;
+			for (Transform t = owner.transform; t != null && !Serializer.IsEngine(type); t = t.parent)
+				if (Lifecycle.FindRaw(t.gameObject, type) is Component up)
+					return up;
 			// Under a prefab template the placeholder is part of the asset, not of the scene.
 			var go = owner.transform.root.gameObject.IsAsset ? GameObject.CreateAsset(name) : new GameObject(name);
 			go.IsPlaceholder = true;
 			go.transform.SetParent(owner.transform, false);
-			if (type == typeof(GameObject))
-				return go;
-			Component c = go.GetComponent(type);
-			if (c != null && !Serializer.IsEngine(type))
+			return type == typeof(GameObject) ? go : Attach(go, type, depth);
+		}
+
+		// The component of that type on go, added blank (its fields filled) when missing.
+		internal static Component Attach(GameObject go, Type type, int depth)
+		{
+			Component c = Lifecycle.FindRaw(go, type);
+			if (c != null)
+				return c;
+			c = go.AddComponent(type);
+			if (!Serializer.IsEngine(type))
 				Fill(c, go, depth + 1);
 			return c;
 		}

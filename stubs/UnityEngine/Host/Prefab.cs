@@ -15,7 +15,17 @@ namespace UnityEngine.Headless
 		internal static GameObject Load(string path, string file)
 		{
 			GameObject go = GameObject.CreateAsset(Path.GetFileName(path));
-			Component current = null;
+			var wired = Apply(go, file, null);
+			foreach (Component c in go.GetComponents<Component>())
+				Placeholders.Fill(c, name => wired.Contains((c, name)));
+			return go;
+		}
+
+		// Applies the descriptor's lines to go (field lines before any class line go to current); returns
+		// the fields the lines wired, which placeholders leave alone.
+		internal static HashSet<(Component, string)> Apply(GameObject go, string file, Component current)
+		{
+			var wired = new HashSet<(Component, string)>();
 			int lineNo = 0;
 			foreach (string raw in File.ReadAllLines(file))
 			{
@@ -26,8 +36,11 @@ namespace UnityEngine.Headless
 				int eq = line.IndexOf('=');
 				if (eq > 0)
 				{
-					if (current == null || !SetMember(current, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim()))
+					string member = line.Substring(0, eq).Trim();
+					if (current == null || !SetMember(current, member, line.Substring(eq + 1).Trim(), go))
 						Debug.LogError($"{file}:{lineNo}: cannot set '{line}'");
+					else
+						wired.Add((current, member.Split('.')[0]));
 					continue;
 				}
 				string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -45,9 +58,7 @@ namespace UnityEngine.Headless
 				}
 				current = go.GetComponent(type) ?? go.AddComponent(type);
 			}
-			foreach (Component c in go.GetComponents<Component>())
-				Placeholders.Fill(c);
-			return go;
+			return wired;
 		}
 
 		// A class of that name (or full name) deriving from baseType, among the loaded assemblies.
@@ -73,33 +84,77 @@ namespace UnityEngine.Headless
 			return found;
 		}
 
-		// Sets a field or property (any access level) from its text form.
-		static bool SetMember(object target, string name, string value)
+		// Sets a field or property (any access level) from its text form. "A.B" sets B of the object in A
+		// (a blank placeholder is made for an unset component; a struct is written back).
+		static bool SetMember(object target, string name, string value, GameObject owner)
 		{
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			int dot = name.IndexOf('.');
+			string head = dot < 0 ? name : name.Substring(0, dot);
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
-				FieldInfo f = t.GetField(name, flags | BindingFlags.DeclaredOnly);
-				if (f != null)
+				FieldInfo f = t.GetField(head, flags | BindingFlags.DeclaredOnly);
+				PropertyInfo p = f == null ? t.GetProperty(head, flags | BindingFlags.DeclaredOnly) : null;
+				Type type = f?.FieldType ?? p?.PropertyType;
+				if (type == null || (f == null && !p.CanWrite))
+					continue;
+				Action<object> set = v => { if (f != null) f.SetValue(target, v); else p.SetValue(target, v); };
+				if (dot < 0)
 				{
-					f.SetValue(target, Convert(value, f.FieldType));
+					set(Convert(value, type, owner));
 					return true;
 				}
-				PropertyInfo p = t.GetProperty(name, flags | BindingFlags.DeclaredOnly);
-				if (p != null && p.CanWrite)
+				object inner = f != null ? f.GetValue(target) : p.GetValue(target);
+				if (inner is Object o ? o == null : inner == null)
 				{
-					p.SetValue(target, Convert(value, p.PropertyType));
-					return true;
+					if (!typeof(Component).IsAssignableFrom(type))
+						return false;
+					set(inner = Placeholders.Child(owner, head, type, 0));
 				}
+				bool done = SetMember(inner, name.Substring(dot + 1), value, inner is Component c ? c.gameObject : owner);
+				if (type.IsValueType)
+					set(inner);
+				return done;
 			}
 			return false;
 		}
 
-		// Text to int, float, bool, string, enum or Vector2/3 ("x, y[, z]").
-		internal static object Convert(string value, Type type)
+		// An object for a field: null for "null"; the owner itself for "self"; a copy of the prefab at that
+		// Resources path under the owner; else the object at that path from the root (made blank when
+		// missing). Then the field's component on it.
+		static Object Reference(string path, Type type, GameObject owner)
+		{
+			GameObject go;
+			if (path == "null")
+				return null;
+			if (path == "self")
+				go = owner;
+			else if (Resources.Load(path, typeof(GameObject)) is GameObject prefab)
+				go = (GameObject)Object.Instantiate(prefab, owner.transform);
+			else
+			{
+				go = owner.transform.root.gameObject;
+				foreach (string part in path.Split('/'))
+					go = go.transform.Find(part)?.gameObject ?? (GameObject)Placeholders.Child(go, part, typeof(GameObject), 0);
+			}
+			return type == typeof(GameObject) ? go : Placeholders.Attach(go, type, 0);
+		}
+
+		// Text to int, float, bool, string, enum, Vector2/3 ("x, y[, z]"), an object (see Reference) or a list of objects.
+		internal static object Convert(string value, Type type, GameObject owner = null)
 		{
 			if (type == typeof(string))
 				return value;
+			if (typeof(Object).IsAssignableFrom(type))
+				return Reference(value, type, owner);
+			if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+			{
+				string[] items = value.Split(',');
+				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++)
+					array.SetValue(Reference(items[i].Trim(), type.GetElementType(), owner), i);
+				return array;
+			}
 			if (type.IsEnum)
 				return Enum.Parse(type, value, true);
 			if (type == typeof(Vector2) || type == typeof(Vector3))

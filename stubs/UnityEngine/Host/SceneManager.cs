@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.SceneManagement: a scene is a root GameObject carrying the MonoBehaviour named like it.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Headless;
 
 namespace UnityEngine.SceneManagement
@@ -68,7 +69,11 @@ namespace UnityEngine.SceneManagement
 
 			// Built inactive so that every placeholder exists before Awake, as when a scene file is read.
 			GameObject root = GameObject.CreateBare(sceneName, false);
-			Placeholders.Fill(root.AddComponent(type));
+			Component scene = root.AddComponent(type);
+			// The inspector values the scene holds, in the prefab descriptor's lines (Assets/Scenes/<name>.scene).
+			string file = System.IO.Path.Combine(Application.dataPath, "Scenes", sceneName + ".scene");
+			var wired = System.IO.File.Exists(file) ? Prefab.Apply(root, file, scene) : new HashSet<(Component, string)>();
+			Placeholders.Fill(scene, name => wired.Contains((scene, name)));
 			if (mode == LoadSceneMode.Single)
 				_active = new Scene { name = sceneName };
 			root.SetActive(true);
