@@ -307,7 +307,8 @@ public class AccountMgr : IAccountMgr
             {
                 Persistent.GamePlatformMgr.GameSaveDataMgr.Init();
             },
-            onFailed,
+            // A failed sign-in reaches onFailed once, through the IsLogin check below.
+            null,
             () =>
             {
                 if (Persistent.GamePlatformMgr.IsLogin())

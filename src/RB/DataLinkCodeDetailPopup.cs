@@ -146,7 +146,7 @@ public class DataLinkCodeDetailPopup : BasePopup
                                                            nowTs.Ticks);
 
                                     DataLinkCodeState = State.Generated;
-                                    StartCoroutine(UpdateUI());
+                                    StartCoroutine("UpdateUI");
                                     Persistent.LoadingMgr.StopNetworkLoading();
 
                                     AnalyticsMgr.LogEvent("DataLink", "GenCode", "Done", 1);

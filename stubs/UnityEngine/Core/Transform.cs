@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		public bool hasChanged { get; set; } = true;
 		public Vector3 localPosition { get => LocalPos; set { LocalPos = value; hasChanged = true; } }
-		public Quaternion localRotation { get => _localRotation; set { _localRotation = value; hasChanged = true; } }
+		public Quaternion localRotation { get => _localRotation; set { _localRotation = value.Normalized(); hasChanged = true; } }
 		public Vector3 localScale { get => _localScale; set { _localScale = value; hasChanged = true; } }
 		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 

@@ -1,5 +1,6 @@
 // Stands in for a person at the device: reads console commands and drives the player loop.
 using System;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -8,7 +9,7 @@ namespace UnityEngine.Headless
 {
 	public static class Console
 	{
-		const string Help = "commands: wait <seconds> | screen | click <button> | type <input> <text> | key <KeyCode> | tap <x> <y> | send <object> <Method> [arg] | quit";
+		const string Help = "commands: wait <seconds> | screen | click <button>[#n] | type <input> <text> | key <KeyCode> | tap <x> <y> | send <object>[#n] <Method> [arg] | quit";
 
 		// Runs commands one a line until quit (by command or by the game) or the end of input.
 		public static void Run(TextReader input)
@@ -87,13 +88,17 @@ namespace UnityEngine.Headless
 
 		static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-		// "send <object> <Method> [arg]": SendMessage with the argument converted to the method's parameter type.
+		// "send <object> <Method> [arg]": SendMessage with the argument converted to the method's parameter type
+		// ("object#n": the n-th active object of that name or path).
 		static void Send(string objectName, string rest)
 		{
 			string[] parts = (rest ?? "").Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
 			if (objectName == null || parts.Length == 0)
 				throw new FormatException();
-			GameObject go = GameObject.Find(objectName) ?? GameObject.All.Find(g => g != null && g.name == objectName);
+			int index = UiConsole.Index(ref objectName);
+			GameObject go = index > 0
+				? GameObject.All.Where(g => g != null && g.activeInHierarchy && UiConsole.Matches(g, objectName)).ElementAtOrDefault(index - 1)
+				: GameObject.Find(objectName) ?? GameObject.All.Find(g => g != null && g.name == objectName);
 			if (go == null)
 			{
 				System.Console.WriteLine("no object: " + objectName);

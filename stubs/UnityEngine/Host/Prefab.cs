@@ -91,6 +91,13 @@ namespace UnityEngine.Headless
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			int dot = name.IndexOf('.');
 			string head = dot < 0 ? name : name.Substring(0, dot);
+			// "L.N.B": element N of a list of plain serialized objects, blank ones added up to N.
+			if (target is System.Collections.IList list && dot > 0 && int.TryParse(head, out int index))
+			{
+				while (list.Count <= index)
+					list.Add(Activator.CreateInstance(target.GetType().GetGenericArguments()[0]));
+				return SetMember(list[index], name.Substring(dot + 1), value, owner);
+			}
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
 				FieldInfo f = t.GetField(head, flags | BindingFlags.DeclaredOnly);
@@ -130,7 +137,11 @@ namespace UnityEngine.Headless
 			if (path == "self")
 				go = owner;
 			else if (Resources.Load(path, typeof(GameObject)) is GameObject prefab)
+			{
+				// Named like the prefab, as an instance placed in a scene
 				go = (GameObject)Object.Instantiate(prefab, owner.transform);
+				go.name = prefab.name;
+			}
 			else
 			{
 				go = owner.transform.root.gameObject;
@@ -140,26 +151,29 @@ namespace UnityEngine.Headless
 			return type == typeof(GameObject) ? go : Placeholders.Attach(go, type, 0);
 		}
 
-		// Text to int, float, bool, string, enum, Vector2/3 ("x, y[, z]"), an object (see Reference) or a list of objects.
+		// Text to int, float, bool, string, enum, Vector2/3 ("x, y[, z]"), Color ("r, g, b[, a]"), an object (see
+		// Reference) or an array ("item; item; ...").
 		internal static object Convert(string value, Type type, GameObject owner = null)
 		{
 			if (type == typeof(string))
 				return value;
 			if (typeof(Object).IsAssignableFrom(type))
 				return Reference(value, type, owner);
-			if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+			if (type.IsArray)
 			{
-				string[] items = value.Split(',');
+				string[] items = value.Split(';');
 				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
 				for (int i = 0; i < items.Length; i++)
-					array.SetValue(Reference(items[i].Trim(), type.GetElementType(), owner), i);
+					array.SetValue(Convert(items[i].Trim(), type.GetElementType(), owner), i);
 				return array;
 			}
 			if (type.IsEnum)
 				return Enum.Parse(type, value, true);
-			if (type == typeof(Vector2) || type == typeof(Vector3))
+			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
 			{
 				float[] v = Array.ConvertAll(value.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
+				if (type == typeof(Color))
+					return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f);
 				return type == typeof(Vector2) ? new Vector2(v[0], v[1]) : (object)new Vector3(v[0], v[1], v[2]);
 			}
 			return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);

@@ -76,6 +76,9 @@ namespace UnityEngine.SceneManagement
 			Placeholders.Fill(scene, name => wired.Contains((scene, name)));
 			if (mode == LoadSceneMode.Single)
 				_active = new Scene { name = sceneName };
+			// A scene holds a main camera: the first camera of the scene is tagged so when none is.
+			if (Camera.main == null && root.GetComponentsInChildren<Camera>(true) is Camera[] cameras && cameras.Length > 0)
+				cameras[0].gameObject.tag = "MainCamera";
 			root.SetActive(true);
 		}
 	}

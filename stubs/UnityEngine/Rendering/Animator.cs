@@ -41,6 +41,9 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
+		// The state last played (the console shows it)
+		internal string State => _state;
+
 		// Three 1-second clips unless set
 		public RuntimeAnimatorController runtimeAnimatorController
 		{

@@ -10,7 +10,8 @@ namespace UnityEngine.Headless
 {
 	internal static class UiConsole
 	{
-		// The scene name, then the visible non-empty texts, buttons and input fields under their GameObject paths
+		// The scene name, then the visible non-empty texts, buttons, played animator states, input fields and images (tint, texture)
+		// under their GameObject paths
 		public static string Describe()
 		{
 			var sb = new StringBuilder();
@@ -21,16 +22,29 @@ namespace UnityEngine.Headless
 				sb.AppendLine("text   " + PathOf(t.gameObject) + ": \"" + t.text + "\"");
 			foreach (var b in Visible<Button>())
 				sb.AppendLine("button " + PathOf(b.gameObject) + (b.IsInteractable() ? "" : " (not interactable)"));
+			foreach (var a in Visible<Animator>().Where(a => a.State != null))
+				sb.AppendLine("anim   " + PathOf(a.gameObject) + ": " + a.State);
 			foreach (var f in Visible<InputField>())
 				sb.AppendLine("input  " + PathOf(f.gameObject) + ": \"" + f.text + "\"");
+			foreach (var g in Visible<Graphic>().Where(g => g is Image || g is RawImage))
+				sb.AppendLine("image  " + PathOf(g.gameObject) + ": " + Hex(g.color) + (g is RawImage r && r.texture != null ? " " + r.texture.name : ""));
 			return sb.ToString();
 		}
 
-		// Invokes the onClick of a visible button found by GameObject name or path (an interactable one first)
+		// #RRGGBBAA, as a player tells a tint apart
+		private static string Hex(Color c)
+		{
+			int B(float v) => (int)System.Math.Round(Mathf.Clamp01(v) * 255f);
+			return $"#{B(c.r):X2}{B(c.g):X2}{B(c.b):X2}{B(c.a):X2}";
+		}
+
+		// Invokes the onClick of a visible button found by GameObject name or path (an interactable one first;
+		// "name#n" takes the n-th of that name, as list entries share one)
 		public static bool Click(string name)
 		{
+			int index = Index(ref name);
 			var found = Visible<Button>().Where(b => Matches(b.gameObject, name)).ToList();
-			var button = found.FirstOrDefault(b => b.IsInteractable()) ?? found.FirstOrDefault();
+			var button = index > 0 ? found.ElementAtOrDefault(index - 1) : found.FirstOrDefault(b => b.IsInteractable()) ?? found.FirstOrDefault();
 			if (button == null)
 				return false;
 			if (!button.IsInteractable())
@@ -114,7 +128,17 @@ namespace UnityEngine.Headless
 			=> Object.FindAll(typeof(T), false).Cast<T>()
 				.Where(c => c.isActiveAndEnabled && c.GetComponentsInParent<CanvasGroup>().All(g => g.alpha > 0f));
 
-		private static bool Matches(GameObject go, string name)
+		// The n of a "name#n" (the name keeps the rest), or 0
+		internal static int Index(ref string name)
+		{
+			int hash = name.LastIndexOf('#');
+			if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out int n))
+				return 0;
+			name = name.Substring(0, hash);
+			return n;
+		}
+
+		internal static bool Matches(GameObject go, string name)
 		{
 			string path = PathOf(go);
 			return go.name == name || path == name || path.EndsWith("/" + name);
