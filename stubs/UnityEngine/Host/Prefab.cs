@@ -132,6 +132,14 @@ namespace UnityEngine.Headless
 		static Object Reference(string path, Type type, GameObject owner)
 		{
 			GameObject go;
+			// "path:Class" also puts that component on the object (e.g. an Image on an indicator the code switches)
+			int colon = path.IndexOf(':');
+			if (colon > 0)
+			{
+				go = (GameObject)Reference(path.Substring(0, colon), typeof(GameObject), owner);
+				Placeholders.Attach(go, FindType(path.Substring(colon + 1), typeof(Component)), 0);
+				return type == typeof(GameObject) ? go : Placeholders.Attach(go, type, 0);
+			}
 			if (path == "null")
 				return null;
 			if (path == "self")

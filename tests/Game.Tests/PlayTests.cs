@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using Common;
+using DataClass;
+using RB;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Issue 15: a level played from the start to the clear, a death, a retry and the rewards.
+public class PlayTests
+{
+	// Level_01: two carrots on the platform and the wall, the gold, the far carrot, then the nest.
+	const string Level01Clear = "RRFFFRRLFFRRFRLBBBBR";
+
+	[Fact]
+	public void PlayerEatsCarrotsEntersNestAndClearIsSaved()
+	{
+		RabbitScene scene = EnterLevel(101);
+		Assert.Equal("3", scene.CarrotCountText.text);
+
+		Move("RRFFFRR");
+		Assert.Equal("1", scene.CarrotCountText.text);
+		Assert.Equal("7", scene.StepsCountText.text);
+		Move(Level01Clear.Substring(7));
+		Assert.Equal(GameMgr.GameState.Clear, GameMgr.GetGameState());
+
+		// First clear: the clear reward, the map's reward and the mission reward, one popup at a time.
+		foreach (string reward in new[] { "Clear reward", "First clear reward!", "Mission accomplished!" })
+		{
+			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("RewardDescription/Text: \"" + reward), 5), reward);
+			TestGame.Run("send RewardPopup OnOK");
+		}
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("NextButtonPopup/NextButton"), 5));
+		string screen = TestGame.Screen();
+		Assert.Contains("ClearPanel/ClearStpes: \"20\"", screen);
+		Assert.Contains("ClearPanel/BestStemp: StempPlay", screen);
+		Assert.Contains("ClearPanel/StarStemp: StempPlay", screen);
+
+		LoginResponse saved = Saved();
+		UserMapData record = saved.UserMapDatas.Single(m => m.MapId == 101);
+		Assert.Equal(20, record.ClearSteps);
+		Assert.True(record.IsMissionClear);
+		Assert.Equal(scene.ClearPanel.ClearTime.text, BRIVETIXUtil.GetTimeString(TimeSpan.FromMilliseconds(record.BestRecordMs)));
+		// the gold picked up plus at least the clear reward (5..) and the map's reward (10)
+		Assert.True(saved.Gold >= int.Parse(scene.ClearPanel.ClearGold.text) + 15);
+	}
+
+	[Fact]
+	public void NestWaitsForCarrotsAndLavaKillsWithoutSavingThenRetry()
+	{
+		RabbitScene scene = EnterLevel(105, () => GameMgr.AccountMgr.UpdateMapUnlockData(105));
+		string saved = SavedJson();
+
+		Move("FFFFF");		// onto the nest with three carrots left
+		Assert.Equal(GameMgr.GameState.Play, GameMgr.GetGameState());
+		Move("FRRRBRRR");	// into the lava
+		Assert.True(TestGame.WaitFor(() => scene.DeadPanel.activeSelf, 5));
+		Assert.NotEqual(GameMgr.GameState.Clear, GameMgr.GetGameState());
+		Assert.Equal(saved, SavedJson());
+
+		TestGame.Run("send RabbitScene Retry");
+		Assert.True(TestGame.WaitFor(() => Mediator.RabbitScene != scene && GameMgr.IsPlay(), 10));
+		Assert.Equal("3", Mediator.RabbitScene.CarrotCountText.text);
+		Assert.Equal(0, Mediator.Player.PlayerObject.GetIndex());
+	}
+
+	[Fact]
+	public void LaterClearsRewardTheMissionOnceAndKeepTheBestRecord()
+	{
+		// cleared before, slowly, without the mission
+		EnterLevel(101, () => GameMgr.AccountMgr.UpdateMapData(new UserMapData { MapId = 101, BestRecordMs = 30000, ClearSteps = 30 }));
+		Move(Level01Clear);
+		Assert.Equal(new[] { "Mission accomplished!" }, RewardsUntilNext());
+		UserMapData best = Saved().UserMapDatas.Single(m => m.MapId == 101);
+		Assert.True(best.IsMissionClear && best.BestRecordMs < 20000);
+
+		// a slower clear after a retry: no reward, the best record stays
+		TestGame.Run("send RabbitScene Retry");
+		Assert.True(TestGame.WaitFor(() => Mediator.RabbitScene.StepsCountText.text == "0" && GameMgr.IsPlay(), 10));
+		TestGame.Run("wait 2");
+		Move(Level01Clear);
+		Assert.Empty(RewardsUntilNext());
+		Assert.Equal(best.BestRecordMs, Saved().UserMapDatas.Single(m => m.MapId == 101).BestRecordMs);
+	}
+
+	// Logs a new local player in through the title, then starts the level as the lobby's map details Play does.
+	static RabbitScene EnterLevel(int mapId, Action beforePlay = null)
+	{
+		TestGame.Boot();
+		Assert.True(TestGame.WaitFor(() => UnityEngine.GameObject.Find("TermsPopup(Clone)") != null));
+		TestGame.Run("send TermsPopup(Clone) OnAgree");
+		Assert.True(TestGame.WaitFor(() => Persistent.Instance.GeneralPopup.PlaceHolder.text != ""));
+		TestGame.Run("type InputField Tester", "send GeneralPopup OnOk");
+		Assert.True(TestGame.WaitFor(() => GameMgr.AccountMgr.GetNickname() == "Tester"));
+		beforePlay?.Invoke();
+
+		GameMgr.AccountMgr.SetCurrentMapId(mapId);
+		Mediator.GoldSpawn = MapProperty.GenerateGoldLocal(GameMgr.DataMgr.MapDataMgr.GetData(mapId));
+		Persistent.SceneMgr.MoveScene(SceneType.RabbitScene.ToString(), SceneChangeType.Normal, true);
+		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
+		return Mediator.RabbitScene;
+	}
+
+	// Arrow keys (F, B, L, R), each followed by frames until the hop ends.
+	static void Move(string directions)
+	{
+		foreach (char direction in directions)
+		{
+			string key = direction switch { 'F' => "UpArrow", 'B' => "DownArrow", 'L' => "LeftArrow", _ => "RightArrow" };
+			TestGame.Run("key " + key);
+			Assert.True(TestGame.WaitFor(() => Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle, 3));
+		}
+	}
+
+	// The reward popups shown (each closed with OK) until the Next button appears.
+	static string[] RewardsUntilNext()
+	{
+		var rewards = new System.Collections.Generic.List<string>();
+		Assert.True(TestGame.WaitFor(() =>
+		{
+			string screen = TestGame.Screen();
+			int at = screen.IndexOf("RewardDescription/Text: \"");
+			if (at >= 0)
+			{
+				rewards.Add(screen.Substring(at + 25).Split('"')[0]);
+				TestGame.Run("send RewardPopup OnOK", "wait 0.1");
+			}
+			return screen.Contains("NextButtonPopup/NextButton");
+		}, 10));
+		return rewards.ToArray();
+	}
+
+	// The account as saved in PlayerPrefs.
+	static LoginResponse Saved() => ClassSerializer.JsonTo<LoginResponse>(SavedJson());
+
+	static string SavedJson() => PlayerPrefsMgr.GetString(AccountMgr.AccountPrefsType.LocalData + "_Tester", null);
+}

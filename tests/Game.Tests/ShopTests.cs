@@ -1,0 +1,99 @@
+using System.Linq;
+using RB;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Issue 14: the skin menu and the shop of the lobby.
+public class ShopTests
+{
+	// Boots the player and goes through terms and nickname to the lobby, once its lists are built.
+	internal static LobbyScene ToLobby()
+	{
+		TestGame.Boot();
+		Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<AgreementPopup>() != null));
+		TestGame.Run("send TermsPopup(Clone) OnAgree");
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("input  ")));
+		TestGame.Run("type InputField Tester", "send GeneralPopup OnOk", "wait 1", "send TitleScene NextScene");
+		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
+		var lobby = Object.FindObjectOfType<LobbyScene>();
+		Assert.True(TestGame.WaitFor(() => lobby.TopDock.OnClick != null));
+		TestGame.Run("send GeneralPopup OnOk", "wait 1");
+		return lobby;
+	}
+
+	static string Lines(string screen, string part) => string.Join("\n", screen.Split('\n').Where(l => l.Contains(part)));
+
+	[Fact]
+	public void SkinMenuShowsOwnedSkinsAndOkMakesOneCurrent()
+	{
+		ToLobby();
+		TestGame.Run("send LobbyScene OnClickChangeSkin", "wait 1");
+		string icons = Lines(TestGame.Screen(), "SkinButton(Clone)/IconImage");
+		Assert.Contains("#FFFFFFFF Rabbit\n", icons + "\n");
+		Assert.Contains("#000000FF Rabbit_Fire", icons);
+
+		// An unowned skin: "???" and OK disabled
+		TestGame.Run("click SkinButton(Clone)/Button#3", "wait 1");
+		string detail = TestGame.Screen();
+		Assert.Contains("SkinDetailPopup/SkinName: \"???\"", detail);
+		Assert.Contains("SkinDetailPopup/OkButton (not interactable)", detail);
+		TestGame.Run("send SkinDetailPopup OnCancel", "wait 1");
+
+		// Owned only (Filter), then OK on the second owned skin
+		GameMgr.AccountMgr.AddSkinData(40003);
+		TestGame.Run("send LobbyScene Filter", "wait 1");
+		Assert.Equal(2, Lines(TestGame.Screen(), "SkinButton(Clone)/IconImage").Split('\n').Length);
+		TestGame.Run("click SkinButton(Clone)/Button#2", "wait 1", "send SkinDetailPopup OnOK", "wait 1");
+		Assert.Equal(40003, GameMgr.AccountMgr.GetCurrentSkinId());
+		Assert.Contains("TopDock/ThumbImage: #FFFFFFFF Rabbit_Fire", TestGame.Screen());
+		Assert.Equal(40003, PlayerPrefsMgr.GetInt(AccountMgr.AccountPrefsType.CurrentSkinId.ToString(), 0));
+	}
+
+	[Fact]
+	public void BuyingWithJewelsRewardsAndOnceItemLeavesTheShop()
+	{
+		ToLobby();
+		GameMgr.AccountMgr.AddJewel(40);
+		TestGame.Run("send LobbyScene OnClickShop", "wait 1");
+		Assert.Contains("ItemName: \"Ninja rabbit\"", TestGame.Screen());
+
+		// Item 5: the ninja rabbit, 30 jewels, sold once. Not linked: the data-link notice comes first.
+		TestGame.Run("send ShopItemButton(Clone)#5 BuyRequest", "wait 1");
+		Assert.Contains("Please link your data", TestGame.Screen());
+		TestGame.Run("send GeneralPopup OnOk", "wait 1");
+		Assert.Contains("Buy [Ninja rabbit x1] for [Jewel x30]", TestGame.Screen());
+		TestGame.Run("send GeneralPopup OnOk", "wait 1");
+
+		string screen = TestGame.Screen();
+		Assert.Contains("RewardPopup/RewardName: \"Ninja rabbit x 1\"", screen);
+		Assert.Contains("TopDock/JewelText: \"10\"", screen);
+		Assert.True(GameMgr.AccountMgr.HasSkin(40004));
+		TestGame.Run("send RewardPopup OnOK", "wait 2");
+		Assert.DoesNotContain("Ninja rabbit", TestGame.Screen());
+	}
+
+	[Fact]
+	public void TooLittleGoldToastsAndTakesNothing()
+	{
+		ToLobby();
+		TestGame.Run("send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#1 BuyRequest", "wait 1",
+			"send GeneralPopup OnOk", "wait 1", "send GeneralPopup OnOk", "wait 0.2");
+		Assert.Contains("ToastText: \"Not enough gold.\"", TestGame.Screen());
+		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
+		Assert.Null(Object.FindObjectsOfType<RewardPopup>().FirstOrDefault(p => !p.PopupEventHandler.IsPopDown));
+	}
+
+	[Fact]
+	public void UnpaidCashPurchaseGrantsNothingAndStopsTheSpinner()
+	{
+		ToLobby();
+		TestGame.Run("send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#3 BuyRequest", "wait 1",
+			"send GeneralPopup OnOk", "wait 1");
+		string log = TestGame.Run("send GeneralPopup OnOk", "wait 2");
+		Assert.Contains("cancelled: nothing is paid", log);
+		Assert.Equal(0, GameMgr.AccountMgr.GetJewel());
+		Assert.False(Persistent.LoadingMgr.NetworkLoadingPanel.activeSelf);
+		Assert.DoesNotContain("RewardName", TestGame.Screen());
+	}
+}

@@ -1,0 +1,94 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Common;
+using GooglePlayGames;
+using RB;
+using UnityEngine;
+using Xunit;
+
+// Issue 14: options, language, data link and data-link code of the lobby's support menu.
+public class SupportTests
+{
+	[Fact]
+	public void OptionTogglesToastPersistAndDriveTheSound()
+	{
+		ShopTests.ToLobby();
+		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send OptionDetailPopup OnOpen", "wait 1",
+			"send OptionDetailPopup OnBgmToggle", "wait 0.2");
+		string screen = TestGame.Screen();
+		Assert.Contains("ToastText: \"Music off\"", screen);
+		Assert.Contains("OptionDetailPopup/BgmOffImage", screen);
+		Assert.False(PlayerPrefsMgr.GetBool(OptionMgr.OptionType.BgmPlay.ToString(), true));
+		Assert.Contains(Persistent.SoundMgr.GetComponents<AudioSource>(), s => s.volume == 0f);
+
+		TestGame.Run("send OptionDetailPopup OnShadowToggle", "wait 0.2");
+		Assert.Contains("ToastText: \"Shadows off\"", TestGame.Screen());
+		Assert.Equal(0, PlayerPrefsMgr.GetInt(OptionMgr.OptionType.Shadow.ToString(), -1));
+	}
+
+	[Fact]
+	public void LanguageChoiceIsSavedAndRefreshesLocalizedTexts()
+	{
+		var lobby = ShopTests.ToLobby();
+		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send LanguagePopup OnOpen", "wait 1");
+		lobby.DataLinkDetailPopup.StateText.Text.text = "stale";
+		TestGame.Run("send LanguagePopup OnCountryCode KR", "wait 0.2");
+		Assert.Equal(DataClass.CountryCode.KR, Persistent.CountryCode);
+		Assert.Equal("KR", PlayerPrefsMgr.GetString(OptionMgr.OptionType.Language.ToString(), ""));
+		Assert.Equal("Not linked", lobby.DataLinkDetailPopup.StateText.Text.text);
+	}
+
+	[Fact]
+	public void DataLinkSavesToTheSignInStandInAndLoadRestoresAndQuits()
+	{
+		ShopTests.ToLobby();
+		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
+			"send DataLinkDetailPopup OnSave", "wait 1", "send GeneralPopup OnOk", "wait 2");
+		Assert.Contains("DataLinkDetailPopup/StateText: \"Linked\"", TestGame.Screen());
+		Assert.True(GameMgr.AccountMgr.IsDataSaved());
+
+		GameMgr.AccountMgr.AddGold(70);
+		TestGame.Run("send GeneralPopup OnOk", "wait 1", "send DataLinkDetailPopup OnLoad", "wait 1", "send GeneralPopup OnOk", "wait 2");
+		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
+		Assert.Contains("[Application] Quit", TestGame.Run("send GeneralPopup OnOk", "wait 1"));
+	}
+
+	[Fact]
+	public void FailedSignInShowsTheFailurePopupOnce()
+	{
+		ShopTests.ToLobby();
+		PlayGamesPlatform.Instance.SignOut();
+		PlayGamesPlatform.SignInFails = true;
+		try
+		{
+			TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
+				"send DataLinkDetailPopup OnSave", "wait 1", "send GeneralPopup OnOk", "wait 2");
+			Assert.Contains("Saving failed.", TestGame.Screen());
+			TestGame.Run("send GeneralPopup OnOk", "wait 2");
+			Assert.DoesNotContain("Saving failed.", TestGame.Screen());
+			Assert.False(GameMgr.AccountMgr.IsDataSaved());
+		}
+		finally
+		{
+			PlayGamesPlatform.SignInFails = false;
+		}
+	}
+
+	[Fact]
+	public void DataLinkCodeShowsTheServerCodeWithOneCountdown()
+	{
+		var lobby = ShopTests.ToLobby();
+		var popup = lobby.DataLinkCodeDetailPopup;
+		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkCodeDetailPopup OnOpen",
+			"send DataLinkCodeDetailPopup OnRequestDataLinkCodeGen");
+		Assert.True(TestGame.WaitFor(() => popup.DataLinkCodeState == DataLinkCodeDetailPopup.State.Generated, 5f));
+		Assert.Matches(new Regex("^[A-Z0-9]{4}(-[A-Z0-9]{4}){3}$"), popup.DataLinkCodeText.text);
+		Assert.Matches(new Regex("Your data link code is 0[45]:[0-5][0-9]"), TestGame.Screen());
+
+		// Reopened half a second later, only the new countdown ticks: the text left alone stays for 0.75 s
+		TestGame.Run("wait 0.5", "send DataLinkCodeDetailPopup OnCancel", "send DataLinkCodeDetailPopup OnOpen");
+		popup.DataLinkCodeInfoText.text = "untouched";
+		TestGame.Run("wait 0.75");
+		Assert.Equal("untouched", popup.DataLinkCodeInfoText.text);
+	}
+}
