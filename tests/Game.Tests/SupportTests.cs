@@ -29,13 +29,12 @@ public class SupportTests
 	[Fact]
 	public void LanguageChoiceIsSavedAndRefreshesLocalizedTexts()
 	{
-		var lobby = ShopTests.ToLobby();
-		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send LanguagePopup OnOpen", "wait 1");
-		lobby.DataLinkDetailPopup.StateText.Text.text = "stale";
-		TestGame.Run("send LanguagePopup OnCountryCode KR", "wait 0.2");
+		ShopTests.ToLobby();
+		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "send LanguagePopup OnOpen", "wait 1",
+			"send LanguagePopup OnCountryCode KR", "wait 0.2");
 		Assert.Equal(DataClass.CountryCode.KR, Persistent.CountryCode);
 		Assert.Equal("KR", PlayerPrefsMgr.GetString(OptionMgr.OptionType.Language.ToString(), ""));
-		Assert.Equal("Not linked", lobby.DataLinkDetailPopup.StateText.Text.text);
+		Assert.Contains("DataLinkDetailPopup/StateText: \"연결 안 됨\"", TestGame.Screen());
 	}
 
 	[Fact]

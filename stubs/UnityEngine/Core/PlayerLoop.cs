@@ -7,6 +7,7 @@ namespace UnityEngine.Headless
 	public static class PlayerLoop
 	{
 		static readonly List<(Object obj, float due)> _toDestroy = new List<(Object, float)>();
+		static bool _shutDown;
 
 		// Other parts clear their static state here (Reset is for tests).
 		internal static event Action Resetting;
@@ -56,6 +57,7 @@ namespace UnityEngine.Headless
 			AsyncOperation.Pending.Clear();
 			Time.Reset();
 			Input.Reset();
+			_shutDown = false;
 			Resetting?.Invoke();
 		}
 
@@ -65,6 +67,17 @@ namespace UnityEngine.Headless
 			foreach (GameObject go in GameObject.All.ToArray())
 				if (!go._destroyed && go.transform._parent == null && !go.KeptOnLoad) Lifecycle.Destroy(go);
 			GameObject.All.RemoveAll(g => g._destroyed);
+		}
+
+		// Quitting, once: OnApplicationQuit, then every object is destroyed (OnDisable/OnDestroy), then PlayerPrefs are written.
+		internal static void Shutdown()
+		{
+			if (_shutDown) return;
+			_shutDown = true;
+			SendToAll("OnApplicationQuit");
+			foreach (GameObject go in GameObject.All.ToArray())
+				if (!go._destroyed && go.transform._parent == null) Lifecycle.Destroy(go);
+			PlayerPrefs.Save();
 		}
 
 		// Sends OnApplicationQuit / OnApplicationPause(bool) ... to every awake MonoBehaviour.

@@ -27,8 +27,7 @@ namespace UnityEngine.Headless
 			}
 			if (!PlayerHost.QuitRequested)
 				Application.Quit();
-			PlayerLoop.SendToAll("OnApplicationQuit");
-			PlayerPrefs.Save();
+			PlayerLoop.Shutdown();
 		}
 
 		// Runs one command; what it shows goes to stdout.
@@ -74,6 +73,7 @@ namespace UnityEngine.Headless
 						break;
 					case "quit":
 						Application.Quit();
+						PlayerLoop.Shutdown();
 						break;
 					default:
 						System.Console.WriteLine(Help);
