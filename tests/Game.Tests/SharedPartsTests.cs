@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using System.IO;
+using Common;
+using DataClass;
+using MiniJSON;
+using RB;
+using UnityEngine;
+using Xunit;
+
+// The shared parts as the game calls them: prefs, ini, serializer, tables, ads policy, memory graph.
+public class SharedPartsTests
+{
+	// Boots to the title, where the keys, the tables and the managers are set up.
+	static void BootToTitle()
+	{
+		TestGame.Boot();
+		Assert.True(TestGame.WaitFor(() => GameMgr.Instance != null && GameMgr.DataMgr.TextDataMgr.GetDataCount() > 0));
+		TestGame.WaitFor(() => false, 0.1f);
+	}
+
+	[Fact]
+	public void PrefsReadDefaultWhenMissingOrTamperedAndDeleteAllClearsOneEnum()
+	{
+		BootToTitle();
+		PlayerPrefsMgr.SetInt("Shadow", 2);
+		PlayerPrefsMgr.SetString("Language", "KR");
+		PlayerPrefsMgr.SetInt("AdLastVideoCount", 3);
+		Assert.Equal(2, PlayerPrefsMgr.GetInt("Shadow", 1));
+		Assert.Equal("KR", PlayerPrefsMgr.GetString("Language"));
+		Assert.Equal(7, PlayerPrefsMgr.GetInt("NoSuchKey", 7));
+		Assert.Null(PlayerPrefsMgr.GetString("NoSuchKey"));
+		Assert.True(PlayerPrefsMgr.GetBool("NoSuchKey", true));
+
+		// A changed byte in the stored cipher text breaks the value's hash: the default comes back.
+		string hashedKey = CryptMgr.MakeKeyHash("Shadow");
+		byte[] stored = Convert.FromBase64String(PlayerPrefs.GetString(hashedKey));
+		stored[0] ^= 1;
+		PlayerPrefs.SetString(hashedKey, Convert.ToBase64String(stored));
+		Assert.Equal(1, PlayerPrefsMgr.GetInt("Shadow", 1));
+
+		PlayerPrefsMgr.DeleteAll<OptionMgr.OptionType>();
+		Assert.False(PlayerPrefsMgr.HasKey("Language"));
+		Assert.Equal(3, PlayerPrefsMgr.GetInt("AdLastVideoCount"));
+	}
+
+	[Fact]
+	public void IniParsesSectionsSpacingAndOddLinesAndSurvivesSaveLoad()
+	{
+		var ini = new IniParser("top=1\r\n[AppVersion]\r\nVersion = 1.0\r\nVersionCode=3\r\n; no pair\r\n\r\n[Other]\r\nurl=a=b\r\n", true);
+		Assert.Equal("1", ini.Get("", "top"));
+		Assert.Equal("1.0", ini.Get("AppVersion", "Version"));
+		Assert.Equal("3", ini.Get("AppVersion", "VersionCode"));
+		Assert.Equal("a=b", ini.Get("Other", "url"));
+		Assert.Equal("", ini.Get("AppVersion", "BuildNo"));
+		Assert.Equal("", ini.Get("Missing", "top"));
+
+		ini.Set("AppVersion", "VersionCode", "4");
+		ini.Set("New", "key", "v");
+		ini.Remove("Other", "url");
+		string path = Path.Combine(TestGame.NewDataDir(), "test.ini");
+		ini.Save(path);
+		var loaded = new IniParser(path);
+		Assert.Equal("4", loaded.Get("AppVersion", "VersionCode"));
+		Assert.Equal("v", loaded.Get("New", "key"));
+		Assert.Equal("", loaded.Get("Other", "url"));
+		Assert.Equal("", new IniParser(path + ".missing").Get("AppVersion", "Version"));
+	}
+
+	[Fact]
+	public void SerializerRoundTripsRowMapObjectAndPacket()
+	{
+		BootToTitle();
+		// A table row as the table loader reads it: enums by name, floats, arrays.
+		var dict = Json.Deserialize("{\"ID\":70001,\"ItemId\":3,\"Amount\":500,\"Price\":1.99,\"PriceType\":\"Cash\",\"SaleType\":\"Once\",\"Show\":true}") as IDictionary;
+		ClassSerializer.DictionaryTo(dict, out ShopData row);
+		Assert.Equal((70001, 500, 1.99f, PriceType.Cash, ShopData.SaleDuration.Once, true), (row.ID, row.Amount, row.Price, row.PriceType, row.SaleType, row.Show));
+		ShopData encoded = ClassSerializer.Encode(row);
+		Assert.NotEqual(row.ID, encoded.ID);
+		Assert.Equal(row, ClassSerializer.Decode(encoded));
+		Assert.Equal(row, ClassSerializer.JsonTo<ShopData>(ClassSerializer.ToJson(row)));
+
+		// A map object with nested classes, as the map file holds it.
+		var obj = new MapObjectData
+		{
+			Id = 10001, SeqId = 2, Index = 37, Position = "{\"x\":1,\"y\":0,\"z\":2}", Options = new[] { "a", "b" },
+			RoamRoads = new[] { new RoamRoad { IsSwitch = true, ReplayType = RoamRoad.PlayType.Reverse, WayPoints = new[] { new WayPoint { Index = 5, StayTime = 0.5f } } } }
+		};
+		string json = ClassSerializer.ToJson(obj);
+		var back = ClassSerializer.JsonTo<MapObjectData>(json);
+		Assert.Equal(json, ClassSerializer.ToJson(back));
+		Assert.Equal((37, "b", RoamRoad.PlayType.Reverse, 0.5f), (back.Index, back.Options[1], back.RoamRoads[0].ReplayType, back.RoamRoads[0].WayPoints[0].StayTime));
+
+		// A packet with a list of rows and the inherited error code.
+		var response = new RankResponse { BaseErrorCode = "NotRanked", RankDatas = new[] { new RankData { Rank = 1, Nickname = "Bun", RecordMs = 12345, SkinId = 40001 } } };
+		var packet = ClassSerializer.JsonTo<RankResponse>(ClassSerializer.ToJson(response));
+		Assert.Equal(("NotRanked", "Bun", 12345), (packet.BaseErrorCode, packet.RankDatas[0].Nickname, packet.RankDatas[0].RecordMs));
+	}
+
+	[Fact]
+	public void TablesFindRowsByIdAndKeyAndGiveDefaultRowForMissing()
+	{
+		BootToTitle();
+		var text = GameMgr.DataMgr.TextDataMgr;
+		TextData info = text.GetData("UI_Notice");
+		Assert.False(string.IsNullOrEmpty(info.EN));
+		Assert.Equal("UI_Notice", text.GetData(info.ID).Key);
+		Assert.True(text.IsExist(info.ID));
+		Assert.False(text.IsExist("UI_NoSuchKey"));
+		Assert.Equal(0, text.GetData("UI_NoSuchKey").ID);
+
+		var items = GameMgr.DataMgr.ItemDataMgr;
+		Assert.False(items.IsExist(-5));
+		Assert.Equal(0, items.GetData(-5).ID);
+		// Rows are kept encoded in memory; GetData hands out decoded copies.
+		var first = items.GetDataByIndex(0);
+		Assert.Equal(first.ID, items.GetData(first.ID).ID);
+		Assert.Equal(first.ID, ClassSerializer.Decode(items.GetWholeDatas()[first.ID]).ID);
+		Assert.Equal(0, Persistent.CommonConfigData.ID);
+	}
+
+	[Fact]
+	public void AdsPolicyKeepsIntervalAndDailyCapFromConfigInPrefs()
+	{
+		BootToTitle();
+		int interval = Persistent.CommonConfigData.AdVideoInterval, cap = Persistent.CommonConfigData.AdVideoCount;
+		Assert.True(interval > 0 && cap > 0);
+		// A new AdsMgr reads its counts from prefs, as after a restart.
+		AdsMgr NewAds()
+		{
+			var ads = new GameObject("Ads").AddComponent<AdsMgr>();
+			ads.Init(true, false);
+			ads.SetMediatorConfig();
+			return ads;
+		}
+		void Last(DateTime time, int count)
+		{
+			PlayerPrefsMgr.SetString("AdLastVideoTime", time.ToString("yyyy-MM-dd HH:mm:ss"));
+			PlayerPrefsMgr.SetInt("AdLastVideoCount", count);
+		}
+
+		Last(DateTime.Now.AddDays(-1), cap);
+		AdsMgr first = NewAds();
+		Assert.Equal(AdsMgr.AdType.Video, first.GetAd(true));
+		bool? shown = null;
+		Assert.True(first.ShowAd(AdsMgr.AdType.Video, (type, ok) => shown = ok));
+		Assert.True(TestGame.WaitFor(() => shown != null, 10f));
+		Assert.Equal(1, PlayerPrefsMgr.GetInt("AdLastVideoCount"));
+		Assert.Equal(AdsMgr.AdType.None, first.GetAd(true));
+		Assert.Equal(AdsMgr.AdType.Video, first.GetAd(false));
+
+		Last(DateTime.Now.AddSeconds(-interval - 2), cap - 1);
+		Assert.Equal(AdsMgr.AdType.Video, NewAds().GetAd(true));
+		Last(DateTime.Now.AddSeconds(-interval - 2), cap);
+		Assert.Equal(AdsMgr.AdType.None, NewAds().GetAd(true));
+	}
+
+	[Fact]
+	public void MemoryGraphExportsSnapsAndImportsThem()
+	{
+		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
+		BootToTitle();
+		var go = new GameObject("MemoryGraph");
+		go.SetActive(false);
+		var graph = go.AddComponent<MemoryGraph>();
+		graph.Camera = go.AddComponent<Camera>();
+		graph.Root = new GameObject("Root");
+		foreach (var field in typeof(MemoryGraph).GetFields())
+			if (field.FieldType == typeof(UnityEngine.UI.Text[]))
+				field.SetValue(graph, Array.ConvertAll(new int[4], _ => new GameObject(field.Name).AddComponent<UnityEngine.UI.Text>()));
+		go.SetActive(true);
+
+		graph.Snap("MANUAL", 0, false);
+		MemoryDataNode last = graph.Snap("MANUAL", 0, true);
+		string file = Directory.GetFiles(Application.temporaryCachePath, "MemorySnap_*.txt")[0];
+		var nodes = graph.ImportBinaryTo(Path.GetFileName(file));
+		Assert.Equal(2, nodes.Count);
+		Assert.Equal(last.MonoUsed.Value, nodes.Last.Value.MonoUsed.Value);
+		// The second snap fills the average column from the first.
+		Assert.False(string.IsNullOrEmpty(graph.MonoUsedSize[(int)MemoryGraph.MemoryValueType.Average].text));
+	}
+}
