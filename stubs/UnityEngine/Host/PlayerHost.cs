@@ -55,9 +55,15 @@ namespace UnityEngine.Headless
 		public static void OpenFirstScene(params GameObject[] roots)
 		{
 			foreach (GameObject root in roots)
+			{
+				// The inspector values the scene holds for this object (Assets/Scenes/<object>.scene, descriptor lines).
+				string file = Path.Combine(Application.dataPath, "Scenes", root.name + ".scene");
+				Component first = Array.Find(root.GetComponents<Component>(), c => !Serializer.IsEngine(c.GetType()));
+				var wired = File.Exists(file) ? Prefab.Apply(root, file, first) : new System.Collections.Generic.HashSet<(Component, string)>();
 				foreach (Component c in root.GetComponentsInChildren<Component>(true))
 					if (!Serializer.IsEngine(c.GetType()))
-						Placeholders.Fill(c);
+						Placeholders.Fill(c, name => wired.Contains((c, name)));
+			}
 			foreach (GameObject root in roots)
 				root.SetActive(true);
 		}
