@@ -41,7 +41,7 @@ public class AnalyticsMgr : MonoBehaviour
         GAv4.StartSession();
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         GAv4.StopSession();
     }

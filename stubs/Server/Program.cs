@@ -1,7 +1,9 @@
 // Stands in for the game server: a plain HTTP server on the loopback address that answers the client's packets.
-// Usage: Server [port] [config.json] [records.json]  (defaults: 5080 and the sample files shipped next to it).
+// Usage: Server [port] [config.json] [records.json] [assets folder]  (defaults: 5080, the sample files shipped
+// next to it and the folder AssetBundles next to it).
 // The client POSTs the ClassSerializer JSON of a request to <WebHost>/<request.Name>; every answer is HTTP 200
-// with a response body, and a failure sets BaseErrorCode.
+// with a response body, and a failure sets BaseErrorCode. GET <host>/assets/<path> sends that file of the assets
+// folder as it is (the asset-bundle version file and bundles: config AssetHost is <host>/assets), or 404.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +18,7 @@ using System.Text.Json.Nodes;
 int port = args.Length > 0 ? int.Parse(args[0]) : 5080;
 string configPath = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "config.json");
 string recordsPath = args.Length > 2 ? args[2] : Path.Combine(AppContext.BaseDirectory, "records.json");
+string assetsPath = args.Length > 3 ? args[3] : Path.Combine(AppContext.BaseDirectory, "AssetBundles");
 
 var config = JsonNode.Parse(File.ReadAllText(configPath)).AsObject();
 var records = JsonNode.Parse(File.ReadAllText(recordsPath)).AsArray();
@@ -27,11 +30,23 @@ var listener = new HttpListener();
 listener.Prefixes.Add($"http://localhost:{port}/");
 listener.Prefixes.Add($"http://{IPAddress.Loopback}:{port}/");
 listener.Start();
-Console.WriteLine($"server stand-in listening on port {port} (config {configPath}, records {recordsPath})");
+Console.WriteLine($"server stand-in listening on port {port} (config {configPath}, records {recordsPath}, assets {assetsPath})");
 
 while (true)
 {
 	var context = listener.GetContext();
+	string path = context.Request.Url.AbsolutePath;
+	if (path.StartsWith("/assets/"))
+	{
+		string file = Path.Combine(assetsPath, Uri.UnescapeDataString(path.Substring("/assets/".Length)));
+		Console.WriteLine($"GET {path} -> {(File.Exists(file) ? "sent" : "404")}");
+		if (File.Exists(file))
+			context.Response.OutputStream.Write(File.ReadAllBytes(file));
+		else
+			context.Response.StatusCode = 404;
+		context.Response.Close();
+		continue;
+	}
 	string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
 	// The packet name is the last part of the path; the body's Name is the fallback.
 	string name = context.Request.Url.Segments.Last().Trim('/');

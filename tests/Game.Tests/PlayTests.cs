@@ -65,7 +65,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void LaterClearsRewardTheMissionOnceAndKeepTheBestRecord()
+	public void LaterClearsRewardTheMissionOnceTheAdBoxRewardsAndTheBestRecordStays()
 	{
 		// cleared before, slowly, without the mission
 		EnterLevel(101, () => GameMgr.AccountMgr.UpdateMapData(new UserMapData { MapId = 101, BestRecordMs = 30000, ClearSteps = 30 }));
@@ -73,6 +73,15 @@ public class PlayTests
 		Assert.Equal(new[] { "Mission accomplished!" }, RewardsUntilNext());
 		UserMapData best = Saved().UserMapDatas.Single(m => m.MapId == 101);
 		Assert.True(best.IsMissionClear && best.BestRecordMs < 20000);
+
+		// the ad box plays a video, then its reward is granted and saved
+		string saved = SavedJson();
+		Assert.Contains("ClearPanel/AdButton", TestGame.Screen());
+		TestGame.Run("send ClearPanel Rattling", "send AdBox OnFinishRattling");
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("RewardDescription/Text: \"Thanks for watching!\""), 5));
+		TestGame.Run("send RewardPopup OnOK");
+		Assert.True(TestGame.WaitFor(() => GameMgr.RewardMgr.IsRewardDone, 3));
+		Assert.NotEqual(saved, SavedJson());
 
 		// a slower clear after a retry: no reward, the best record stays
 		TestGame.Run("send RabbitScene Retry");

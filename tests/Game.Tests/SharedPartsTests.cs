@@ -20,14 +20,11 @@ public class SharedPartsTests
 	}
 
 	[Fact]
-	public void PrefsReadDefaultWhenMissingOrTamperedAndDeleteAllClearsOneEnum()
+	public void PrefsReadDefaultWhenMissingOrTampered()
 	{
 		BootToTitle();
 		PlayerPrefsMgr.SetInt("Shadow", 2);
-		PlayerPrefsMgr.SetString("Language", "KR");
-		PlayerPrefsMgr.SetInt("AdLastVideoCount", 3);
 		Assert.Equal(2, PlayerPrefsMgr.GetInt("Shadow", 1));
-		Assert.Equal("KR", PlayerPrefsMgr.GetString("Language"));
 		Assert.Equal(7, PlayerPrefsMgr.GetInt("NoSuchKey", 7));
 		Assert.Null(PlayerPrefsMgr.GetString("NoSuchKey"));
 		Assert.True(PlayerPrefsMgr.GetBool("NoSuchKey", true));
@@ -38,9 +35,29 @@ public class SharedPartsTests
 		stored[0] ^= 1;
 		PlayerPrefs.SetString(hashedKey, Convert.ToBase64String(stored));
 		Assert.Equal(1, PlayerPrefsMgr.GetInt("Shadow", 1));
+	}
+
+	[Fact]
+	public void OptionsPersistAcrossInitAndDeleteAllResetsOnlyThem()
+	{
+		BootToTitle();
+		PlayerPrefsMgr.SetInt("AdLastVideoCount", 3);
+		OptionMgr.ToggleBgm();
+		OptionMgr.ToggleShadow();
+		OptionMgr.ToggleActionPad();
+		OptionMgr.SetCountryCode("KR");
+		var changed = (OptionMgr.IsBgmPlaying, OptionMgr.ShadowFlag, OptionMgr.ActionPadFlag);
+		Assert.Equal((false, 0, (int)OptionMgr.PadType.PlusPad), changed);
+
+		// Init is what the next start runs.
+		OptionMgr.Init();
+		Assert.Equal(changed, (OptionMgr.IsBgmPlaying, OptionMgr.ShadowFlag, OptionMgr.ActionPadFlag));
+		Assert.Equal("KR", OptionMgr.CountryCode);
 
 		PlayerPrefsMgr.DeleteAll<OptionMgr.OptionType>();
-		Assert.False(PlayerPrefsMgr.HasKey("Language"));
+		OptionMgr.Init();
+		Assert.Equal((true, 2, (int)OptionMgr.PadType.XPad), (OptionMgr.IsBgmPlaying, OptionMgr.ShadowFlag, OptionMgr.ActionPadFlag));
+		Assert.Equal(Persistent.CommonConfigData.DefaultCountryCode.ToString(), OptionMgr.CountryCode);
 		Assert.Equal(3, PlayerPrefsMgr.GetInt("AdLastVideoCount"));
 	}
 

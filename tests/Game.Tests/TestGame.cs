@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Net.Sockets;
+using System.Net.Http;
 using System.Reflection;
 using System.Threading;
 using UnityEngine.Headless;
@@ -78,14 +78,16 @@ static class TestGame
 			Thread.Sleep(50);
 	}
 
+	// An HTTP request rather than a bare connection: the listener does not like connections closed unanswered.
 	static bool PortOpen(int port)
 	{
 		try
 		{
-			using var client = new TcpClient("127.0.0.1", port);
+			using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(2) };
+			client.GetAsync($"http://127.0.0.1:{port}/").GetAwaiter().GetResult();
 			return true;
 		}
-		catch (SocketException)
+		catch (Exception)
 		{
 			return false;
 		}

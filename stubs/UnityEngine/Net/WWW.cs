@@ -53,8 +53,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Asset bundles are not built for this stand-in
-		public AssetBundle assetBundle => null;
+		// The bundle the bytes hold (see AssetBundle.cs for the format), null when they hold none
+		public AssetBundle assetBundle => AssetBundle.FromBytes(bytes);
 
 		public void Dispose() { }
 

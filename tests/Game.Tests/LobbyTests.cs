@@ -1,0 +1,133 @@
+using Common;
+using RB;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Issue 13: lobby menus, notice, map list, map details, ranks and unlocking.
+public class LobbyTests
+{
+	const string Popup = "SimpleMapDetailPopup(Clone)";
+
+	// Boots and goes into the lobby, through terms and nickname on a fresh install.
+	static LobbyScene EnterLobby(string data = null, bool fresh = true)
+	{
+		TestGame.Boot(data);
+		if (fresh)
+		{
+			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("TermsPopup(Clone)/AgreeButton")));
+			TestGame.Run("send TermsPopup(Clone) OnAgree");
+			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("input  Persistent/GeneralPopup/InputField")));
+			TestGame.Run("type InputField Bunny", "send GeneralPopup OnOk");
+		}
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("button TitleScene/NextSceneButton\n")));
+		TestGame.Run("send TitleScene NextScene");
+		return WaitForLobby();
+	}
+
+	// Until the lobby's UI is built (its last step wires the top dock) and the last menu is back.
+	static LobbyScene WaitForLobby()
+	{
+		Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<LobbyScene>()?.TopDock.OnClick != null));
+		TestGame.Run("wait 0.5");
+		return Object.FindObjectOfType<LobbyScene>();
+	}
+
+	static bool Shows(string text) => TestGame.Screen().Contains(text);
+
+	static GameObject Root(LobbyScene lobby, LobbyScene.MainMenu menu) => lobby.MainMenuComponents.Roots[(int)menu];
+
+	[Fact]
+	public void LobbyShowsNoticeMenusMapsDetailsRanksAndPlaysAMap()
+	{
+		var lobby = EnterLobby();
+		Assert.Contains("GeneralPopup/Content: \"Welcome! New levels every month.\"", TestGame.Screen());
+		TestGame.Run("send GeneralPopup OnOk");
+
+		// The shop slides in from the right while the play menu is away; only one menu stays.
+		TestGame.Run("send LobbyScene OnClickShop", "wait 0.1");
+		Assert.True(Root(lobby, LobbyScene.MainMenu.Shop).GetComponent<RectTransform>().anchoredPosition.x > 0f);
+		TestGame.Run("wait 1", "send LobbyScene OnClickPlay", "wait 1");
+		Assert.Equal(0f, Root(lobby, LobbyScene.MainMenu.Play).GetComponent<RectTransform>().anchoredPosition.x);
+		Assert.False(Root(lobby, LobbyScene.MainMenu.Shop).activeSelf);
+
+		// Visible maps in ShowOrder; locked ones show their cost instead of their name.
+		string screen = TestGame.Screen();
+		int first = screen.IndexOf("MapName: \"First Steps\""), second = screen.IndexOf("MapName: \"Push and Press\"");
+		Assert.True(first >= 0 && first < second && second < screen.IndexOf("UnlockGoldPanel/Text: \"100\""));
+		Assert.Contains("LevelButton(Clone) (not interactable)", screen);
+
+		TestGame.Run("click LevelButton(Clone)#1", "wait 1", "click RankButton");
+		Assert.True(TestGame.WaitFor(() => Shows("RankLabel(Clone)/Nickname: \"Clover (1005)\"")));
+		Assert.Contains("MyRankLabel/Nickname: \"Bunny (-1)\"", TestGame.Screen());
+		TestGame.Run("click RankButton");
+		Assert.Contains("MapDetailPage/BestRecord: \"--:--.--\"", TestGame.Screen());
+		Assert.Contains("MapDetailPage/RewardName: \"Gold x10\"", TestGame.Screen());
+
+		TestGame.Run($"send {Popup} OnPlay");
+		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "RabbitScene"));
+		Assert.Equal(101, GameMgr.AccountMgr.GetCurrentMapId());
+
+		// Back in the lobby the same day: the play menu and the map come back, the notice does not.
+		TestGame.Run("wait 2", "send RabbitScene PrevScene");
+		WaitForLobby();
+		Assert.Contains($"{Popup}/MapName: \"First Steps\"", TestGame.Screen());
+		Assert.DoesNotContain("Welcome!", TestGame.Screen());
+	}
+
+	[Fact]
+	public void UnlockTakesTheCostOnlyWhenGoldCoversItAndIsSaved()
+	{
+		string data = TestGame.NewDataDir();
+		EnterLobby(data);
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickPlay", "wait 1");
+		GameMgr.AccountMgr.AddGold(99);
+
+		// Map 103 costs 100: 99 is not enough.
+		TestGame.Run("click LevelButton(Clone)#3", "wait 1", "send GeneralPopup OnOk", "wait 0.5");
+		Assert.Contains("ToastText: \"Not enough gold.\"", TestGame.Screen());
+		Assert.True(GameMgr.AccountMgr.IsLocked(103));
+		Assert.Equal(99, GameMgr.AccountMgr.GetGold());
+
+		GameMgr.AccountMgr.AddGold(1);
+		TestGame.Run("wait 2", "click LevelButton(Clone)#3", "wait 1", "send GeneralPopup OnOk", "wait 1");
+		Assert.False(GameMgr.AccountMgr.IsLocked(103));
+		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
+		Assert.Contains("MapName: \"Doors and Bombs\"", TestGame.Screen());
+
+		TestGame.Run("quit");
+		EnterLobby(data, false);
+		Assert.False(GameMgr.AccountMgr.IsLocked(103));
+		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
+	}
+
+	[Fact]
+	public void ClearedMapShowsBestRecordAndRankPagesStopAtTheEnds()
+	{
+		var popup = EnterLobby().MapDetailPopup;
+		GameMgr.AccountMgr.UpdateMapData(new DataClass.UserMapData { MapId = 101, BestRecordMs = 15500, IsMissionClear = true });
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickPlay", "wait 1", "click LevelButton(Clone)#1", "wait 1");
+		Assert.Contains("MapDetailPage/BestRecord: \"00:15.50\"", TestGame.Screen());
+		TestGame.Run("click RankButton");
+		Assert.True(TestGame.WaitFor(() => Shows("Nickname: \"Juniper (1012)\"")));
+		Assert.False(popup.IsMaxPage);
+
+		// 12 records: the second page holds the last three and is the last one.
+		TestGame.Run($"send {Popup} OnNextPage");
+		Assert.True(TestGame.WaitFor(() => Shows("Rank: \"12\"")));
+		Assert.True(popup.IsMaxPage);
+		TestGame.Run($"send {Popup} OnNextPage", "wait 1");
+		Assert.Equal(1, popup.RankPage);
+
+		TestGame.Run($"send {Popup} OnPrevPage");
+		Assert.True(TestGame.WaitFor(() => Shows("Rank: \"1\"")));
+		TestGame.Run($"send {Popup} OnPrevPage", "wait 1");
+		Assert.Equal(0, popup.RankPage);
+
+		// With the server out of reach the page stays usable and a toast tells of the error.
+		Persistent.ConnectionMgr.WebHost = "http://localhost:1";
+		TestGame.Run($"send {Popup} OnNextPage");
+		Assert.True(TestGame.WaitFor(() => Shows("ToastText: \"An unknown error occurred.\"")));
+		Assert.True(popup.NextPageButton.interactable);
+	}
+}
