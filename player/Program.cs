@@ -27,6 +27,7 @@ public static class Program
 		Directory.SetCurrentDirectory(PlayerHost.ProjectDir);
 		Plugins.Billing.Install();
 
+		Console.ScreenSections.Add(DescribeMap);
 		if (scene != null)
 			SceneManager.LoadScene(scene);
 		else
@@ -58,6 +59,18 @@ public static class Program
 		gameMgrObject.AddComponent<RBPaymentMgr>();
 
 		PlayerHost.OpenFirstScene(persistentObject, gameMgrObject);
+	}
+
+	// What a player sees of the map: every live map object but the tiles, with its tile index.
+	static string DescribeMap()
+	{
+		var text = new System.Text.StringBuilder();
+		foreach (RabbitObject obj in RabbitObjectMgr.MapObjects.Values)
+		{
+			if (obj != null && obj.gameObject.activeInHierarchy && obj.GetObjectType() != RabbitObjectType.Tile)
+				text.AppendLine($"object {obj.name.Replace("(Clone)", "")} ({obj.GetObjectType()}) at tile {obj.CurrentIndex}");
+		}
+		return text.ToString();
 	}
 
 	static GameObject Child(GameObject parent, string name)

@@ -193,14 +193,18 @@ namespace Common
         }
 
         /// <summary>
-        /// Builds one part per entry of data.Components through ComponentFactory; a null array adds
-        /// nothing.
+        /// Builds one part per entry of data.Components through ComponentFactory, keyed by that
+        /// name; a null array adds nothing.
         /// </summary>
         public void AddComponents(ObjectData data)
         {
             if (data.Components != null)
                 for (int i = 0; i < data.Components.Length; ++i)
-                    AddComponent(ComponentFactory.Create(data.Components[i]));
+                {
+                    var component = ComponentFactory.Create(data.Components[i]);
+                    component.SetKey(data.Components[i]);
+                    AddComponent(component);
+                }
         }
 
         /// <summary>

@@ -11,6 +11,9 @@ namespace UnityEngine.Headless
 	{
 		const string Help = "commands: wait <seconds> | screen | click <button>[#n] | type <input> <text> | key <KeyCode> | tap <x> <y> | send <object>[#n] <Method> [arg] | quit";
 
+		// What `screen` adds after the UI: the host registers what a player sees of the game world (lines ending in newlines).
+		public static readonly System.Collections.Generic.List<Func<string>> ScreenSections = new System.Collections.Generic.List<Func<string>>();
+
 		// Runs commands one a line until quit (by command or by the game) or the end of input.
 		public static void Run(TextReader input)
 		{
@@ -49,6 +52,8 @@ namespace UnityEngine.Headless
 						break;
 					case "screen":
 						System.Console.WriteLine(UiConsole.Describe());
+						foreach (Func<string> section in ScreenSections)
+							System.Console.Write(section());
 						break;
 					case "click":
 						if (!UiConsole.Click(line.Trim().Substring(words[0].Length).Trim()))
