@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Common;
 using RB;
 using UnityEngine;
@@ -29,7 +30,11 @@ public static class Program
 
 		Console.ScreenSections.Add(DescribeMap);
 		if (scene != null)
+		{
+			// The scene class is looked up by name among loaded assemblies: the game's is loaded first
+			RuntimeHelpers.RunClassConstructor(typeof(GameMgr).TypeHandle);
 			SceneManager.LoadScene(scene);
+		}
 		else
 			BuildFirstScene();
 

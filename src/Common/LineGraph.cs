@@ -122,12 +122,11 @@ namespace Common
             Canvas.ForceUpdateCanvases();
 
             //Property data
-            Root.sizeDelta -= Property.Margin;
             GridLayer.anchoredPosition = Property.Margin / 2;
             DataLayer.anchoredPosition = Property.Margin / 2;
             AxisLayer.anchoredPosition = Property.Margin / 2;
-            Property.MaxSize.x = (Root.sizeDelta.x) / 10 * 10;
-            Property.MaxSize.y = (Root.sizeDelta.y) / 10 * 10;
+            Property.MaxSize.x = (Root.sizeDelta.x - Property.Margin.x) / 10 * 10;
+            Property.MaxSize.y = (Root.sizeDelta.y - Property.Margin.y) / 10 * 10;
             // Measure is the value step between grid rows: a tenth of MaxValue, rounded by its
             // digit count. MaxValue 420 gives 42, which has two digits, so v = 10 and 4.2 rounds
             // to 4, giving 40. MaxValue 2600 gives 260, which has three digits, so v = 20 and 13

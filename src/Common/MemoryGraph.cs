@@ -440,10 +440,10 @@ namespace Common
         public void AutoSnap(string key, int pivotIndex, bool exportToBinary, bool takeScreenShot)
         {
             var node = Snap(key, pivotIndex, exportToBinary);
-            StartCoroutine(SnapProcess(node, key));
+            StartCoroutine(SnapProcess(node, key, takeScreenShot));
         }
 
-        private IEnumerator SnapProcess(MemoryDataNode node, string key)
+        private IEnumerator SnapProcess(MemoryDataNode node, string key, bool takeScreenShot)
         {
             bool currentState = Root.activeSelf;
             Show(true);
@@ -454,7 +454,8 @@ namespace Common
             DrawGraph(key);
 
             yield return new WaitForEndOfFrame();
-            TakeScreenShot();
+            if (takeScreenShot)
+                TakeScreenShot();
 
             yield return new WaitForEndOfFrame();
             Show(currentState);

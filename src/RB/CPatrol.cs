@@ -86,7 +86,8 @@ namespace RB
 
         public override bool Fire(RabbitObject obj)
         {
-            if (MoveComponent.Pathfinder.PathfindingState == CPathfinder.AStarState.Failed)
+            // A search in progress is not interrupted.
+            if (MoveComponent.Pathfinder.PathfindingState == CPathfinder.AStarState.Finding)
             {
                 return false;
             }

@@ -52,8 +52,9 @@ namespace RB
 			{
 				case "IndexChanged":
 					GameWorld.DispatchMessage("IndexChanged", obj);
-					// Each tile change of the player counts as one step.
-					Mediator.AddStepsCount();
+					// Each tile change of the player counts as one step (a world change has no sender).
+					if (obj != null)
+						Mediator.AddStepsCount();
 
 					// 암시장애 표시
 					bool applied = TileMgr.BlindTest(Owner);

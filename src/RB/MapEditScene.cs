@@ -126,9 +126,9 @@ namespace RB {
         /// </summary>
         DataClass.ObjectData GetObjectData(string resourceName) {
             resourceName = resourceName.Replace("(Clone)", string.Empty);
-            // No matching entry yields a default pair whose Value is null, and that null is passed
-            // to Decode.
-            DataClass.ObjectData pair = GameMgr.DataMgr.ObjectDataMgr.GetWholeDatas().FirstOrDefault( x => x.Value.ResourceName == resourceName ).Value;
+            // The stored rows are encoded, so each name is decoded before comparing. No matching
+            // entry yields a default row.
+            DataClass.ObjectData pair = GameMgr.DataMgr.ObjectDataMgr.GetWholeDatas().FirstOrDefault( x => CryptMgr.Decode(x.Value.ResourceName) == resourceName ).Value;
             return ClassSerializer.Decode<DataClass.ObjectData>(pair);
         }
 
@@ -296,6 +296,8 @@ namespace RB {
 
         public void GenerateDefaultMap() {
             ClearMap();
+            // The stacking check while placing reads the map property of the current size.
+            InitMap();
 
             if(CurrentObject == null) {
                 return;
@@ -316,6 +318,8 @@ namespace RB {
 
         public void ClearMap() {
             GlobalSequenceId = 0;
+            // Ids freed in the cleared map must not be handed to objects of the next one.
+            RemovedIndeies.Clear();
             foreach(KeyValuePair<int, RabbitObject> mapObj in RabbitObjectMgr.MapObjects) {
                 GameObject gameObject = mapObj.Value.GameObject;
                 if(gameObject) {

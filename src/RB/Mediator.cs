@@ -71,10 +71,10 @@ namespace RB
 
         public static void WorldIndexChanged()
         {
-            // Does nothing when no player is set.
+            // Does nothing when no player is set. No sender: the world changed, the player took no step.
             if (Player)
             {
-                Player.PlayerObject.DispatchMessage("IndexChanged", Player.PlayerObject);
+                Player.PlayerObject.DispatchMessage("IndexChanged");
             }
         }
 

@@ -483,6 +483,10 @@ namespace RB
                     dynamicObject.SetLastTargetTile(tile);
                 }
             }
+
+            // Spawned after Mediator.Play, so the object gets its own GameReady and GameStart.
+            rabbitObject.DispatchMessage("GameReady");
+            rabbitObject.DispatchMessage("GameStart");
         }
 
         public static void RandomSpawn(MapObjectData mapObjectData)

@@ -42,6 +42,8 @@ namespace RB
 
                 // A clone is used so changing Id does not alter this spawn point's own map data.
                 var objData = MapObjectData.Clone();
+                // The spawn point's own options (its prefab name) are not the spawned object's.
+                objData.Options = null;
 
                 if (IsRandom)
                 {

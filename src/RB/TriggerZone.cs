@@ -194,7 +194,7 @@ namespace RB
             // None means any object type passes this check.
             if (Options.TargetObjectType != RabbitObjectType.None)
             {
-                if (Options.TargetObjectType == obj.GetObjectType())
+                if (Options.TargetObjectType != obj.GetObjectType())
                 {
                     return;
                 }

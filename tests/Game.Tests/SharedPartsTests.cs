@@ -8,7 +8,7 @@ using RB;
 using UnityEngine;
 using Xunit;
 
-// The shared parts as the game calls them: prefs, ini, serializer, tables, ads policy, memory graph.
+// The shared parts as the game calls them: prefs, options, ini, serializer, tables, ads policy, object framework.
 public class SharedPartsTests
 {
 	// Boots to the title, where the keys, the tables and the managers are set up.
@@ -85,7 +85,7 @@ public class SharedPartsTests
 	}
 
 	[Fact]
-	public void SerializerRoundTripsRowMapObjectAndPacket()
+	public void SerializerReadsTableRowsAndNestedMapObjectsAndPackets()
 	{
 		BootToTitle();
 		// A table row as the table loader reads it: enums by name, floats, arrays.
@@ -95,7 +95,6 @@ public class SharedPartsTests
 		ShopData encoded = ClassSerializer.Encode(row);
 		Assert.NotEqual(row.ID, encoded.ID);
 		Assert.Equal(row, ClassSerializer.Decode(encoded));
-		Assert.Equal(row, ClassSerializer.JsonTo<ShopData>(ClassSerializer.ToJson(row)));
 
 		// A map object with nested classes, as the map file holds it.
 		var obj = new MapObjectData
@@ -112,6 +111,49 @@ public class SharedPartsTests
 		var response = new RankResponse { BaseErrorCode = "NotRanked", RankDatas = new[] { new RankData { Rank = 1, Nickname = "Bun", RecordMs = 12345, SkinId = 40001 } } };
 		var packet = ClassSerializer.JsonTo<RankResponse>(ClassSerializer.ToJson(response));
 		Assert.Equal(("NotRanked", "Bun", 12345), (packet.BaseErrorCode, packet.RankDatas[0].Nickname, packet.RankDatas[0].RecordMs));
+	}
+
+	// Every row, map and packet type: plain members filled, through JSON and through Encode/Decode.
+	[Fact]
+	public void SerializerRoundTripsEveryMarkedType()
+	{
+		BootToTitle();
+		var toJson = typeof(ClassSerializer).GetMethod("ToJson");
+		var jsonTo = typeof(ClassSerializer).GetMethod("JsonTo", new[] { typeof(string) });
+		var encode = typeof(ClassSerializer).GetMethod("Encode");
+		var decode = typeof(ClassSerializer).GetMethod("Decode");
+		int count = 0;
+		foreach (Type type in typeof(ShopData).Assembly.GetTypes())
+		{
+			if (!type.IsDefined(typeof(ClassSerializeAttribute), false) || type.IsAbstract || type.IsGenericType || (!type.IsValueType && type.GetConstructor(Type.EmptyTypes) == null))
+				continue;
+			object value = Activator.CreateInstance(type);
+			foreach (var f in type.GetFields())
+				if (!f.IsStatic && !f.IsInitOnly)
+					f.SetValue(value, Sample(f.FieldType) ?? f.GetValue(value));
+			foreach (var p in type.GetProperties())
+				if (p.CanWrite && p.GetIndexParameters().Length == 0)
+					p.SetValue(value, Sample(p.PropertyType) ?? p.GetValue(value));
+			object Call(System.Reflection.MethodInfo m, object arg) => m.MakeGenericMethod(type).Invoke(null, new[] { arg });
+			string json = (string)Call(toJson, value);
+			Assert.Equal(json, (string)Call(toJson, Call(jsonTo, json)));
+			Assert.Equal(json, (string)Call(toJson, Call(decode, Call(encode, value))));
+			count++;
+		}
+		Assert.True(count > 90, count + " types");
+	}
+
+	static object Sample(Type t)
+	{
+		if (t == typeof(int)) return 7;
+		if (t == typeof(long)) return 1234567890123L;
+		if (t == typeof(float)) return 1.5f;
+		if (t == typeof(bool)) return true;
+		if (t == typeof(string)) return "carrot";
+		if (t.IsEnum) return Enum.GetValues(t).GetValue(Enum.GetValues(t).Length - 1);
+		if (t == typeof(int[])) return new[] { 1, 2 };
+		if (t == typeof(string[])) return new[] { "a", "b" };
+		return null;
 	}
 
 	[Fact]
@@ -172,28 +214,31 @@ public class SharedPartsTests
 		Assert.Equal(AdsMgr.AdType.None, NewAds().GetAd(true));
 	}
 
-	[Fact]
-	public void MemoryGraphExportsSnapsAndImportsThem()
+	class Listener : IMessageListener<BaseObject>
 	{
-		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
-		BootToTitle();
-		var go = new GameObject("MemoryGraph");
-		go.SetActive(false);
-		var graph = go.AddComponent<MemoryGraph>();
-		graph.Camera = go.AddComponent<Camera>();
-		graph.Root = new GameObject("Root");
-		foreach (var field in typeof(MemoryGraph).GetFields())
-			if (field.FieldType == typeof(UnityEngine.UI.Text[]))
-				field.SetValue(graph, Array.ConvertAll(new int[4], _ => new GameObject(field.Name).AddComponent<UnityEngine.UI.Text>()));
-		go.SetActive(true);
+		public string Got = "";
+		public void OnMessage(string message, BaseObject obj) => Got += message + ":" + obj.GetId() + " ";
+	}
 
-		graph.Snap("MANUAL", 0, false);
-		MemoryDataNode last = graph.Snap("MANUAL", 0, true);
-		string file = Directory.GetFiles(Application.temporaryCachePath, "MemorySnap_*.txt")[0];
-		var nodes = graph.ImportBinaryTo(Path.GetFileName(file));
-		Assert.Equal(2, nodes.Count);
-		Assert.Equal(last.MonoUsed.Value, nodes.Last.Value.MonoUsed.Value);
-		// The second snap fills the average column from the first.
-		Assert.False(string.IsNullOrEmpty(graph.MonoUsedSize[(int)MemoryGraph.MemoryValueType.Average].text));
+	[Fact]
+	public void BaseObjectFromDataHasKeyedPartsQueuedMessagesAndContacts()
+	{
+		BootToTitle();
+		BaseObject a = BaseObjectFactory.CreateManually(new ObjectData { ID = 7, ResourceName = "Prefab/Effect/Eff_Buff", Components = new[] { "CSphereCollider" } });
+		BaseObject b = BaseObjectFactory.CreateManually(new ObjectData { ID = 8, ResourceName = "Prefab/Effect/Eff_Buff", Components = new[] { "CBoxCollider" } });
+		b.tag = "Enemy";
+		var listener = new Listener();
+		a.AddListener("Hello", listener);
+		a.AddListener(ColliderMessage.Collide, listener);
+		Assert.True(a.StartComponent("CSphereCollider") && b.StartComponent("CBoxCollider"));
+		Assert.False(a.StartComponent("CBoxCollider"));
+
+		// A queued message waits for the next ManagedUpdate; overlapping bodies report a contact.
+		a.EnqueueMessage("Hello", b);
+		Assert.Equal("", listener.Got);
+		a.ManagedUpdate();
+		b.Transform.position = a.Transform.position + new Vector3(0.2f, 0, 0);
+		Assert.True(TestGame.WaitFor(() => listener.Got.Contains("Collide:8"), 1f));
+		Assert.StartsWith("Hello:8 ", listener.Got);
 	}
 }

@@ -24,6 +24,9 @@ static class TestGame
 	{
 		StartServer();
 		PlayerLoop.Reset();
+		// A new process starts with the lobby's remembered menu and map cleared.
+		RB.Mediator.LastMenu = default;
+		RB.Mediator.LastMapData = default;
 		PlayerHost.DataPath = dataDir ?? NewDataDir();
 		Directory.SetCurrentDirectory(PlayerHost.ProjectDir);
 		Plugins.Billing.Install();

@@ -9,7 +9,7 @@ namespace UnityEngine.Headless
 {
 	public static class Console
 	{
-		const string Help = "commands: wait <seconds> | screen | click <button>[#n] | type <input> <text> | key <KeyCode> | tap <x> <y> | send <object>[#n] <Method> [arg] | quit";
+		const string Help = "commands: wait <seconds> | screen | click <button>[#n] | type <input> <text> | key <KeyCode> | tap <x> <y> | send <object>[#n] <Method> [arg] | set <object> <field> <value> | quit";
 
 		// What `screen` adds after the UI: the host registers what a player sees of the game world (lines ending in newlines).
 		public static readonly System.Collections.Generic.List<Func<string>> ScreenSections = new System.Collections.Generic.List<Func<string>>();
@@ -76,6 +76,9 @@ namespace UnityEngine.Headless
 					case "send":
 						Send(arg1, rest);
 						break;
+					case "set":
+						Set(arg1, rest);
+						break;
 					case "quit":
 						Application.Quit();
 						PlayerLoop.Shutdown();
@@ -116,7 +119,33 @@ namespace UnityEngine.Headless
 				return;
 			}
 			Type param = ParameterType(go, method);
+			if (param == null && InvokeMany(go, method, parts[1]))
+				return;
 			go.SendMessage(method, param == null ? parts[1] : Prefab.Convert(parts[1].Trim(), param), SendMessageOptions.RequireReceiver);
+		}
+
+		// An editor button whose method takes several arguments (one word each), called as the editor calls it.
+		static bool InvokeMany(GameObject go, string method, string args)
+		{
+			string[] words = args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+				foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+					if (m.Name == method && m.GetParameters().Length == words.Length)
+					{
+						try { m.Invoke(mb, m.GetParameters().Select((p, i) => Prefab.Convert(words[i], p.ParameterType)).ToArray()); }
+						catch (TargetInvocationException e) { System.Console.WriteLine("Exception: " + e.InnerException); }
+						return true;
+					}
+			return false;
+		}
+
+		// "set <object> <field> <value>": an inspector field of one of the object's behaviours, in a descriptor line's form.
+		static void Set(string objectName, string rest)
+		{
+			string[] parts = (rest ?? "").Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+			GameObject go = objectName == null || parts.Length < 2 ? throw new FormatException() : GameObject.Find(objectName);
+			if (go == null || !go.GetComponents<MonoBehaviour>().Any(mb => Prefab.SetMember(mb, parts[0], parts[1].Trim(), go)))
+				System.Console.WriteLine("no field: " + objectName + " " + parts[0]);
 		}
 
 		// The parameter type of a one-argument method of that name on the object's behaviours (any access level).

@@ -86,7 +86,7 @@ namespace UnityEngine.Headless
 
 		// Sets a field or property (any access level) from its text form. "A.B" sets B of the object in A
 		// (a blank placeholder is made for an unset component; a struct is written back).
-		static bool SetMember(object target, string name, string value, GameObject owner)
+		internal static bool SetMember(object target, string name, string value, GameObject owner)
 		{
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			int dot = name.IndexOf('.');
@@ -142,6 +142,12 @@ namespace UnityEngine.Headless
 			}
 			if (path == "null")
 				return null;
+			// "<path>.prefab": the prefab asset itself, as a field holding a prefab (not an instance in the scene)
+			if (path.EndsWith(".prefab"))
+			{
+				var asset = (GameObject)Resources.Load(path.Substring(0, path.Length - 7), typeof(GameObject));
+				return type == typeof(GameObject) || asset == null ? asset : asset.GetComponent(type);
+			}
 			if (path == "self")
 				go = owner;
 			else if (Resources.Load(path, typeof(GameObject)) is GameObject prefab)
@@ -177,6 +183,13 @@ namespace UnityEngine.Headless
 			}
 			if (type.IsEnum)
 				return Enum.Parse(type, value, true);
+			if (type == typeof(RaycastHit))
+			{
+				// A click in the editor's scene view at a world point "x, y, z": the first face on the way from the view
+				Vector3 at = (Vector3)Convert(value, typeof(Vector3));
+				Physics.Raycast(new Ray(at + new Vector3(-5f, 10f, -10f), new Vector3(5f, -10f, 10f)), out RaycastHit hit, float.PositiveInfinity);
+				return hit;
+			}
 			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
 			{
 				float[] v = Array.ConvertAll(value.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));

@@ -125,7 +125,7 @@ namespace UnityEngine
 			deg %= 360f;
 			if (deg < 0f)
 				deg += 360f;
-			return deg >= 360f ? 0f : deg;
+			return deg >= 360f ? 0f : deg + 0f;	// + 0 makes -0 a plain 0, as Unity gives
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -28,6 +28,17 @@ namespace UnityEngine.Headless
 				sb.AppendLine("input  " + PathOf(f.gameObject) + ": \"" + f.text + "\"");
 			foreach (var g in Visible<Graphic>().Where(g => g is Image || g is RawImage))
 				sb.AppendLine("image  " + PathOf(g.gameObject) + ": " + Hex(g.color) + (g is RawImage r && r.texture != null ? " " + r.texture.name : ""));
+			// Solid objects of the 3D scene (with a collider): each with its world point and screen point (Camera.main), or a count when many share a name
+			foreach (var named in Object.FindAll(typeof(Collider), false).Cast<Collider>().Where(c => c.enabled).Select(c => c.gameObject).Distinct().GroupBy(go => go.name))
+			{
+				if (named.Count() > 10)
+					sb.AppendLine("solid  " + named.Key + " x" + named.Count() + (named.Count() > 64 ? "" : ": " + string.Join(" ", named.Select(go => go.transform.position)
+						.Select(p => $"{p.x:0.#},{p.y:0.#},{p.z:0.#}"))));
+				else
+					foreach (var go in named)
+						sb.AppendLine("solid  " + named.Key + " " + go.transform.position + (Camera.main is Camera cam && cam.WorldToScreenPoint(go.transform.position) is Vector3 s && s.z > 0
+							? " screen " + (int)System.Math.Round(s.x) + " " + (int)System.Math.Round(s.y) : ""));
+			}
 			return sb.ToString();
 		}
 
@@ -108,7 +119,7 @@ namespace UnityEngine.Headless
 					if (point.x >= corners[0].x && point.x <= corners[2].x && point.y >= corners[0].y && point.y <= corners[2].y)
 						hit = go;
 				}
-				if (go.GetComponent<Selectable>() == null)
+				if (Lifecycle.FindRaw(go, typeof(Selectable)) == null)
 					fallback = go;
 			}
 			return hit ?? fallback;

@@ -1,0 +1,78 @@
+using System.Linq;
+using Common;
+using RB;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class GachaTests
+{
+	// Through the title (terms, nickname) until the account is logged in, as a new player.
+	internal static void LogIn()
+	{
+		TestGame.Boot();
+		Assert.True(TestGame.WaitFor(() => GameObject.Find("TermsPopup(Clone)") != null));
+		TestGame.Run("send TermsPopup(Clone) OnAgree");
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("input  Persistent/GeneralPopup/InputField")));
+		TestGame.Run("type InputField Bunny", "send GeneralPopup OnOk");
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("button TitleScene/NextSceneButton\n")));
+	}
+
+	// The lobby's own call to open a scene
+	internal static void MoveTo(string scene)
+	{
+		Persistent.SceneMgr.MoveScene(scene, SceneChangeType.Normal);
+		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == scene));
+	}
+
+	[Fact]
+	public void TappingABoxDrawsASkinOrGoldSavesAndRetryClears()
+	{
+		LogIn();
+		GameMgr.AccountMgr.AddGachaData(50001, 4);
+		Random.InitState(1);
+		MoveTo("GachaScene");
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"4\""), 5f));
+		Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<GachaBox>().Length == 4, 3f));
+		TestGame.Run("wait 2");
+
+		// A tap at a box in view, through the scene's camera and Raycaster
+		Camera camera = Object.FindObjectOfType<GachaScene>().Raycaster.Camera;
+		Vector3 point = Object.FindObjectsOfType<GachaBox>().Select(b => camera.WorldToScreenPoint(b.transform.position))
+			.First(p => p.z > 0 && p.x > 0 && p.x < UnityEngine.Screen.width && p.y > 0 && p.y < UnityEngine.Screen.height);
+		int gold = GameMgr.AccountMgr.GetGold(), skins = SkinCount();
+		string tapOut = TestGame.Run(FormattableString($"tap {point.x} {point.y}"));
+		Assert.True(TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"3\""), tapOut);
+		// A new skin, or a duplicate turned into 10..29 gold; saved either way
+		bool newSkin = SkinCount() == skins + 1;
+		Assert.True(newSkin ? GameMgr.AccountMgr.GetGold() == gold : GameMgr.AccountMgr.GetGold() - gold is >= 10 and < 30);
+		LoginResponse saved = ClassSerializer.JsonTo<LoginResponse>(PlayerPrefsMgr.GetString("LocalData_" + GameMgr.AccountMgr.GetUuid(), null));
+		Assert.Equal(3, saved.UserGachaBoxDatas.Single().Amount);
+		Assert.Equal(SkinCount(), saved.UserSkinDatas.Length);
+		Assert.Equal(GameMgr.AccountMgr.GetGold(), saved.Gold);
+
+		// The animation's events finish the reveal; then a background tap clears the box
+		Assert.True(TestGame.WaitFor(() => !TestGame.Screen().Contains("RetryButton (not"), 5f));
+		TestGame.Run("click BackgroundButton", "wait 0.1");
+		Assert.Equal(3, Object.FindObjectsOfType<GachaBox>().Length);
+		Assert.Contains("RetryButton (not interactable)", TestGame.Screen());
+
+		TestGame.Run("send GachaScene PrevScene");
+		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
+	}
+
+	static int SkinCount() => GameMgr.AccountMgr.GetUserSkinDatas().Count;
+
+	static string FormattableString(System.FormattableString s) => System.FormattableString.Invariant(s);
+
+	[Fact]
+	public void LotterDrawsByWeightAndNeverAZeroWeight()
+	{
+		Random.InitState(7);
+		int[] datas = { 101, 3, 102, 0, 103, 7 };
+		var counts = Enumerable.Range(0, 2000).Select(_ => RewardMgr.Lotter(datas)).GroupBy(x => x).ToDictionary(g => g.Key, g => g.Count());
+		Assert.Equal(new[] { 101, 103 }, counts.Keys.OrderBy(k => k));
+		Assert.InRange(counts[101], 500, 700);
+		Assert.Equal(-1, RewardMgr.Lotter(new[] { 101, 0 }));
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using RB;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class MapEditorTests
+{
+	// The editor scene opened as the player's --scene does, with the current directory in a temp folder
+	// (the editor writes its raw copies to ../DataTable/RawMapData beside it)
+	static string OpenEditor()
+	{
+		string root = Path.Combine(Path.GetTempPath(), "rb-edit-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(root, "DataTable", "RawMapData"));
+		Directory.CreateDirectory(Path.Combine(root, "proj"));
+		TestGame.Boot();
+		PlayerLoop.Reset();
+		Directory.SetCurrentDirectory(Path.Combine(root, "proj"));
+		SceneManager.LoadScene("MapEditScene");
+		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "MapEditScene", 1f));
+		return root;
+	}
+
+	static string Objects() => string.Join("\n", TestGame.Screen().Split('\n').Where(l => l.StartsWith("solid  ")));
+
+	[Fact]
+	public void GenerateAddSaveClearLoadGivesTheSameMap()
+	{
+		string root = OpenEditor();
+		try
+		{
+			TestGame.Run("set MapEditScene Width 5", "set MapEditScene Height 4", "send MapEditScene GenerateDefaultMap",
+				"send MapEditScene Add 2, 0.5, 1", "set MapEditScene CurrentObject Prefab/Static/Carrot.prefab", "send MapEditScene Add 1, 0.5, 2");
+			string made = Objects();
+			Assert.Contains("Tile_Grass(Clone) x21", made);
+			Assert.Contains(" 2,1,1", made);
+			Assert.Contains("solid  Carrot(Clone) (1.00, 1.00, 2.00)", made);
+
+			string file = Path.Combine(root, "MyMap.txt");
+			TestGame.Run("set MapEditScene MapName MyMap", $"send MapEditScene SaveMapFile {file} MyMap", "send MapEditScene ClearMap");
+			Assert.Equal("", Objects());
+			Assert.True(File.Exists(Path.Combine(root, "DataTable", "RawMapData", "MyMap.txt")));
+			TestGame.Run($"send MapEditScene LoadMapFile {file}");
+			Assert.Equal(made, Objects());
+
+			// The carrot's id, freed before a load, is not handed to a new object of the loaded map
+			TestGame.Run("send MapEditScene Remove 1, 1, 2", $"send MapEditScene LoadMapFile {file}");
+			Assert.DoesNotContain("Exception", TestGame.Run("send MapEditScene Add 4, 0.5, 3"));
+			Assert.Equal(new[] { 11, 19 }, RabbitObjectMgr.MapObjects.Values.Where(o => o.name.StartsWith("Carrot")).Select(o => o.GetIndex()).OrderBy(i => i));
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(PlayerHost.ProjectDir);
+			Directory.Delete(root, true);
+		}
+	}
+}
