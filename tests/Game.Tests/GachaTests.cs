@@ -29,11 +29,11 @@ public class GachaTests
 	public void TappingABoxDrawsASkinOrGoldSavesAndRetryClears()
 	{
 		LogIn();
-		GameMgr.AccountMgr.AddGachaData(50001, 4);
+		GameMgr.AccountMgr.AddGachaData(50001, 6);
 		Random.InitState(1);
 		MoveTo("GachaScene");
-		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"4\""), 5f));
-		Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<GachaBox>().Length == 4, 3f));
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"6\""), 5f));
+		Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<GachaBox>().Length == 6, 3f));
 		TestGame.Run("wait 2");
 
 		// A tap at a box in view, through the scene's camera and Raycaster
@@ -41,20 +41,20 @@ public class GachaTests
 		Vector3 point = Object.FindObjectsOfType<GachaBox>().Select(b => camera.WorldToScreenPoint(b.transform.position))
 			.First(p => p.z > 0 && p.x > 0 && p.x < UnityEngine.Screen.width && p.y > 0 && p.y < UnityEngine.Screen.height);
 		int gold = GameMgr.AccountMgr.GetGold(), skins = SkinCount();
-		string tapOut = TestGame.Run(FormattableString($"tap {point.x} {point.y}"));
-		Assert.True(TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"3\""), tapOut);
+		string tapOut = TestGame.Run(System.FormattableString.Invariant($"tap {point.x} {point.y}"));
+		Assert.True(TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"5\""), tapOut);
 		// A new skin, or a duplicate turned into 10..29 gold; saved either way
 		bool newSkin = SkinCount() == skins + 1;
 		Assert.True(newSkin ? GameMgr.AccountMgr.GetGold() == gold : GameMgr.AccountMgr.GetGold() - gold is >= 10 and < 30);
 		LoginResponse saved = ClassSerializer.JsonTo<LoginResponse>(PlayerPrefsMgr.GetString("LocalData_" + GameMgr.AccountMgr.GetUuid(), null));
-		Assert.Equal(3, saved.UserGachaBoxDatas.Single().Amount);
+		Assert.Equal(5, saved.UserGachaBoxDatas.Single().Amount);
 		Assert.Equal(SkinCount(), saved.UserSkinDatas.Length);
 		Assert.Equal(GameMgr.AccountMgr.GetGold(), saved.Gold);
 
 		// The animation's events finish the reveal; then a background tap clears the box
 		Assert.True(TestGame.WaitFor(() => !TestGame.Screen().Contains("RetryButton (not"), 5f));
 		TestGame.Run("click BackgroundButton", "wait 0.1");
-		Assert.Equal(3, Object.FindObjectsOfType<GachaBox>().Length);
+		Assert.Equal(5, Object.FindObjectsOfType<GachaBox>().Length);
 		Assert.Contains("RetryButton (not interactable)", TestGame.Screen());
 
 		TestGame.Run("send GachaScene PrevScene");
@@ -62,8 +62,6 @@ public class GachaTests
 	}
 
 	static int SkinCount() => GameMgr.AccountMgr.GetUserSkinDatas().Count;
-
-	static string FormattableString(System.FormattableString s) => System.FormattableString.Invariant(s);
 
 	[Fact]
 	public void LotterDrawsByWeightAndNeverAZeroWeight()

@@ -27,6 +27,29 @@ public class MapEditorTests
 	static string Objects() => string.Join("\n", TestGame.Screen().Split('\n').Where(l => l.StartsWith("solid  ")));
 
 	[Fact]
+	public void ResavingEveryShippedMapLeavesItUnchanged()
+	{
+		string root = OpenEditor();
+		try
+		{
+			// On a copy of the shipped maps, under the temp current directory
+			string shipped = Path.Combine(PlayerHost.ProjectDir, "Assets", "Resources", "DataTable", "MapData");
+			string copy = Path.Combine(root, "proj", "Assets", "Resources", "DataTable", "MapData");
+			Directory.CreateDirectory(copy);
+			foreach (string file in Directory.GetFiles(shipped, "*.txt"))
+				File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
+			TestGame.Run("send MapEditScene ResaveAllMapFiles");
+			foreach (string file in Directory.GetFiles(shipped, "*.txt"))
+				Assert.True(File.ReadAllText(file) == File.ReadAllText(Path.Combine(copy, Path.GetFileName(file))), Path.GetFileName(file));
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(PlayerHost.ProjectDir);
+			Directory.Delete(root, true);
+		}
+	}
+
+	[Fact]
 	public void GenerateAddSaveClearLoadGivesTheSameMap()
 	{
 		string root = OpenEditor();

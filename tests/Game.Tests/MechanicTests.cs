@@ -74,7 +74,7 @@ public class MechanicTests : IDisposable
 
 	// A* on Level_01: the way up the wall climbs the platform; the floor tile under the wall is out of reach.
 	[Fact]
-	public void PathfindingClimbsThePlatformAndFailsOnABuriedTile()
+	public void PathfindingClimbsThePlatformAndFailsUnderTheWall()
 	{
 		EnterLevel(101);
 		CPathfinder finder = Mediator.Player.PlayerObject.GetComponent<CMovement>("Move").Pathfinder;
@@ -122,9 +122,9 @@ public class MechanicTests : IDisposable
 		Assert.Equal(21 + 64, rabbit.CalcIndexToMove(DirectionType.Right));
 	}
 
-	// Level_03: the switch opens the timed door, which closes after the rabbit leaves; the other switch fires the
-	// remote bomb, which chains to its neighbour; a pushed time bomb counts down and blows up the tiles around it.
-	// None of it counts as the rabbit's steps.
+	// Level_03: the switch opens the timed door, which closes after the rabbit leaves (a toggle door instead turns
+	// at each visit); the other switch fires the remote bomb, which chains to its neighbour; a pushed time bomb
+	// counts down and blows up the tiles around it. None of it counts as the rabbit's steps.
 	[Fact]
 	public void SwitchesOpenDoorsAndFireBombsTimeBombsExplode()
 	{
@@ -136,13 +136,23 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => bomb1.HasFlag(StateFlag.Dead) && bomb2.HasFlag(StateFlag.Dead), 3));
 		Assert.Equal(-1, TileMgr.IsValidTile(40));
 		Assert.True(TestGame.WaitFor(() => !door.HasFlag(StateFlag.PassThrough), 3));	// 5 s after the rabbit left its switch
-		Move("LL");				// push the time bomb from (4,1) to (3,1)
-		Assert.True(TestGame.WaitFor(() => timeBomb.GetIndex() == 9, 2));
-		Move("RR");
+
+		((Door)door).IsToggle = true;	// as the map option "True" makes it
+		Move("BLLLLF");			// on the door's switch again
+		Assert.True(TestGame.WaitFor(() => door.HasFlag(StateFlag.PassThrough), 1));
+		Move("B");
+		TestGame.Run("wait 1");
+		Assert.True(door.HasFlag(StateFlag.PassThrough));
+		Move("F");
+		Assert.True(TestGame.WaitFor(() => !door.HasFlag(StateFlag.PassThrough), 1));
+
+		Move("RR");				// push the time bomb from (3,1) to (4,1)
+		Assert.True(TestGame.WaitFor(() => timeBomb.GetIndex() == 11, 2));
+		Move("LL");
 		string steps = scene.StepsCountText.text;
 		Assert.True(TestGame.WaitFor(() => timeBomb.HasFlag(StateFlag.Dead), 5));
-		Assert.Equal(-1, TileMgr.IsValidTile(9));
-		Assert.Equal(12, PlayerIndex());
+		Assert.Equal(-1, TileMgr.IsValidTile(11));
+		Assert.Equal(8, PlayerIndex());
 		Assert.Equal(steps, scene.StepsCountText.text);
 		Assert.Equal(GameMgr.GameState.Play, GameMgr.GetGameState());
 	}
@@ -190,17 +200,20 @@ public class MechanicTests : IDisposable
 		Assert.True(GameMgr.IsPlay());
 
 		// the collision rules, as DynamicObject.OnTriggerEnter hands them on
-		Assert.True(TestGame.WaitFor(() => !wolf.HasFlag(StateFlag.Pressed) && !pig.HasFlag(StateFlag.Pressed), 5));
+		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Giant), 5));
+		Assert.True(TestGame.WaitFor(() => !wolf.HasFlag(StateFlag.Pressed) && !pig.HasFlag(StateFlag.Pressed), 3));
+		wolf.AddComponent("RapidOnPig");
+		float speed = wolf.GetCurrentSpeed();
 		wolf.DispatchMessage("OnCollision", pig);
 		Assert.True(TestGame.WaitFor(() => pig.HasFlag(StateFlag.Dead), 2));
-		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Giant), 5));
+		Assert.Equal(speed * 1.5f, wolf.GetCurrentSpeed(), 3);			// the boost of eating a pig
 		ant.DispatchMessage("OnCollision", rabbit);
 		Assert.False(ant.HasFlag(StateFlag.Pressed));
 		rabbit.AddComponent("CanTrampleAnt");
 		ant.DispatchMessage("OnCollision", rabbit);
 		Assert.True(ant.HasFlag(StateFlag.Pressed));
 
-		// Level_04: the boar charges along row 1, pressing the ant and the rabbit on its way
+		// Level_04: the boar sees the rabbit in its row and charges; touched while rushing, it presses and kills
 		scene = EnterLevel(104);
 		rabbit = Mediator.Player.PlayerObject;
 		RabbitObject boar = Find("Boar", 7);
@@ -268,6 +281,49 @@ public class MechanicTests : IDisposable
 		Assert.NotEqual(34, rabbit.CalcIndexToMove(DirectionType.Forward));	// the fence
 	}
 
+	// Level_01 with trigger zones spawned the game's way: the one for dynamics runs its events on the rabbit
+	// (rotate, show name, change skin, random spawn, teleport); the one for statics ignores him; the last one
+	// makes him disappear.
+	[Fact]
+	public void TriggerZonesRunTheirEventsOnTheirTargetType()
+	{
+		EnterLevel(101);
+		RabbitObject rabbit = Mediator.Player.PlayerObject;
+		SpawnZone(1, RabbitObjectType.Dynamic,
+			(TriggerEvent.Rotate, new TriggerEventRotate { Data = { Direction = DirectionType.Back } }),
+			(TriggerEvent.ShowName, new TriggerEventShowName()),
+			(TriggerEvent.ChangeSkin, new TriggerEventChangeSkin { Data = { SkinId = 40002 } }),
+			(TriggerEvent.RandomSpawn, new TriggerEventRandomSpawn { Data = { Index = 44 } }),
+			(TriggerEvent.Teleport, new TriggerEventTeleport { Data = { Index = 3 } }));
+		SpawnZone(7, RabbitObjectType.Static, (TriggerEvent.Disappear, new TriggerEventDisappear()));
+		SpawnZone(14, RabbitObjectType.None, (TriggerEvent.Disappear, new TriggerEventDisappear()));
+
+		Move("R");
+		Assert.True(TestGame.WaitFor(() => rabbit.GetIndex() == 3, 1));
+		Assert.Equal(DirectionType.Back, rabbit.GetLastDirection());
+		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"Rabbit\"", TestGame.Screen());
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<DynamicObject>(), o => o != rabbit && o.GetIndex() == 44);
+		Move("R");
+		Assert.Equal(4, PlayerIndex());
+		Move("LLLLF");			// over the zone for statics
+		Assert.Equal(7, PlayerIndex());
+		Assert.True(rabbit.IsActive());
+		TestGame.Run("key UpArrow");	// into the zone for all
+		Assert.True(TestGame.WaitFor(() => !rabbit.IsActive(), 2));
+	}
+
+	static void SpawnZone(int index, RabbitObjectType target, params (TriggerEvent type, ITriggerEvent data)[] events)
+	{
+		var options = new System.Collections.Generic.List<string>
+		{
+			ClassSerializer.ToJson(new Point3(new UnityEngine.Vector3(0, 0.5f, 0))),
+			ClassSerializer.ToJson(new Point3(UnityEngine.Vector3.one)),
+			ClassSerializer.ToJson(new TriggerZoneOption { IsOnArrive = true, IsOnce = true, TargetObjectType = target }),
+		};
+		options.AddRange(events.Select(e => ClassSerializer.ToJson(new TriggerEventData { EventType = e.type, Data = e.data.ToJson() })));
+		RabbitObjectMgr.Spawn(new MapObjectData { Id = 20023, Index = index, Position = ClassSerializer.ToJson(new Point3(TileMgr.GetPositionByIndex(index))), Options = options.ToArray() });
+	}
+
 	static RabbitObject Find(string name, int index) =>
 		RabbitObjectMgr.MapObjects.Values.First(o => o.name.StartsWith(name) && o.MapObjectData.Index == index);
 
@@ -291,7 +347,6 @@ public class MechanicTests : IDisposable
 	static RabbitScene EnterLevel(int mapId)
 	{
 		TestGame.Boot();
-		UnityEngine.Random.InitState(mapId);
 		Assert.True(TestGame.WaitFor(() => UnityEngine.GameObject.Find("TermsPopup(Clone)") != null));
 		TestGame.Run("send TermsPopup(Clone) OnAgree");
 		Assert.True(TestGame.WaitFor(() => Persistent.Instance.GeneralPopup.PlaceHolder.text != ""));
@@ -299,6 +354,7 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => GameMgr.AccountMgr.GetNickname() == "Tester"));
 		GameMgr.AccountMgr.SetCurrentMapId(mapId);
 		Mediator.GoldSpawn = 0;
+		UnityEngine.Random.InitState(mapId);	// the animals' patrols repeat
 		Persistent.SceneMgr.MoveScene(SceneType.RabbitScene.ToString(), SceneChangeType.Normal, true);
 		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
 		return Mediator.RabbitScene;

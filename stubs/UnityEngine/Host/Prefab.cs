@@ -171,6 +171,9 @@ namespace UnityEngine.Headless
 		{
 			if (type == typeof(string))
 				return value;
+			// A component picked in the editor's scene view at a world point "x,y,z" (see RaycastHit below)
+			if (typeof(Component).IsAssignableFrom(type) && value.Contains(','))
+				return ((RaycastHit)Convert(value, typeof(RaycastHit))).collider?.GetComponentInParent(type);
 			if (typeof(Object).IsAssignableFrom(type))
 				return Reference(value, type, owner);
 			if (type.IsArray)
