@@ -224,7 +224,8 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => scene.DeadPanel.activeSelf, 5));
 	}
 
-	// Level_01 clover, Level_04 toadstool and slime, Level_05 trap and water: each changes the rabbit for its run time.
+	// Level_01 clover, Level_04 toadstool, slime and megaphone, Level_05 trap and water: each changes the rabbit for
+	// its run time.
 	[Fact]
 	public void BuffItemsTrapsAndWaterChangeTheRabbitForAWhile()
 	{
@@ -240,10 +241,11 @@ public class MechanicTests : IDisposable
 		float jump = rabbit.GetJumpHeight();
 		Find("Toadstool", 52).DispatchMessage("OnArrive", rabbit);
 		Find("Slime", 33).DispatchMessage("OnArrive", rabbit);
-		Assert.True(TestGame.WaitFor(() => rabbit.HasFlag(StateFlag.Tiny) && rabbit.HasFlag(StateFlag.Slow), 1));
+		Find("Megaphone", 24).DispatchMessage("OnArrive", rabbit);
+		Assert.True(TestGame.WaitFor(() => rabbit.HasFlag(StateFlag.Tiny) && rabbit.HasFlag(StateFlag.Slow) && rabbit.HasFlag(StateFlag.Noisy), 1));
 		Assert.Equal(jump * 2, rabbit.GetJumpHeight());
 		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Slow), 4));
-		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Tiny), 3));
+		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Tiny) && !rabbit.HasFlag(StateFlag.Noisy), 3));
 		Assert.Equal(jump, rabbit.GetJumpHeight());
 
 		EnterLevel(105);
