@@ -8,11 +8,8 @@ namespace Common
 	[AttributeUsage(AttributeTargets.Class)]
 	public class ClassFactoryAttribute : Attribute
 	{
-		public Type BaseType;
-
 		public ClassFactoryAttribute(Type baseType)
 		{
-			BaseType = baseType;
 		}
 	}
 }

@@ -50,18 +50,18 @@ namespace Common
 			{ typeof(DecodeFunc<>), nameof(DecodeImpl) },
 		};
 
-		// Closed delegate type (e.g. EncodeFunc<MapData>) -> the delegate in its slot.
-		private static readonly Dictionary<Type, Delegate> _slots = new Dictionary<Type, Delegate>();
+		private static bool _initialized;
 
 		/// <summary>
 		/// Fills every slot by its declared delegate type. Calling it again does nothing.
 		/// </summary>
 		public static void Init()
 		{
-			if (0 < _slots.Count)
+			if (_initialized)
 			{
 				return;
 			}
+			_initialized = true;
 
 			foreach (FieldInfo field in typeof(ClassSerializer).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
 			{
@@ -77,16 +77,8 @@ namespace Common
 				MethodInfo impl = typeof(ClassSerializer)
 					.GetMethod(implName, BindingFlags.NonPublic | BindingFlags.Static)
 					.MakeGenericMethod(args[args.Length - 1]);
-				Delegate slot = Delegate.CreateDelegate(type, impl);
-				field.SetValue(null, slot);
-				_slots[type] = slot;
+				field.SetValue(null, Delegate.CreateDelegate(type, impl));
 			}
-		}
-
-		private static TFunc Slot<TFunc>() where TFunc : Delegate
-		{
-			Delegate slot;
-			return _slots.TryGetValue(typeof(TFunc), out slot) ? (TFunc)slot : null;
 		}
 
 		#endregion Slots
@@ -95,72 +87,34 @@ namespace Common
 
 		public static void DictionaryTo<T>(IDictionary dict, out T value)
 		{
-			var slot = Slot<DictionaryToFunc<T>>();
-			if (slot != null)
-			{
-				slot(dict, out value);
-				return;
-			}
 			DictionaryToImpl(dict, out value);
-		}
-
-		public static Dictionary<string, object> ToDictionary<T>(T value)
-		{
-			var slot = Slot<ToDictionaryFunc<Dictionary<string, object>, T>>();
-			return slot != null ? slot(value) : ToDictionaryImpl(value);
 		}
 
 		public static void JsonTo<T>(string json, out T value)
 		{
-			var slot = Slot<JsonToFunc<T>>();
-			if (slot != null)
-			{
-				slot(json, out value);
-				return;
-			}
 			JsonToImpl(json, out value);
 		}
 
 		public static T JsonTo<T>(this string json)
 		{
 			T value;
-			JsonTo(json, out value);
+			JsonToImpl(json, out value);
 			return value;
 		}
 
 		public static string ToJson<T>(this T value)
 		{
-			var slot = Slot<ToJsonFunc<T>>();
-			return slot != null ? slot(value) : ToJsonImpl(value);
-		}
-
-		public static byte[] ToByte<T>(T value)
-		{
-			var slot = Slot<ToByteFunc<T>>();
-			return slot != null ? slot(value) : ToByteImpl(value);
-		}
-
-		public static void ByteTo<T>(byte[] bytes, out T value)
-		{
-			var slot = Slot<ByteToFunc<T>>();
-			if (slot != null)
-			{
-				slot(bytes, out value);
-				return;
-			}
-			ByteToImpl(bytes, out value);
+			return ToJsonImpl(value);
 		}
 
 		public static T Encode<T>(T value)
 		{
-			var slot = Slot<EncodeFunc<T>>();
-			return slot != null ? slot(value) : EncodeImpl(value);
+			return EncodeImpl(value);
 		}
 
 		public static T Decode<T>(T value)
 		{
-			var slot = Slot<DecodeFunc<T>>();
-			return slot != null ? slot(value) : DecodeImpl(value);
+			return DecodeImpl(value);
 		}
 
 		#endregion Public

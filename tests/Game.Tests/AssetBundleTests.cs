@@ -4,8 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -97,12 +95,7 @@ public class AssetBundleTests
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		MethodInfo main = Assembly.Load("Server").EntryPoint;
-		string dir = Path.GetDirectoryName(main.Module.Assembly.Location);
-		string[] args = { port.ToString(), Path.Combine(dir, "config.json"), Path.Combine(dir, "records.json"), assets };
-		new Thread(() => main.Invoke(null, new object[] { args })) { IsBackground = true }.Start();
-		for (int i = 0; i < 100; i++, Thread.Sleep(50))
-			try { new TcpClient("127.0.0.1", port).Dispose(); break; } catch (SocketException) { }
+		TestGame.RunServer(port, assets);
 		return port;
 	}
 }

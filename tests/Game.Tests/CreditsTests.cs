@@ -8,7 +8,7 @@ public class CreditsTests
 	[Fact]
 	public void CreditsCycleThroughLogoAndPagesAgainAndBackGoesToLobby()
 	{
-		GachaTests.LogIn();
+		TestGame.LogIn("Bunny");
 		GachaTests.MoveTo("CreditsScene");
 		var credits = Object.FindObjectOfType<CreditsScene>();
 		// The developer logo fades in and out, then each page shows in turn, then the cycle starts over

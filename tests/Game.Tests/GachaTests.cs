@@ -7,17 +7,6 @@ using Xunit;
 
 public class GachaTests
 {
-	// Through the title (terms, nickname) until the account is logged in, as a new player.
-	internal static void LogIn()
-	{
-		TestGame.Boot();
-		Assert.True(TestGame.WaitFor(() => GameObject.Find("TermsPopup(Clone)") != null));
-		TestGame.Run("send TermsPopup(Clone) OnAgree");
-		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("input  Persistent/GeneralPopup/InputField")));
-		TestGame.Run("type InputField Bunny", "send GeneralPopup OnOk");
-		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("button TitleScene/NextSceneButton\n")));
-	}
-
 	// The lobby's own call to open a scene
 	internal static void MoveTo(string scene)
 	{
@@ -28,7 +17,7 @@ public class GachaTests
 	[Fact]
 	public void TappingABoxDrawsASkinOrGoldSavesAndRetryClears()
 	{
-		LogIn();
+		TestGame.LogIn("Bunny");
 		GameMgr.AccountMgr.AddGachaData(50001, 6);
 		Random.InitState(1);
 		MoveTo("GachaScene");

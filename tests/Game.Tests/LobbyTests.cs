@@ -12,15 +12,13 @@ public class LobbyTests
 	// Boots and goes into the lobby, through terms and nickname on a fresh install.
 	static LobbyScene EnterLobby(string data = null, bool fresh = true)
 	{
-		TestGame.Boot(data);
 		if (fresh)
+			TestGame.LogIn("Bunny", data);
+		else
 		{
-			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("TermsPopup(Clone)/AgreeButton")));
-			TestGame.Run("send TermsPopup(Clone) OnAgree");
-			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("input  Persistent/GeneralPopup/InputField")));
-			TestGame.Run("type InputField Bunny", "send GeneralPopup OnOk");
+			TestGame.Boot(data);
+			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("button TitleScene/NextSceneButton\n")));
 		}
-		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("button TitleScene/NextSceneButton\n")));
 		TestGame.Run("send TitleScene NextScene");
 		return WaitForLobby();
 	}

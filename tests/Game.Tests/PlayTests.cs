@@ -95,12 +95,7 @@ public class PlayTests
 	// Logs a new local player in through the title, then starts the level as the lobby's map details Play does.
 	static RabbitScene EnterLevel(int mapId, Action beforePlay = null)
 	{
-		TestGame.Boot();
-		Assert.True(TestGame.WaitFor(() => UnityEngine.GameObject.Find("TermsPopup(Clone)") != null));
-		TestGame.Run("send TermsPopup(Clone) OnAgree");
-		Assert.True(TestGame.WaitFor(() => Persistent.Instance.GeneralPopup.PlaceHolder.text != ""));
-		TestGame.Run("type InputField Tester", "send GeneralPopup OnOk");
-		Assert.True(TestGame.WaitFor(() => GameMgr.AccountMgr.GetNickname() == "Tester"));
+		TestGame.LogIn("Tester");
 		beforePlay?.Invoke();
 
 		GameMgr.AccountMgr.SetCurrentMapId(mapId);

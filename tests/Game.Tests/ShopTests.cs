@@ -10,11 +10,8 @@ public class ShopTests
 	// Boots the player and goes through terms and nickname to the lobby, once its lists are built.
 	internal static LobbyScene ToLobby()
 	{
-		TestGame.Boot();
-		Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<AgreementPopup>() != null));
-		TestGame.Run("send TermsPopup(Clone) OnAgree");
-		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("input  ")));
-		TestGame.Run("type InputField Tester", "send GeneralPopup OnOk", "wait 1", "send TitleScene NextScene");
+		TestGame.LogIn("Tester");
+		TestGame.Run("send TitleScene NextScene");
 		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
 		var lobby = Object.FindObjectOfType<LobbyScene>();
 		Assert.True(TestGame.WaitFor(() => lobby.TopDock.OnClick != null));

@@ -53,6 +53,17 @@ static class TestGame
 
 	public static string Screen() => Run("screen");
 
+	// Through the title (terms, nickname) until its start button is on, as a new player.
+	public static void LogIn(string nickname, string dataDir = null)
+	{
+		Boot(dataDir);
+		Assert.True(WaitFor(() => Screen().Contains("TermsPopup(Clone)/AgreeButton")));
+		Run("send TermsPopup(Clone) OnAgree");
+		Assert.True(WaitFor(() => Screen().Contains("input  Persistent/GeneralPopup/InputField")));
+		Run("type InputField " + nickname, "send GeneralPopup OnOk");
+		Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
+	}
+
 	// Frames until the condition holds (at most the given seconds of game time).
 	public static bool WaitFor(Func<bool> condition, float seconds = 20f)
 	{
@@ -70,14 +81,18 @@ static class TestGame
 		if (_serverStarted)
 			return;
 		_serverStarted = true;
-		if (PortOpen(5080))
-			return;
+		if (!PortOpen(5080))
+			RunServer(5080);
+	}
+
+	// Runs the server stand-in in-process on the port with its shipped config and records, and the assets folder if given.
+	public static void RunServer(int port, params string[] assets)
+	{
 		MethodInfo main = Assembly.Load("Server").EntryPoint;
 		string dir = Path.GetDirectoryName(main.Module.Assembly.Location);
-		var thread = new Thread(() => main.Invoke(null, new object[] { new[] { "5080", Path.Combine(dir, "config.json"), Path.Combine(dir, "records.json") } }))
-		{ IsBackground = true };
-		thread.Start();
-		for (int i = 0; i < 100 && !PortOpen(5080); i++)
+		string[] args = [port.ToString(), Path.Combine(dir, "config.json"), Path.Combine(dir, "records.json"), .. assets];
+		new Thread(() => main.Invoke(null, new object[] { args })) { IsBackground = true }.Start();
+		for (int i = 0; i < 100 && !PortOpen(port); i++)
 			Thread.Sleep(50);
 	}
 
