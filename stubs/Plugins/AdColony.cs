@@ -20,10 +20,7 @@ namespace AdColony
 		public bool ShowPostPopup;
 	}
 
-	public class Zone
-	{
-		public string Identifier;
-	}
+	public class Zone { }
 
 	public class InterstitialAd
 	{
@@ -39,7 +36,7 @@ namespace AdColony
 
 		public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
 		{
-			var zones = zoneIds.Select(id => new Zone { Identifier = id }).ToList();
+			var zones = zoneIds.Select(id => new Zone()).ToList();
 			PluginRunner.After(0f, () => OnConfigurationCompleted?.Invoke(zones));
 		}
 

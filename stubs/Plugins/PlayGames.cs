@@ -156,7 +156,6 @@ namespace GooglePlayGames
 	internal class SavedGameRecord
 	{
 		public byte[] Data { get; set; } = new byte[0];
-		public long PlayedTimeTicks { get; set; }
 		public string Description { get; set; } = "";
 	}
 }
@@ -198,18 +197,13 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 	public struct SavedGameMetadataUpdate
 	{
-		internal TimeSpan? PlayedTime;
 		internal string Description;
 
 		public class Builder
 		{
 			private SavedGameMetadataUpdate _update;
 
-			public Builder WithUpdatedPlayedTime(TimeSpan playedTime)
-			{
-				_update.PlayedTime = playedTime;
-				return this;
-			}
+			public Builder WithUpdatedPlayedTime(TimeSpan playedTime) => this;
 
 			public Builder WithUpdatedDescription(string description)
 			{
@@ -243,8 +237,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 			if (!store.Games.TryGetValue(filename, out var record))
 				store.Games[filename] = record = new SavedGameRecord();
 			record.Data = updatedBinaryData;
-			if (updateForMetadata.PlayedTime.HasValue)
-				record.PlayedTimeTicks = updateForMetadata.PlayedTime.Value.Ticks;
 			if (updateForMetadata.Description != null)
 				record.Description = updateForMetadata.Description;
 			PlayGamesStore.Save(store);

@@ -23,13 +23,13 @@ namespace Plugins
 			_instance._steps.Add(step);
 		}
 
-		/// <summary>Runs the action after the given seconds (unscaled: SDK answers come in real time).</summary>
+		/// <summary>Runs the action after the given seconds.</summary>
 		public static void After(float seconds, Action action)
 		{
 			float left = seconds;
 			Add(() =>
 			{
-				left -= Time.unscaledDeltaTime;
+				left -= Time.deltaTime;
 				if (left > 0f)
 					return false;
 				action();

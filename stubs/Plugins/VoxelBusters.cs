@@ -22,20 +22,15 @@ namespace VoxelBusters.NativePlugins
 		public bool IsTwitterShareServiceAvailable() => true;
 		public bool IsMailServiceAvailable() => true;
 
-		public void ShowView(IShareView view, SharingCompletion onCompletion = null)
+		public void ShowView(ShareView view, SharingCompletion onCompletion = null)
 		{
 			Debug.Log("[Share] " + view.Describe());
 			onCompletion?.Invoke();
 		}
 	}
 
-	public interface IShareView
-	{
-		string Describe();
-	}
-
 	// Base of the composers: the text and what is attached
-	public abstract class ShareView : IShareView
+	public abstract class ShareView
 	{
 		public string Text;
 		protected string Attachment = "";

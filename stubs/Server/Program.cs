@@ -48,14 +48,12 @@ while (true)
 		continue;
 	}
 	string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-	// The packet name is the last part of the path; the body's Name is the fallback.
+	// The packet name is the last part of the path.
 	string name = context.Request.Url.Segments.Last().Trim('/');
 	JsonObject answer;
 	try
 	{
 		var request = string.IsNullOrWhiteSpace(body) ? new JsonObject() : JsonNode.Parse(body).AsObject();
-		if (name == "")
-			name = (string)request["Name"] ?? "";
 		answer = Answer(name, request);
 	}
 	catch (Exception)

@@ -1,4 +1,4 @@
-// Stands in for the engine's coroutine scheduler and Invoke timers.
+// Stands in for the engine's coroutine scheduler.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -19,7 +19,7 @@ namespace UnityEngine.Headless
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { Owner = owner, Routine = routine, Name = name };
+			var c = new Coroutine { Owner = owner, Name = name };
 			c.Stack.Push(routine);
 			_all.Add(c);
 			Step(c);
@@ -113,12 +113,6 @@ namespace UnityEngine.Headless
 			_all.RemoveAll(c => c.Done);
 		}
 
-		internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine c in _all)
-				if (c.Owner == owner && c.Routine == routine) c.Done = true;
-		}
-
 		internal static void Stop(MonoBehaviour owner, Coroutine handle)
 		{
 			if (handle != null && handle.Owner == owner) handle.Done = true;
@@ -136,47 +130,6 @@ namespace UnityEngine.Headless
 				if (c.Owner == owner) c.Done = true;
 		}
 
-		// Invoke / InvokeRepeating timers (scaled time).
-		sealed class Timer
-		{
-			public MonoBehaviour Owner;
-			public string Method;
-			public float Due, Repeat;
-			public bool Cancelled;
-		}
-
-		static readonly List<Timer> _timers = new List<Timer>();
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-			_timers.Add(new Timer { Owner = owner, Method = method, Due = Time.time + time, Repeat = repeat });
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			foreach (Timer t in _timers)
-				if (t.Owner == owner && (method == null || t.Method == method)) t.Cancelled = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-			_timers.Exists(t => !t.Cancelled && t.Owner == owner && (method == null || t.Method == method));
-
-		internal static void RunInvokes()
-		{
-			foreach (Timer t in _timers.ToArray())
-			{
-				if (t.Cancelled || t.Owner._destroyed) { t.Cancelled = true; continue; }
-				if (Time.time < t.Due) continue;
-				if (t.Repeat > 0f) t.Due += t.Repeat;
-				else t.Cancelled = true;
-				Messages.Call(t.Owner, t.Method, null, out bool found, false);
-				if (!found) Debug.LogError("Trying to Invoke method: " + t.Owner.GetType().Name + "." + t.Method + " couldn't be called.");
-			}
-			_timers.RemoveAll(t => t.Cancelled);
-		}
-
-		internal static void Clear()
-		{
-			_all.Clear();
-			_timers.Clear();
-		}
+		internal static void Clear() => _all.Clear();
 	}
 }

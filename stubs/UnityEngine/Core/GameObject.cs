@@ -20,11 +20,9 @@ namespace UnityEngine
 		// An asset template (prefab): never active in the hierarchy, not listed in All, Instantiate copies it active.
 		[NonSerialized] internal bool IsAsset;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, false, null) { }
-		public GameObject(string name, params Type[] components) : this(name, false, components) { }
+		public GameObject(string name) : this(name, false) { }
 
-		GameObject(string name, bool asset, Type[] components, bool rect = false)
+		GameObject(string name, bool asset, bool rect = false)
 		{
 			this.name = name;
 			IsAsset = asset;
@@ -32,28 +30,24 @@ namespace UnityEngine
 			_transform.Attach(this);
 			Components.Add(_transform);
 			if (!asset) All.Add(this);
-			if (components != null)
-				foreach (Type t in components) AddComponent(t);
 		}
 
 		// A prefab template: components added to it do not wake up.
-		internal static GameObject CreateAsset(string name) => new GameObject(name, true, null);
+		internal static GameObject CreateAsset(string name) => new GameObject(name, true);
 		// Used by Instantiate: a bare object with a Transform or RectTransform, inactive until the copy is done.
 		internal static GameObject CreateBare(string name, bool rect)
 		{
-			var go = new GameObject(name, false, null, rect);
+			var go = new GameObject(name, false, rect);
 			go._activeSelf = false;
 			return go;
 		}
 
 		public Transform transform => _transform;
 		internal void SetTransform(Transform t) => _transform = t;
-		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf => _activeSelf;
 		public bool activeInHierarchy => _activeSelf && !_destroyed && (_transform._parent is null ? !IsAsset : _transform._parent._gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -76,32 +70,18 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in Components)
-				if (!c._destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type) => L.ToArray(L.Collect(this, type, false, true, false), type);
 		public T[] GetComponents<T>() => L.ToArray<T>(L.Collect(this, typeof(T), false, true, false));
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) => First(L.Collect(this, type, true, includeInactive, false));
-		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => L.ToArray(L.Collect(this, type, true, includeInactive, false), type);
+		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)First(L.Collect(this, typeof(T), true, includeInactive, false));
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => L.ToArray<T>(L.Collect(this, typeof(T), true, includeInactive, false));
 		public Component GetComponentInParent(Type type) => First(L.Collect(this, type, false, false, true));
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => L.ToArray(L.Collect(this, type, false, includeInactive, true), type);
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) => L.ToArray<T>(L.Collect(this, typeof(T), false, includeInactive, true));
 		static Component First(List<Component> list) => list.Count > 0 ? list[0] : null;
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => Headless.Messages.Send(this, methodName, value, options, false);
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Headless.Messages.Send(this, methodName, parameter, options, true);
+		public void SendMessage(string methodName, object value, SendMessageOptions options) => Headless.Messages.Send(this, methodName, value, options);
 
 		// Finds an active GameObject by name, or by path "a/b/c" from a root.
 		public static GameObject Find(string name)
@@ -121,13 +101,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in All)
 				if (!go._destroyed && go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in All)
-				if (!go._destroyed && go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
 	}

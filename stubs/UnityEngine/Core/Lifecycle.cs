@@ -17,8 +17,7 @@ namespace UnityEngine.Headless
 			if (type == typeof(Transform)) return go.transform;
 			if (type == typeof(RectTransform)) return ToRect(go);
 			foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && FindRaw(go, t) == null) AddComponent(go, t);
+				if (FindRaw(go, req.m_Type0) == null) AddComponent(go, req.m_Type0);
 			Component c = CreateRaw(go, type);
 			Serializer.FillDefaults(c);
 			if (c is MonoBehaviour mb && go.activeInHierarchy) Wake(mb);
@@ -144,12 +143,12 @@ namespace UnityEngine.Headless
 					Messages.Lifecycle(mb, message);
 		}
 
-		// Sends a message (OnApplicationQuit, OnApplicationPause...) to every live MonoBehaviour on an active object.
-		internal static void SendToAll(string message, object arg)
+		// Sends a message (OnApplicationQuit) to every live MonoBehaviour on an active object.
+		internal static void SendToAll(string message)
 		{
 			foreach (MonoBehaviour mb in Behaviours.ToArray())
 				if (!mb._destroyed && mb._awoken && mb._gameObject.activeInHierarchy)
-					Messages.Call(mb, message, arg, out _, true);
+					Messages.Call(mb, message, null, out _, true);
 		}
 
 		internal static void Destroy(Object obj)
@@ -201,7 +200,6 @@ namespace UnityEngine.Headless
 					Messages.Lifecycle(mb, "OnDestroy");
 				}
 				Coroutines.StopAll(mb);
-				Coroutines.CancelInvoke(mb, null);
 			}
 			c._destroyed = true;
 			if (messages) c._gameObject.Components.Remove(c);
@@ -240,13 +238,6 @@ namespace UnityEngine.Headless
 			for (Transform t = go.transform; t != null; t = t._parent)
 				if (!t._gameObject.activeSelf) return false;
 			return true;
-		}
-
-		internal static Component[] ToArray(List<Component> list, Type type)
-		{
-			Array a = Array.CreateInstance(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), list.Count);
-			for (int i = 0; i < list.Count; i++) a.SetValue(list[i], i);
-			return (Component[])a;
 		}
 
 		internal static T[] ToArray<T>(List<Component> list)

@@ -75,28 +75,17 @@ namespace UnityEngine.Headless
 			}
 		}
 
-		internal static void Send(GameObject go, string name, object arg, SendMessageOptions options, bool broadcast)
+		internal static void Send(GameObject go, string name, object arg, SendMessageOptions options)
 		{
-			var targets = new List<MonoBehaviour>();
-			Collect(go, broadcast, targets);
 			bool any = false;
-			foreach (MonoBehaviour mb in targets)
+			foreach (Component c in go.Components.ToArray())
 			{
-				if (mb._destroyed) continue;
+				if (c is not MonoBehaviour mb || mb._destroyed) continue;
 				Call(mb, name, arg, out bool found, true);
 				any |= found;
 			}
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
-		}
-
-		static void Collect(GameObject go, bool children, List<MonoBehaviour> targets)
-		{
-			foreach (Component c in go.Components)
-				if (c is MonoBehaviour mb && !mb._destroyed) targets.Add(mb);
-			if (!children) return;
-			foreach (Transform t in go.transform._children)
-				if (t._gameObject.activeSelf) Collect(t._gameObject, true, targets);
 		}
 	}
 }

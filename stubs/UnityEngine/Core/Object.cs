@@ -30,27 +30,23 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !IsNull(o);
 
 		public static Object Instantiate(Object original) => Headless.ObjectCloner.Instantiate(original, null, false);
-		public static Object Instantiate(Object original, Transform parent) => Headless.ObjectCloner.Instantiate(original, parent, false);
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Headless.ObjectCloner.Instantiate(original, parent, instantiateInWorldSpace);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent, false);
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
 
-		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void Destroy(Object obj, float t) => Headless.PlayerLoop.ScheduleDestroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Headless.PlayerLoop.DestroyNow(obj);
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Headless.PlayerLoop.DestroyNow(obj);
+		public static void Destroy(Object obj) => Headless.PlayerLoop.ScheduleDestroy(obj);
+		public static void DestroyImmediate(Object obj) => Headless.Lifecycle.Destroy(obj);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.KeptOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
+			List<Object> all = FindAll(typeof(T), false);
+			return all.Count > 0 ? (T)all[0] : null;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
 		// Returns an array of the element type, so "as Camera[]" works as in Unity.

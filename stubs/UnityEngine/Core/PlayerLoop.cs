@@ -6,13 +6,13 @@ namespace UnityEngine.Headless
 {
 	public static class PlayerLoop
 	{
-		static readonly List<(Object obj, float due)> _toDestroy = new List<(Object, float)>();
+		static readonly List<Object> _toDestroy = new List<Object>();
 		static bool _shutDown;
 
 		// Other parts clear their static state here (Reset is for tests).
 		internal static event Action Resetting;
 
-		// inputs, FixedUpdate + physics, coroutines and Invoke, Update, animators, LateUpdate, end of frame, destruction.
+		// inputs, FixedUpdate + physics, coroutines, Update, animators, LateUpdate, end of frame, destruction.
 		public static void RunFrame()
 		{
 			Time.BeginFrame();
@@ -21,14 +21,13 @@ namespace UnityEngine.Headless
 			while (Time.BeginFixedStep())
 			{
 				Lifecycle.RunUpdate("FixedUpdate");
-				Physics.Step(Time.fixedDeltaTime);
+				Physics.Step(Time.FixedSeconds);
 				Coroutines.Resume(WaitKind.Fixed);
 				Time.EndFixedStep();
 			}
 			foreach (AsyncOperation op in AsyncOperation.Pending.ToArray()) op.Poll();
 			Lifecycle.RunStarts();
 			Coroutines.Resume(WaitKind.Frame);
-			Coroutines.RunInvokes();
 			Lifecycle.RunUpdate("Update");
 			Animator.TickAll(Time.deltaTime);
 			Lifecycle.RunUpdate("LateUpdate");
@@ -38,18 +37,10 @@ namespace UnityEngine.Headless
 			RunDestroys();
 		}
 
-		// Runs as many frames as fit in that many seconds (at least one).
-		public static void RunSeconds(float seconds)
-		{
-			int frames = Math.Max(1, (int)Math.Round(seconds / Time.FrameSeconds));
-			for (int i = 0; i < frames; i++) RunFrame();
-		}
-
 		// Destroys every object (kept ones too) and clears time, input and the schedulers.
 		public static void Reset()
 		{
-			foreach (GameObject go in GameObject.All.ToArray())
-				if (!go._destroyed && go.transform._parent == null) Lifecycle.Destroy(go);
+			DestroyRoots(true);
 			GameObject.All.Clear();
 			_toDestroy.Clear();
 			Lifecycle.Clear();
@@ -64,9 +55,14 @@ namespace UnityEngine.Headless
 		// Destroys every root not kept by DontDestroyOnLoad, with OnDisable/OnDestroy (a scene change).
 		internal static void UnloadScene()
 		{
-			foreach (GameObject go in GameObject.All.ToArray())
-				if (!go._destroyed && go.transform._parent == null && !go.KeptOnLoad) Lifecycle.Destroy(go);
+			DestroyRoots(false);
 			GameObject.All.RemoveAll(g => g._destroyed);
+		}
+
+		static void DestroyRoots(bool keptToo)
+		{
+			foreach (GameObject go in GameObject.All.ToArray())
+				if (!go._destroyed && go.transform._parent == null && (keptToo || !go.KeptOnLoad)) Lifecycle.Destroy(go);
 		}
 
 		// Quitting, once: OnApplicationQuit, then every object is destroyed (OnDisable/OnDestroy), then PlayerPrefs are written.
@@ -74,31 +70,24 @@ namespace UnityEngine.Headless
 		{
 			if (_shutDown) return;
 			_shutDown = true;
-			SendToAll("OnApplicationQuit");
-			foreach (GameObject go in GameObject.All.ToArray())
-				if (!go._destroyed && go.transform._parent == null) Lifecycle.Destroy(go);
+			Lifecycle.SendToAll("OnApplicationQuit");
+			DestroyRoots(true);
 			PlayerPrefs.Save();
 		}
 
-		// Sends OnApplicationQuit / OnApplicationPause(bool) ... to every awake MonoBehaviour.
-		internal static void SendToAll(string message, object arg = null) => Lifecycle.SendToAll(message, arg);
-
-		internal static void ScheduleDestroy(Object obj, float delay)
+		// Destroy: at the end of the frame.
+		internal static void ScheduleDestroy(Object obj)
 		{
-			if (obj is null) return;
-			_toDestroy.Add((obj, Time.time + Math.Max(0f, delay)));
+			if (obj is not null) _toDestroy.Add(obj);
 		}
-
-		internal static void DestroyNow(Object obj) => Lifecycle.Destroy(obj);
 
 		static void RunDestroys()
 		{
-			for (int guard = 0; guard < 10; guard++)
+			for (int guard = 0; guard < 10 && _toDestroy.Count > 0; guard++)
 			{
-				var due = _toDestroy.FindAll(d => d.due <= Time.time);
-				if (due.Count == 0) break;
-				_toDestroy.RemoveAll(d => d.due <= Time.time);
-				foreach ((Object obj, float _) in due) Lifecycle.Destroy(obj);
+				Object[] due = _toDestroy.ToArray();
+				_toDestroy.Clear();
+				foreach (Object obj in due) Lifecycle.Destroy(obj);
 			}
 			GameObject.All.RemoveAll(g => g._destroyed);
 		}

@@ -13,11 +13,11 @@ namespace UnityEngine
 		Vector2 _pivot = new Vector2(0.5f, 0.5f);
 		Vector2 _sizeDelta = new Vector2(100f, 100f);
 
-		public Vector2 anchoredPosition { get => _anchoredPosition; set { _anchoredPosition = value; hasChanged = true; } }
+		public Vector2 anchoredPosition { get => _anchoredPosition; set => _anchoredPosition = value; }
 		public Vector2 anchorMin { get => _anchorMin; set => _anchorMin = value; }
 		public Vector2 anchorMax { get => _anchorMax; set => _anchorMax = value; }
 		public Vector2 pivot { get => _pivot; set => _pivot = value; }
-		public Vector2 sizeDelta { get => _sizeDelta; set { _sizeDelta = value; hasChanged = true; } }
+		public Vector2 sizeDelta { get => _sizeDelta; set => _sizeDelta = value; }
 
 		Vector2 ParentSize => _parent is RectTransform p ? p.rect.size : Vector2.zero;
 
@@ -47,27 +47,6 @@ namespace UnityEngine
 		{
 			get { Vector2 a = AnchorReference + _anchoredPosition; return new Vector3(a.x, a.y, _z); }
 			set { _anchoredPosition = new Vector2(value.x, value.y) - AnchorReference; _z = value.z; }
-		}
-
-		public Vector2 offsetMin
-		{
-			get => _anchoredPosition - Vector2.Scale(_sizeDelta, _pivot);
-			set
-			{
-				Vector2 d = value - offsetMin;
-				_sizeDelta -= d;
-				_anchoredPosition += Vector2.Scale(d, Vector2.one - _pivot);
-			}
-		}
-		public Vector2 offsetMax
-		{
-			get => _anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot);
-			set
-			{
-				Vector2 d = value - offsetMax;
-				_sizeDelta += d;
-				_anchoredPosition += Vector2.Scale(d, _pivot);
-			}
 		}
 
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)

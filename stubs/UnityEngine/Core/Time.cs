@@ -3,45 +3,37 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal const float FrameSeconds = 1f / 60f;
-		static float _time, _unscaledTime, _fixedTime;
-		internal static bool InFixedStep;
+		internal const float FrameSeconds = 1f / 60f, FixedSeconds = 0.02f;
+		static float _time, _fixedTime;
+		static bool _inFixedStep;
 		internal static int FixedSteps;
 
-		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
-		public static float deltaTime => InFixedStep ? fixedDeltaTime : FrameSeconds * timeScale;
-		public static float unscaledDeltaTime => FrameSeconds;
-		public static float time => InFixedStep ? _fixedTime : _time;
-		public static float unscaledTime => _unscaledTime;
-		public static float realtimeSinceStartup => _unscaledTime;
+		public static float deltaTime => _inFixedStep ? FixedSeconds : FrameSeconds;
+		public static float time => _inFixedStep ? _fixedTime : _time;
 
 		internal static void BeginFrame()
 		{
 			frameCount++;
-			_unscaledTime += FrameSeconds;
-			_time += FrameSeconds * timeScale;
+			_time += FrameSeconds;
 		}
 
-		// True while another fixed step fits in the scaled time (the caller runs it, then calls EndFixedStep).
+		// True while another fixed step fits in the time (the caller runs it, then calls EndFixedStep).
 		internal static bool BeginFixedStep()
 		{
-			if (fixedDeltaTime <= 0f || _fixedTime + fixedDeltaTime > _time + 1e-5f) return false;
-			_fixedTime += fixedDeltaTime;
+			if (_fixedTime + FixedSeconds > _time + 1e-5f) return false;
+			_fixedTime += FixedSeconds;
 			FixedSteps++;
-			InFixedStep = true;
+			_inFixedStep = true;
 			return true;
 		}
-		internal static void EndFixedStep() => InFixedStep = false;
+		internal static void EndFixedStep() => _inFixedStep = false;
 
 		internal static void Reset()
 		{
-			_time = _unscaledTime = _fixedTime = 0f;
+			_time = _fixedTime = 0f;
 			frameCount = FixedSteps = 0;
-			timeScale = 1f;
-			fixedDeltaTime = 0.02f;
-			InFixedStep = false;
+			_inFixedStep = false;
 		}
 	}
 }

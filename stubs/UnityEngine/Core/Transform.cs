@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
-
 	public class Transform : Component, IEnumerable
 	{
 		[NonSerialized] internal Transform _parent;
@@ -20,11 +18,9 @@ namespace UnityEngine
 		// RectTransform derives its local position from its anchors.
 		internal virtual Vector3 LocalPos { get => _localPosition; set => _localPosition = value; }
 
-		public bool hasChanged { get; set; } = true;
-		public Vector3 localPosition { get => LocalPos; set { LocalPos = value; hasChanged = true; } }
-		public Quaternion localRotation { get => _localRotation; set { _localRotation = value.Normalized(); hasChanged = true; } }
-		public Vector3 localScale { get => _localScale; set { _localScale = value; hasChanged = true; } }
-		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 localPosition { get => LocalPos; set => LocalPos = value; }
+		public Quaternion localRotation { get => _localRotation; set => _localRotation = value.Normalized(); }
+		public Vector3 localScale { get => _localScale; set => _localScale = value; }
 
 		public Vector3 position
 		{
@@ -39,9 +35,7 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => _parent is null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -53,29 +47,13 @@ namespace UnityEngine
 			if (_parent is not null) p = _parent.InverseTransformPoint(p);
 			return Unscale(Quaternion.Inverse(_localRotation) * (p - LocalPos), _localScale);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		static Vector3 Unscale(Vector3 v, Vector3 s) =>
 			new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = _localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
+		public void Rotate(Vector3 axis, float angle) => localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
 
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -87,7 +65,6 @@ namespace UnityEngine
 		public Transform parent { get => _parent; set => SetParent(value, true); }
 		public Transform root { get { Transform t = this; while (t._parent is not null) t = t._parent; return t; } }
 		public int childCount => _children.Count;
-		public Transform GetChild(int index) => _children[index];
 		// By index over the live list, as Unity does (destroying or moving children while enumerating skips some).
 		public IEnumerator GetEnumerator()
 		{
@@ -112,12 +89,7 @@ namespace UnityEngine
 				rotation = wr;
 				localScale = p == null ? ws : Unscale(ws, p.lossyScale);
 			}
-			hasChanged = true;
 			if (wasActive != _gameObject.activeInHierarchy) Headless.Lifecycle.ActiveChanged(_gameObject, !wasActive);
-		}
-		public void DetachChildren()
-		{
-			foreach (Transform c in _children.ToArray()) c.SetParent(null, true);
 		}
 
 		// Finds a child by name, or by path "a/b" below this transform (inactive children included).
@@ -135,15 +107,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public int GetSiblingIndex() => _parent is null ? GameObject.All.IndexOf(_gameObject) : _parent._children.IndexOf(this);
-		public void SetSiblingIndex(int index)
-		{
-			if (_parent is null) return;
-			_parent._children.Remove(this);
-			_parent._children.Insert(Math.Clamp(index, 0, _parent._children.Count), this);
-		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 	}
 }

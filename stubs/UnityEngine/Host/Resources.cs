@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		internal TextAsset(byte[] bytes) { _bytes = bytes; }
 
-		public byte[] bytes => _bytes;
 		public string text => Encoding.UTF8.GetString(_bytes);
 		public override string ToString() => text;
 	}

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW: a real GET or POST with HttpClient (http://, https://) or a file read (file:// or a plain path).
 using System;
+using System.Collections;
 using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -8,8 +9,8 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	// A coroutine that yields it resumes once the request has finished
-	public class WWW : CustomYieldInstruction, IDisposable
+	// A coroutine that yields it resumes once the request has finished (the runner steps it like a nested IEnumerator)
+	public class WWW : IEnumerator, IDisposable
 	{
 		private static readonly HttpClient _client = new HttpClient();
 
@@ -29,15 +30,14 @@ namespace UnityEngine
 			_task = Task.Run(() => Fetch(url, postData));
 		}
 
-		public override bool keepWaiting
+		public object Current => null;
+		public void Reset() { }
+		public bool MoveNext()
 		{
-			get
-			{
-				if (Time.frameCount <= _frame)
-					return true;
-				_task.Wait();
-				return false;
-			}
+			if (Time.frameCount <= _frame)
+				return true;
+			_task.Wait();
+			return false;
 		}
 
 		// Unity's WWW blocks on these until the request is done

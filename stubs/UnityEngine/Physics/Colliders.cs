@@ -13,10 +13,10 @@ namespace UnityEngine
 		internal virtual Bounds WorldBounds => new Bounds(transform.position, Vector3.zero);
 
 		// Distance along the ray to the shape's surface, or false; outside-in hits only, as Unity's
-		internal virtual bool Raycast(Ray ray, out float distance, out Vector3 normal, out int triangle)
+		internal virtual bool Raycast(Ray ray, out float distance, out int triangle)
 		{
 			triangle = -1;
-			return Physics.RayBox(ray, WorldBounds, out distance, out normal);
+			return Physics.RayBox(ray, WorldBounds, out distance);
 		}
 
 		internal virtual bool Overlaps(Collider other) => Physics.BoxesOverlap(WorldBounds, other.WorldBounds);
@@ -48,20 +48,16 @@ namespace UnityEngine
 
 		internal override Bounds WorldBounds => new Bounds(WorldCenter, Vector3.one * (2f * WorldRadius));
 
-		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal, out int triangle)
+		internal override bool Raycast(Ray ray, out float distance, out int triangle)
 		{
 			triangle = -1;
-			normal = Vector3.zero;
 			Vector3 oc = ray.origin - WorldCenter;
 			float r = WorldRadius;
 			float b = Vector3.Dot(oc, ray.direction);
 			float c = oc.sqrMagnitude - r * r;
 			float disc = b * b - c;
 			distance = -b - (float)Math.Sqrt(Math.Max(disc, 0f));
-			if (c <= 0f || disc < 0f || distance < 0f)
-				return false;
-			normal = (ray.GetPoint(distance) - WorldCenter).normalized;
-			return true;
+			return c > 0f && disc >= 0f && distance >= 0f;
 		}
 
 		internal override bool Overlaps(Collider other)
@@ -99,10 +95,9 @@ namespace UnityEngine
 			=> sharedMesh == null ? base.WorldBounds : Physics.WorldBox(transform, sharedMesh.bounds.center, sharedMesh.bounds.size);
 
 		// Front faces only (triangles wound clockwise seen from the ray), as Unity's
-		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal, out int triangle)
+		internal override bool Raycast(Ray ray, out float distance, out int triangle)
 		{
 			distance = float.PositiveInfinity;
-			normal = Vector3.zero;
 			triangle = -1;
 			Mesh mesh = sharedMesh;
 			if (mesh == null)
@@ -118,7 +113,6 @@ namespace UnityEngine
 				if (Physics.RayTriangle(ray, a, b, c, out float d) && d < distance)
 				{
 					distance = d;
-					normal = n.normalized;
 					triangle = i / 3;
 				}
 			}

@@ -33,9 +33,9 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in Active())
 			{
-				if (c.Raycast(ray, out float d, out Vector3 n, out int tri) && d <= maxDistance && (!found || d < hitInfo.distance))
+				if (c.Raycast(ray, out float d, out int tri) && d <= maxDistance && (!found || d < hitInfo.distance))
 				{
-					hitInfo = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c, triangleIndex = tri };
+					hitInfo = new RaycastHit { distance = d, collider = c, triangleIndex = tri };
 					found = true;
 				}
 			}
@@ -59,11 +59,8 @@ namespace UnityEngine
 					local.Encapsulate(inv * (corner - center));
 				}
 				local.extents += halfExtents;
-				if (Slabs(localRay, local, out float enter, out float exit, out _) && exit >= 0f && enter <= maxDistance)
-				{
-					float d = Math.Max(enter, 0f);
-					hits.Add(new RaycastHit { point = center + dir * d, normal = -dir, distance = d, collider = c, triangleIndex = -1 });
-				}
+				if (Slabs(localRay, local, out float enter, out float exit) && exit >= 0f && enter <= maxDistance)
+					hits.Add(new RaycastHit { distance = Math.Max(enter, 0f), collider = c, triangleIndex = -1 });
 			}
 			return hits.ToArray();
 		}
@@ -215,23 +212,14 @@ namespace UnityEngine
 			&& Math.Abs(a.center.z - b.center.z) < a.extents.z + b.extents.z;
 
 		// Ray against a box from outside
-		internal static bool RayBox(Ray ray, Bounds b, out float distance, out Vector3 normal)
-		{
-			bool hit = Slabs(ray, b, out float enter, out float exit, out int axis);
-			distance = enter;
-			normal = Vector3.zero;
-			if (!hit || enter < 0f || exit < enter)
-				return false;
-			normal[axis] = ray.direction[axis] > 0f ? -1f : 1f;
-			return true;
-		}
+		internal static bool RayBox(Ray ray, Bounds b, out float distance)
+			=> Slabs(ray, b, out distance, out float exit) && distance >= 0f && exit >= distance;
 
-		// Entry and exit distances of a ray through a box, and the axis of entry
-		static bool Slabs(Ray ray, Bounds b, out float enter, out float exit, out int axis)
+		// Entry and exit distances of a ray through a box
+		static bool Slabs(Ray ray, Bounds b, out float enter, out float exit)
 		{
 			enter = float.NegativeInfinity;
 			exit = float.PositiveInfinity;
-			axis = 0;
 			for (int k = 0; k < 3; k++)
 			{
 				float o = ray.origin[k], d = ray.direction[k], lo = b.min[k], hi = b.max[k];
@@ -244,11 +232,7 @@ namespace UnityEngine
 				float t1 = (lo - o) / d, t2 = (hi - o) / d;
 				if (t1 > t2)
 					(t1, t2) = (t2, t1);
-				if (t1 > enter)
-				{
-					enter = t1;
-					axis = k;
-				}
+				enter = Math.Max(enter, t1);
 				exit = Math.Min(exit, t2);
 			}
 			return enter <= exit;

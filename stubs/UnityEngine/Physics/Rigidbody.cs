@@ -9,7 +9,6 @@ namespace UnityEngine
 		[NonSerialized] internal Vector3 Torque;
 
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
 		public Vector3 velocity { get; set; }
 		// Radians per second
 		public Vector3 angularVelocity { get; set; }
@@ -36,7 +35,7 @@ namespace UnityEngine
 				Force = Torque = Vector3.zero;
 				return;
 			}
-			velocity += (Force + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+			velocity += (Force + Physics.gravity) * dt;
 			Vector3 w = angularVelocity + Torque * dt;
 			if (w.magnitude > 7f)
 				w = w.normalized * 7f;
@@ -50,13 +49,9 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 		public int triangleIndex { get; internal set; }
-		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
 	public class Collision
@@ -65,7 +60,6 @@ namespace UnityEngine
 
 		public Collider collider { get; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
 }

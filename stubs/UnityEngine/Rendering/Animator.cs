@@ -39,7 +39,6 @@ namespace UnityEngine
 		// Time since each state, bool or trigger was entered
 		[NonSerialized] Dictionary<string, float> _entered = new Dictionary<string, float>();
 
-		public float speed { get; set; } = 1f;
 
 		// The state last played (the console shows it)
 		internal string State => _state;
@@ -55,7 +54,6 @@ namespace UnityEngine
 			=> _events = new List<Event>(_events) { new Event { State = state, Seconds = seconds, Method = method } };
 
 		public void Play(string stateName) => Play(stateName, -1, 0f);
-		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			if (_state != null)
@@ -76,8 +74,6 @@ namespace UnityEngine
 
 		public bool GetBool(string name) => Parameters.TryGetValue(name, out object v) && v is bool b && b;
 		public void SetTrigger(string name) => Entered[name] = 0f;
-		public void SetInteger(string name, int value) => Parameters[name] = value;
-		public void SetFloat(string name, float value) => Parameters[name] = value;
 
 		AnimationClip CurrentClip => runtimeAnimatorController.animationClips.Length > 0 ? runtimeAnimatorController.animationClips[0] : new AnimationClip();
 
@@ -94,7 +90,7 @@ namespace UnityEngine
 			{
 				var a = (Animator)o;
 				if (a.enabled && !a._destroyed)
-					a.Tick(dt * a.speed);
+					a.Tick(dt);
 			}
 		}
 
@@ -120,8 +116,6 @@ namespace UnityEngine
 	// Legacy Animation component
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-		public bool Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Stop() { }
 	}
 }

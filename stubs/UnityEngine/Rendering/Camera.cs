@@ -33,7 +33,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (Camera c in allCameras)
-					if (c.CompareTag("MainCamera"))
+					if (c.tag == "MainCamera")
 						return c;
 				return null;
 			}
@@ -95,8 +95,6 @@ namespace UnityEngine
 
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 			=> transform.position + transform.rotation * ViewportToLocal(position.x, position.y, position.z);
-
-		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewport(position));
 
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{

@@ -16,6 +16,14 @@ namespace UnityEngine.EventSystems
 	public abstract class UIBehaviour : MonoBehaviour
 	{
 		protected virtual void Awake() { }
+
+		// A new child carrying a T: a standard part of a control made when none was set
+		internal T AddChild<T>(string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(transform, false);
+			return go.AddComponent<T>();
+		}
 	}
 
 	public class EventSystem : UIBehaviour

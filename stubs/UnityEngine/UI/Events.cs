@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction> _listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { _listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
 		public void RemoveAllListeners() { _listeners.Clear(); }
 
 		// Calls a copy, so listeners may change the list while it runs
@@ -27,7 +26,6 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
 		public void RemoveAllListeners() { _listeners.Clear(); }
 
 		public void Invoke(T0 arg0)

@@ -68,17 +68,13 @@ namespace UnityEngine.UI
 		public Vector2 normalizedPosition { get; set; }
 		public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
-		// A standard scroll view has a vertical scrollbar; one is made when none was set
+		// A standard scroll view has a vertical scrollbar
 		public Scrollbar verticalScrollbar
 		{
 			get
 			{
 				if (_verticalScrollbar == null)
-				{
-					var go = new GameObject("Scrollbar Vertical");
-					go.transform.SetParent(transform, false);
-					_verticalScrollbar = go.AddComponent<Scrollbar>();
-				}
+					_verticalScrollbar = AddChild<Scrollbar>("Scrollbar Vertical");
 				return _verticalScrollbar;
 			}
 			set => _verticalScrollbar = value;
@@ -92,17 +88,13 @@ namespace UnityEngine.UI
 		public string text { get; set; } = "";
 		public int characterLimit { get; set; }
 
-		// A standard input field has its Text child; one is made when none was set
+		// A standard input field has its Text child
 		public Text textComponent
 		{
 			get
 			{
 				if (_textComponent == null)
-				{
-					var go = new GameObject("Text");
-					go.transform.SetParent(transform, false);
-					_textComponent = go.AddComponent<Text>();
-				}
+					_textComponent = AddChild<Text>("Text");
 				return _textComponent;
 			}
 			set => _textComponent = value;

@@ -90,11 +90,9 @@ namespace UnityEngine.Headless
 			var eventSystem = EventSystem.current;
 			var data = new PointerEventData(eventSystem) { position = screenPoint };
 
-			Input.SetPointer(screenPoint, true);
 			eventSystem.Pending.Add(() => Send<IPointerDownHandler>(target, h => h.OnPointerDown(data)));
 			PlayerLoop.RunFrame();
 
-			Input.SetPointer(screenPoint, false);
 			eventSystem.Pending.Add(() =>
 			{
 				Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
