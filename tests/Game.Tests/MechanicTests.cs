@@ -348,12 +348,7 @@ public class MechanicTests : IDisposable
 
 	static RabbitScene EnterLevel(int mapId)
 	{
-		TestGame.Boot();
-		Assert.True(TestGame.WaitFor(() => UnityEngine.GameObject.Find("TermsPopup(Clone)") != null));
-		TestGame.Run("send TermsPopup(Clone) OnAgree");
-		Assert.True(TestGame.WaitFor(() => Persistent.Instance.GeneralPopup.PlaceHolder.text != ""));
-		TestGame.Run("type InputField Tester", "send GeneralPopup OnOk");
-		Assert.True(TestGame.WaitFor(() => GameMgr.AccountMgr.GetNickname() == "Tester"));
+		TestGame.LogIn("Tester");
 		GameMgr.AccountMgr.SetCurrentMapId(mapId);
 		Mediator.GoldSpawn = 0;
 		UnityEngine.Random.InitState(mapId);	// the animals' patrols repeat
