@@ -349,12 +349,8 @@ public class MechanicTests : IDisposable
 	static RabbitScene EnterLevel(int mapId)
 	{
 		TestGame.LogIn("Tester");
-		GameMgr.AccountMgr.SetCurrentMapId(mapId);
-		Mediator.GoldSpawn = 0;
 		UnityEngine.Random.InitState(mapId);	// the animals' patrols repeat
-		Persistent.SceneMgr.MoveScene(SceneType.RabbitScene.ToString(), SceneChangeType.Normal, true);
-		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
-		return Mediator.RabbitScene;
+		return TestGame.StartLevel(mapId, 0);
 	}
 
 	static void Move(string directions)

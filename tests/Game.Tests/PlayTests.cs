@@ -98,11 +98,7 @@ public class PlayTests
 		TestGame.LogIn("Tester");
 		beforePlay?.Invoke();
 
-		GameMgr.AccountMgr.SetCurrentMapId(mapId);
-		Mediator.GoldSpawn = MapProperty.GenerateGoldLocal(GameMgr.DataMgr.MapDataMgr.GetData(mapId));
-		Persistent.SceneMgr.MoveScene(SceneType.RabbitScene.ToString(), SceneChangeType.Normal, true);
-		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
-		return Mediator.RabbitScene;
+		return TestGame.StartLevel(mapId, MapProperty.GenerateGoldLocal(GameMgr.DataMgr.MapDataMgr.GetData(mapId)));
 	}
 
 	// Arrow keys (F, B, L, R), each followed by frames until the hop ends.

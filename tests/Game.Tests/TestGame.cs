@@ -64,6 +64,16 @@ static class TestGame
 		Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
 	}
 
+	// Starts the level as the lobby's map details Play does, with that gold spawn.
+	public static RB.RabbitScene StartLevel(int mapId, int goldSpawn)
+	{
+		GameMgr.AccountMgr.SetCurrentMapId(mapId);
+		RB.Mediator.GoldSpawn = goldSpawn;
+		Persistent.SceneMgr.MoveScene(SceneType.RabbitScene.ToString(), Common.SceneChangeType.Normal, true);
+		Assert.True(WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
+		return RB.Mediator.RabbitScene;
+	}
+
 	// Frames until the condition holds (at most the given seconds of game time).
 	public static bool WaitFor(Func<bool> condition, float seconds = 20f)
 	{
