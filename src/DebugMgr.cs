@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class DebugMgr : MonoBehaviour
 {
-	public GameObject DebugRoot;
-	public GameObject InfoTextRoot;
+    public GameObject DebugRoot;
+    public GameObject InfoTextRoot;
 
-	public string GetDeviceInfo()
-	{
-		return string.Format("Platform: {0}\nLanguage: {1}\nScreen: {2}x{3}",
-			Application.platform, Application.systemLanguage, Screen.width, Screen.height);
-	}
+    public string GetDeviceInfo()
+    {
+        return string.Format("Platform: {0}\nLanguage: {1}\nScreen: {2}x{3}",
+            Application.platform, Application.systemLanguage, Screen.width, Screen.height);
+    }
 }

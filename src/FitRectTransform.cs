@@ -6,17 +6,17 @@ using UnityEngine;
 /// </summary>
 public class FitRectTransform : MonoBehaviour
 {
-	public RectTransform Target;
+    public RectTransform Target;
 
-	private void LateUpdate()
-	{
-		var rectTransform = transform as RectTransform;
-		if (Target == null || rectTransform == null)
-		{
-			return;
-		}
+    private void LateUpdate()
+    {
+        var rectTransform = transform as RectTransform;
+        if (Target == null || rectTransform == null)
+        {
+            return;
+        }
 
-		rectTransform.position = Target.position;
-		rectTransform.sizeDelta = Target.rect.size;
-	}
+        rectTransform.position = Target.position;
+        rectTransform.sizeDelta = Target.rect.size;
+    }
 }

@@ -7,6 +7,6 @@ global using static RabbitObjectConstants;
 /// </summary>
 public static class RabbitObjectConstants
 {
-	public const int ZERO = 0;
-	public const int INVALID = -1;
+    public const int ZERO = 0;
+    public const int INVALID = -1;
 }

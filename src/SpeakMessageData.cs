@@ -3,6 +3,6 @@
 /// </summary>
 public struct SpeakMessageData
 {
-	public string RabbitMessage;
-	public RabbitObject Object;
+    public string RabbitMessage;
+    public RabbitObject Object;
 }

@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public static class TimeMgr
 {
-	public static float GetTimeDelta()
-	{
-		if (GameMgr.IsPaused())
-		{
-			return 0f;
-		}
+    public static float GetTimeDelta()
+    {
+        if (GameMgr.IsPaused())
+        {
+            return 0f;
+        }
 
-		return Time.deltaTime;
-	}
+        return Time.deltaTime;
+    }
 }

@@ -5,40 +5,40 @@ global using BasePacket = Common.BasePacket;
 
 namespace Common.BasePacket
 {
-	/// <summary>
-	/// A request; Name is the server path it is posted to (e.g. "login").
-	/// </summary>
-	[ClassSerialize]
-	public class BaseRequest
-	{
-		public BaseRequest()
-		{
-		}
+    /// <summary>
+    /// A request; Name is the server path it is posted to (e.g. "login").
+    /// </summary>
+    [ClassSerialize]
+    public class BaseRequest
+    {
+        public BaseRequest()
+        {
+        }
 
-		public string Name { get; set; }
-	}
+        public string Name { get; set; }
+    }
 
-	/// <summary>
-	/// A response; an empty BaseErrorCode means success, otherwise it names the error.
-	/// </summary>
-	[ClassSerialize]
-	public class BaseResponse
-	{
-		public BaseResponse()
-		{
-		}
+    /// <summary>
+    /// A response; an empty BaseErrorCode means success, otherwise it names the error.
+    /// </summary>
+    [ClassSerialize]
+    public class BaseResponse
+    {
+        public BaseResponse()
+        {
+        }
 
-		public string BaseErrorCode { get; set; }
-	}
+        public string BaseErrorCode { get; set; }
+    }
 
-	/// <summary>
-	/// Error codes carried by name in BaseErrorCode.
-	/// </summary>
-	public enum ErrorCode
-	{
-		None = 0,
-		IsInvalid,
-		NotRanked,
-		LocalUser,
-	}
+    /// <summary>
+    /// Error codes carried by name in BaseErrorCode.
+    /// </summary>
+    public enum ErrorCode
+    {
+        None = 0,
+        IsInvalid,
+        NotRanked,
+        LocalUser,
+    }
 }

@@ -58,26 +58,26 @@ public class WpEventLog
 
 namespace Common.LoginService
 {
-	[ClassSerialize]
-	public class LoginRequest
-	{
-	}
+    [ClassSerialize]
+    public class LoginRequest
+    {
+    }
 
-	[ClassSerialize]
-	public class LoginResponse
-	{
-	}
+    [ClassSerialize]
+    public class LoginResponse
+    {
+    }
 }
 
 namespace Common.RegisterService
 {
-	[ClassSerialize]
-	public class RegisterRequest
-	{
-	}
+    [ClassSerialize]
+    public class RegisterRequest
+    {
+    }
 
-	[ClassSerialize]
-	public class RegisterResponse
-	{
-	}
+    [ClassSerialize]
+    public class RegisterResponse
+    {
+    }
 }
