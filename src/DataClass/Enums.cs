@@ -203,7 +203,6 @@ public enum TriggerEvent
 	ChangeSkin,
 	RandomSpawn,
 	ShowName,
-	Teleport,
 }
 
 namespace Common

@@ -48,16 +48,11 @@ namespace DataClass
 		int IBaseData.ID => ID;
 
 		/// <summary>
-		/// The path (or format string) configured for the given ResourcePath, "" when absent.
+		/// The path (or format string) configured for the given ResourcePath.
 		/// </summary>
 		public string GetResourcePath(ResourcePath path)
 		{
-			int index = (int)path;
-			if (ResourcePaths == null || index < 0 || ResourcePaths.Length <= index)
-			{
-				return string.Empty;
-			}
-			return ResourcePaths[index] ?? string.Empty;
+			return ResourcePaths[(int)path];
 		}
 	}
 
@@ -194,10 +189,6 @@ namespace DataClass
 
 		public Vector3 GetLocalPosition()
 		{
-			if (LocalPosition == null || LocalPosition.Length < 3)
-			{
-				return Vector3.zero;
-			}
 			return new Vector3(LocalPosition[0], LocalPosition[1], LocalPosition[2]);
 		}
 

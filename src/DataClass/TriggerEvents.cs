@@ -109,6 +109,13 @@ namespace DataClass
 		public int Index;			// grid index to move to
 	}
 
+	// Named by ClassSerializer; no zone creates it.
+	[ClassSerialize]
+	public class TriggerEventTeleport
+	{
+		public TeleportEventData Data = new TeleportEventData();
+	}
+
 	#endregion Event data
 
 	#region Events
@@ -271,21 +278,6 @@ namespace DataClass
 			{
 				obj.GetDialog().Dialog(TextLoader.GetText(objectData.NameId), false);
 			}
-		}
-	}
-
-	/// <summary>
-	/// Moves the object to a grid index.
-	/// </summary>
-	[ClassSerialize]
-	public class TriggerEventTeleport : TriggerEvent<TriggerEventTeleport>
-	{
-		public TeleportEventData Data = new TeleportEventData();
-
-		public override void Process(RabbitObject obj)
-		{
-			obj.SetIndex(Data.Index);
-			obj.SetPosition(TileMgr.GetPositionByIndex(Data.Index));
 		}
 	}
 

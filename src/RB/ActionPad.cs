@@ -4,9 +4,8 @@ using UnityEngine;
 namespace RB
 {
     /// <summary>
-    /// The on-screen direction pad. Its four buttons call OnDirection with their direction's name,
-    /// and the arrow keys do the same; each press sets Direction and raises OnInput. The plus or X
-    /// layout follows OptionMgr.ActionPadFlag.
+    /// The on-screen direction pad. Its four buttons call OnDirection with their direction's name;
+    /// each press sets Direction and raises OnInput. The plus or X layout follows OptionMgr.ActionPadFlag.
     /// </summary>
     public class ActionPad : MonoBehaviour
     {
@@ -19,18 +18,6 @@ namespace RB
         private void Start()
         {
             SetActionPadType();
-        }
-
-        private void Update()
-        {
-            if (Input.GetKeyDown(KeyCode.UpArrow))
-                Press(DirectionType.Forward);
-            if (Input.GetKeyDown(KeyCode.DownArrow))
-                Press(DirectionType.Back);
-            if (Input.GetKeyDown(KeyCode.LeftArrow))
-                Press(DirectionType.Left);
-            if (Input.GetKeyDown(KeyCode.RightArrow))
-                Press(DirectionType.Right);
         }
 
         /// <summary>

@@ -295,10 +295,6 @@ namespace RB
                     {
                         return (TriggerEvent<TriggerEventShowName>.JsonTo(data));
                     }
-                case TriggerEvent.Teleport:
-                    {
-                        return (TriggerEvent<TriggerEventTeleport>.JsonTo(data));
-                    }
                 default: return null;
             }
         }

@@ -9,28 +9,6 @@ public class LobbyTests
 {
 	const string Popup = "SimpleMapDetailPopup(Clone)";
 
-	// Boots and goes into the lobby, through terms and nickname on a fresh install.
-	static LobbyScene EnterLobby(string data = null, bool fresh = true)
-	{
-		if (fresh)
-			TestGame.LogIn("Bunny", data);
-		else
-		{
-			TestGame.Boot(data);
-			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("button TitleScene/NextSceneButton\n")));
-		}
-		TestGame.Run("send TitleScene NextScene");
-		return WaitForLobby();
-	}
-
-	// Until the lobby's UI is built (its last step wires the top dock) and the last menu is back.
-	static LobbyScene WaitForLobby()
-	{
-		Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<LobbyScene>()?.TopDock.OnClick != null));
-		TestGame.Run("wait 0.5");
-		return Object.FindObjectOfType<LobbyScene>();
-	}
-
 	static bool Shows(string text) => TestGame.Screen().Contains(text);
 
 	static GameObject Root(LobbyScene lobby, LobbyScene.MainMenu menu) => lobby.MainMenuComponents.Roots[(int)menu];
@@ -38,7 +16,7 @@ public class LobbyTests
 	[Fact]
 	public void LobbyShowsNoticeMenusMapsDetailsRanksAndPlaysAMap()
 	{
-		var lobby = EnterLobby();
+		var lobby = TestGame.EnterLobby();
 		Assert.Contains("GeneralPopup/Content: \"Welcome! New levels every month.\"", TestGame.Screen());
 		TestGame.Run("send GeneralPopup OnOk");
 
@@ -68,7 +46,7 @@ public class LobbyTests
 
 		// Back in the lobby the same day: the play menu and the map come back, the notice does not.
 		TestGame.Run("wait 2", "send RabbitScene PrevScene");
-		WaitForLobby();
+		TestGame.WaitForLobby();
 		Assert.Contains($"{Popup}/MapName: \"First Steps\"", TestGame.Screen());
 		Assert.DoesNotContain("Welcome!", TestGame.Screen());
 	}
@@ -77,7 +55,7 @@ public class LobbyTests
 	public void UnlockTakesTheCostOnlyWhenGoldCoversItAndIsSaved()
 	{
 		string data = TestGame.NewDataDir();
-		EnterLobby(data);
+		TestGame.EnterLobby(data);
 		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickPlay", "wait 1");
 		GameMgr.AccountMgr.AddGold(99);
 
@@ -94,7 +72,7 @@ public class LobbyTests
 		Assert.Contains("MapName: \"Doors and Bombs\"", TestGame.Screen());
 
 		TestGame.Run("quit");
-		EnterLobby(data, false);
+		TestGame.EnterLobby(data, false);
 		Assert.False(GameMgr.AccountMgr.IsLocked(103));
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
 	}
@@ -102,7 +80,7 @@ public class LobbyTests
 	[Fact]
 	public void ClearedMapShowsBestRecordAndRankPagesStopAtTheEnds()
 	{
-		var popup = EnterLobby().MapDetailPopup;
+		var popup = TestGame.EnterLobby().MapDetailPopup;
 		GameMgr.AccountMgr.UpdateMapData(new DataClass.UserMapData { MapId = 101, BestRecordMs = 15500, IsMissionClear = true });
 		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickPlay", "wait 1", "click LevelButton(Clone)#1", "wait 1");
 		Assert.Contains("MapDetailPage/BestRecord: \"00:15.50\"", TestGame.Screen());

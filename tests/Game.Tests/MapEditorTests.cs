@@ -40,7 +40,12 @@ public class MapEditorTests
 				File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
 			TestGame.Run("send MapEditScene ResaveAllMapFiles");
 			foreach (string file in Directory.GetFiles(shipped, "*.txt"))
-				Assert.True(File.ReadAllText(file) == File.ReadAllText(Path.Combine(copy, Path.GetFileName(file))), Path.GetFileName(file));
+			{
+				string name = Path.GetFileName(file), text = File.ReadAllText(file);
+				Assert.True(text == File.ReadAllText(Path.Combine(copy, name)), name);
+				// and the raw copy it writes beside the project is the map's plain JSON
+				Assert.True(CryptMgr.Decrypt(text) == File.ReadAllText(Path.Combine(root, "DataTable", "RawMapData", name)), name);
+			}
 		}
 		finally
 		{

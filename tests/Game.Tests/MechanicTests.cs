@@ -5,6 +5,7 @@ using DataClass;
 using RB;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestGame;
 
 // Issue 16: every level mechanic, played on the shipped levels.
 public class MechanicTests : IDisposable
@@ -21,12 +22,14 @@ public class MechanicTests : IDisposable
 		Assert.DoesNotContain("Exception", _log.ToString());
 	}
 
-	// Level_01: a two-block wall stops, a one-block step is climbed and dropped from; Level_05: an arrow tile
-	// shoves the rabbit on; Level_06: a moving platform carries the rabbit across the gap.
+	// Level_01: the map's edge and a two-block wall or drop stop, a one-block step is climbed and dropped from;
+	// Level_05: an arrow tile shoves the rabbit on; Level_06: a moving platform carries the rabbit across the gap.
 	[Fact]
 	public void WallsClimbingArrowsAndPlatformsMoveTheRabbit()
 	{
 		EnterLevel(101);
+		Move("L");			// the map's edge
+		Assert.Equal(0, PlayerIndex());
 		Move("RRFFR");
 		Assert.Equal(17, PlayerIndex());
 		Move("R");			// the wall (4,2) is two blocks high
@@ -35,6 +38,10 @@ public class MechanicTests : IDisposable
 		Assert.Equal(73, PlayerIndex());
 		Move("B");			// down again
 		Assert.Equal(17, PlayerIndex());
+		Move("FR");			// from the platform onto the wall's top
+		Assert.Equal(123, PlayerIndex());
+		Move("R");			// two blocks down
+		Assert.Equal(123, PlayerIndex());
 
 		EnterLevel(105);
 		Move("FRR");		// onto the arrow at (2,1) pointing right
@@ -49,27 +56,6 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => Math.Abs(Mediator.Player.PlayerObject.Transform.position.x - 4) < 0.01f, 5));
 		Move("R");
 		Assert.Equal(29, PlayerIndex());
-	}
-
-	// The movement rules (MoveTester through CalcIndexToMove) on Level_01's platform and wall.
-	[Fact]
-	public void MoveRulesStopAtWallsAndClimbOrDropWithinJumpHeight()
-	{
-		EnterLevel(101);
-		RabbitObject rabbit = Mediator.Player.PlayerObject;
-		Assert.Equal(-1, rabbit.CalcIndexToMove(DirectionType.Left));		// map edge
-		rabbit.SetIndex(17);
-		Assert.Equal(-1, rabbit.CalcIndexToMove(DirectionType.Right));		// two blocks up
-		Assert.Equal(73, rabbit.CalcIndexToMove(DirectionType.Forward));	// one block up
-		Assert.Equal(16, rabbit.CalcIndexToMove(DirectionType.Left));		// level
-		rabbit.SetIndex(72);
-		Assert.Equal(16, rabbit.CalcIndexToMove(DirectionType.Back));		// one block down
-		Assert.Equal(73, rabbit.CalcIndexToMove(DirectionType.Right));
-		rabbit.SetIndex(73);
-		Assert.Equal(123, rabbit.CalcIndexToMove(DirectionType.Right));		// onto the wall's top
-		Assert.Equal(17, rabbit.CalcIndexToMove(DirectionType.Back));		// one block down
-		rabbit.SetIndex(123);
-		Assert.Equal(-1, rabbit.CalcIndexToMove(DirectionType.Right));		// two blocks down
 	}
 
 	// A* on Level_01: the way up the wall climbs the platform; the floor tile under the wall is out of reach.
@@ -251,7 +237,7 @@ public class MechanicTests : IDisposable
 		EnterLevel(105);
 		rabbit = Mediator.Player.PlayerObject;
 		Move("RFF");
-		TestGame.Run("key UpArrow");	// the trap at (1,3)
+		TestGame.Run("send ActionPad OnDirection Forward");	// the trap at (1,3)
 		Assert.True(TestGame.WaitFor(() => rabbit.CurrentMoveState == MoveState.Trapped, 1));
 		Assert.True(TestGame.WaitFor(() => rabbit.CurrentMoveState == MoveState.Idle, 5));
 		speed = rabbit.GetCurrentSpeed();
@@ -284,8 +270,8 @@ public class MechanicTests : IDisposable
 	}
 
 	// Level_01 with trigger zones spawned the game's way: the one for dynamics runs its events on the rabbit
-	// (rotate, show name, change skin, random spawn, teleport); the one for statics ignores him; the last one
-	// makes him disappear.
+	// (rotate, show name, change skin, random spawn); the one for statics ignores him; the last one makes him
+	// disappear.
 	[Fact]
 	public void TriggerZonesRunTheirEventsOnTheirTargetType()
 	{
@@ -295,22 +281,18 @@ public class MechanicTests : IDisposable
 			(TriggerEvent.Rotate, new TriggerEventRotate { Data = { Direction = DirectionType.Back } }),
 			(TriggerEvent.ShowName, new TriggerEventShowName()),
 			(TriggerEvent.ChangeSkin, new TriggerEventChangeSkin { Data = { SkinId = 40002 } }),
-			(TriggerEvent.RandomSpawn, new TriggerEventRandomSpawn { Data = { Index = 44 } }),
-			(TriggerEvent.Teleport, new TriggerEventTeleport { Data = { Index = 3 } }));
+			(TriggerEvent.RandomSpawn, new TriggerEventRandomSpawn { Data = { Index = 44 } }));
 		SpawnZone(7, RabbitObjectType.Static, (TriggerEvent.Disappear, new TriggerEventDisappear()));
 		SpawnZone(14, RabbitObjectType.None, (TriggerEvent.Disappear, new TriggerEventDisappear()));
 
 		Move("R");
-		Assert.True(TestGame.WaitFor(() => rabbit.GetIndex() == 3, 1));
-		Assert.Equal(DirectionType.Back, rabbit.GetLastDirection());
+		Assert.True(TestGame.WaitFor(() => rabbit.GetLastDirection() == DirectionType.Back, 1));
 		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"Rabbit\"", TestGame.Screen());
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<DynamicObject>(), o => o != rabbit && o.GetIndex() == 44);
-		Move("R");
-		Assert.Equal(4, PlayerIndex());
-		Move("LLLLF");			// over the zone for statics
+		Move("LF");				// over the zone for statics
 		Assert.Equal(7, PlayerIndex());
 		Assert.True(rabbit.IsActive());
-		TestGame.Run("key UpArrow");	// into the zone for all
+		TestGame.Run("send ActionPad OnDirection Forward");	// into the zone for all
 		Assert.True(TestGame.WaitFor(() => !rabbit.IsActive(), 2));
 	}
 
@@ -346,21 +328,6 @@ public class MechanicTests : IDisposable
 
 	static bool Idle() => Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle;
 
-	static RabbitScene EnterLevel(int mapId)
-	{
-		TestGame.LogIn("Tester");
-		UnityEngine.Random.InitState(mapId);	// the animals' patrols repeat
-		return TestGame.StartLevel(mapId, 0);
-	}
-
-	static void Move(string directions)
-	{
-		foreach (char direction in directions)
-		{
-			string key = direction switch { 'F' => "UpArrow", 'B' => "DownArrow", 'L' => "LeftArrow", _ => "RightArrow" };
-			string log = TestGame.Run("key " + key, "wait 0.02");
-			Assert.True(TestGame.WaitFor(() => Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle, 3));
-			Assert.DoesNotContain("Exception", log);
-		}
-	}
+	// One seed before Play: the gold and the animals' patrols repeat.
+	static RabbitScene EnterLevel(int mapId) => TestGame.StartLevel(mapId, () => UnityEngine.Random.InitState(1));
 }

@@ -5,6 +5,7 @@ using DataClass;
 using RB;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestGame;
 
 // Issue 15: a level played from the start to the clear, a death, a retry and the rewards.
 public class PlayTests
@@ -15,7 +16,7 @@ public class PlayTests
 	[Fact]
 	public void PlayerEatsCarrotsEntersNestAndClearIsSaved()
 	{
-		RabbitScene scene = EnterLevel(101);
+		RabbitScene scene = TestGame.StartLevel(101);
 		Assert.Equal("3", scene.CarrotCountText.text);
 
 		Move("RRFFFRR");
@@ -48,7 +49,7 @@ public class PlayTests
 	[Fact]
 	public void NestWaitsForCarrotsAndLavaKillsWithoutSavingThenRetry()
 	{
-		RabbitScene scene = EnterLevel(105, () => GameMgr.AccountMgr.UpdateMapUnlockData(105));
+		RabbitScene scene = TestGame.StartLevel(105, () => GameMgr.AccountMgr.UpdateMapUnlockData(105));
 		string saved = SavedJson();
 
 		Move("FFFFF");		// onto the nest with three carrots left
@@ -68,7 +69,7 @@ public class PlayTests
 	public void LaterClearsRewardTheMissionOnceTheAdBoxRewardsAndTheBestRecordStays()
 	{
 		// cleared before, slowly, without the mission
-		EnterLevel(101, () => GameMgr.AccountMgr.UpdateMapData(new UserMapData { MapId = 101, BestRecordMs = 30000, ClearSteps = 30 }));
+		TestGame.StartLevel(101, () => GameMgr.AccountMgr.UpdateMapData(new UserMapData { MapId = 101, BestRecordMs = 30000, ClearSteps = 30 }));
 		Move(Level01Clear);
 		Assert.Equal(new[] { "Mission accomplished!" }, RewardsUntilNext());
 		UserMapData best = Saved().UserMapDatas.Single(m => m.MapId == 101);
@@ -92,26 +93,6 @@ public class PlayTests
 		Assert.Equal(best.BestRecordMs, Saved().UserMapDatas.Single(m => m.MapId == 101).BestRecordMs);
 	}
 
-	// Logs a new local player in through the title, then starts the level as the lobby's map details Play does.
-	static RabbitScene EnterLevel(int mapId, Action beforePlay = null)
-	{
-		TestGame.LogIn("Tester");
-		beforePlay?.Invoke();
-
-		return TestGame.StartLevel(mapId, MapProperty.GenerateGoldLocal(GameMgr.DataMgr.MapDataMgr.GetData(mapId)));
-	}
-
-	// Arrow keys (F, B, L, R), each followed by frames until the hop ends.
-	static void Move(string directions)
-	{
-		foreach (char direction in directions)
-		{
-			string key = direction switch { 'F' => "UpArrow", 'B' => "DownArrow", 'L' => "LeftArrow", _ => "RightArrow" };
-			TestGame.Run("key " + key);
-			Assert.True(TestGame.WaitFor(() => Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle, 3));
-		}
-	}
-
 	// The reward popups shown (each closed with OK) until the Next button appears.
 	static string[] RewardsUntilNext()
 	{
@@ -133,5 +114,5 @@ public class PlayTests
 	// The account as saved in PlayerPrefs.
 	static LoginResponse Saved() => ClassSerializer.JsonTo<LoginResponse>(SavedJson());
 
-	static string SavedJson() => PlayerPrefsMgr.GetString(AccountMgr.AccountPrefsType.LocalData + "_Tester", null);
+	static string SavedJson() => PlayerPrefsMgr.GetString(AccountMgr.AccountPrefsType.LocalData + "_Bunny", null);
 }

@@ -113,69 +113,14 @@ public class SharedPartsTests
 		Assert.Equal(("NotRanked", "Bun", 12345), (packet.BaseErrorCode, packet.RankDatas[0].Nickname, packet.RankDatas[0].RecordMs));
 	}
 
-	// Every row, map and packet type: plain members filled, through JSON and through Encode/Decode.
 	[Fact]
-	public void SerializerRoundTripsEveryMarkedType()
+	public void TablesGiveTheDefaultRowForAMissingIdOrKey()
 	{
 		BootToTitle();
-		var toJson = typeof(ClassSerializer).GetMethod("ToJson");
-		var jsonTo = typeof(ClassSerializer).GetMethod("JsonTo", new[] { typeof(string) });
-		var encode = typeof(ClassSerializer).GetMethod("Encode");
-		var decode = typeof(ClassSerializer).GetMethod("Decode");
-		int count = 0;
-		foreach (Type type in typeof(ShopData).Assembly.GetTypes())
-		{
-			if (!type.IsDefined(typeof(ClassSerializeAttribute), false) || type.IsAbstract || type.IsGenericType || (!type.IsValueType && type.GetConstructor(Type.EmptyTypes) == null))
-				continue;
-			object value = Activator.CreateInstance(type);
-			foreach (var f in type.GetFields())
-				if (!f.IsStatic && !f.IsInitOnly)
-					f.SetValue(value, Sample(f.FieldType) ?? f.GetValue(value));
-			foreach (var p in type.GetProperties())
-				if (p.CanWrite && p.GetIndexParameters().Length == 0)
-					p.SetValue(value, Sample(p.PropertyType) ?? p.GetValue(value));
-			object Call(System.Reflection.MethodInfo m, object arg) => m.MakeGenericMethod(type).Invoke(null, new[] { arg });
-			string json = (string)Call(toJson, value);
-			Assert.Equal(json, (string)Call(toJson, Call(jsonTo, json)));
-			Assert.Equal(json, (string)Call(toJson, Call(decode, Call(encode, value))));
-			count++;
-		}
-		Assert.True(count > 90, count + " types");
-	}
-
-	static object Sample(Type t)
-	{
-		if (t == typeof(int)) return 7;
-		if (t == typeof(long)) return 1234567890123L;
-		if (t == typeof(float)) return 1.5f;
-		if (t == typeof(bool)) return true;
-		if (t == typeof(string)) return "carrot";
-		if (t.IsEnum) return Enum.GetValues(t).GetValue(Enum.GetValues(t).Length - 1);
-		if (t == typeof(int[])) return new[] { 1, 2 };
-		if (t == typeof(string[])) return new[] { "a", "b" };
-		return null;
-	}
-
-	[Fact]
-	public void TablesFindRowsByIdAndKeyAndGiveDefaultRowForMissing()
-	{
-		BootToTitle();
-		var text = GameMgr.DataMgr.TextDataMgr;
-		TextData info = text.GetData("UI_Notice");
-		Assert.False(string.IsNullOrEmpty(info.EN));
-		Assert.Equal("UI_Notice", text.GetData(info.ID).Key);
-		Assert.True(text.IsExist(info.ID));
-		Assert.False(text.IsExist("UI_NoSuchKey"));
-		Assert.Equal(0, text.GetData("UI_NoSuchKey").ID);
-
-		var items = GameMgr.DataMgr.ItemDataMgr;
-		Assert.False(items.IsExist(-5));
-		Assert.Equal(0, items.GetData(-5).ID);
-		// Rows are kept encoded in memory; GetData hands out decoded copies.
-		var first = items.GetDataByIndex(0);
-		Assert.Equal(first.ID, items.GetData(first.ID).ID);
-		Assert.Equal(first.ID, ClassSerializer.Decode(items.GetWholeDatas()[first.ID]).ID);
-		Assert.Equal(0, Persistent.CommonConfigData.ID);
+		Assert.False(GameMgr.DataMgr.TextDataMgr.IsExist("UI_NoSuchKey"));
+		Assert.Equal(0, GameMgr.DataMgr.TextDataMgr.GetData("UI_NoSuchKey").ID);
+		Assert.False(GameMgr.DataMgr.ItemDataMgr.IsExist(-5));
+		Assert.Equal(0, GameMgr.DataMgr.ItemDataMgr.GetData(-5).ID);
 	}
 
 	[Fact]

@@ -1,31 +1,18 @@
 using System.Linq;
 using RB;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 14: the skin menu and the shop of the lobby.
 public class ShopTests
 {
-	// Boots the player and goes through terms and nickname to the lobby, once its lists are built.
-	internal static LobbyScene ToLobby()
-	{
-		TestGame.LogIn("Tester");
-		TestGame.Run("send TitleScene NextScene");
-		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
-		var lobby = Object.FindObjectOfType<LobbyScene>();
-		Assert.True(TestGame.WaitFor(() => lobby.TopDock.OnClick != null));
-		TestGame.Run("send GeneralPopup OnOk", "wait 1");
-		return lobby;
-	}
-
 	static string Lines(string screen, string part) => string.Join("\n", screen.Split('\n').Where(l => l.Contains(part)));
 
 	[Fact]
 	public void SkinMenuShowsOwnedSkinsAndOkMakesOneCurrent()
 	{
-		ToLobby();
-		TestGame.Run("send LobbyScene OnClickChangeSkin", "wait 1");
+		TestGame.EnterLobby();
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickChangeSkin", "wait 1");
 		string icons = Lines(TestGame.Screen(), "SkinButton(Clone)/IconImage");
 		Assert.Contains("#FFFFFFFF Rabbit\n", icons + "\n");
 		Assert.Contains("#000000FF Rabbit_Fire", icons);
@@ -50,9 +37,9 @@ public class ShopTests
 	[Fact]
 	public void BuyingWithJewelsRewardsAndOnceItemLeavesTheShop()
 	{
-		ToLobby();
+		TestGame.EnterLobby();
 		GameMgr.AccountMgr.AddJewel(40);
-		TestGame.Run("send LobbyScene OnClickShop", "wait 1");
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickShop", "wait 1");
 		Assert.Contains("ItemName: \"Ninja rabbit\"", TestGame.Screen());
 
 		// Item 5: the ninja rabbit, 30 jewels, sold once. Not linked: the data-link notice comes first.
@@ -73,8 +60,8 @@ public class ShopTests
 	[Fact]
 	public void TooLittleGoldToastsAndTakesNothing()
 	{
-		ToLobby();
-		TestGame.Run("send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#1 BuyRequest", "wait 1",
+		TestGame.EnterLobby();
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#1 BuyRequest", "wait 1",
 			"send GeneralPopup OnOk", "wait 1", "send GeneralPopup OnOk", "wait 0.2");
 		Assert.Contains("ToastText: \"Not enough gold.\"", TestGame.Screen());
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
@@ -84,11 +71,12 @@ public class ShopTests
 	[Fact]
 	public void UnpaidCashPurchaseGrantsNothingAndStopsTheSpinner()
 	{
-		ToLobby();
-		TestGame.Run("send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#3 BuyRequest", "wait 1",
-			"send GeneralPopup OnOk", "wait 1");
-		string log = TestGame.Run("send GeneralPopup OnOk", "wait 2");
-		Assert.Contains("cancelled: nothing is paid", log);
+		TestGame.EnterLobby();
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#3 BuyRequest", "wait 1",
+			"send GeneralPopup OnOk", "wait 1", "send GeneralPopup OnOk");
+		// The spinner runs while the purchase is on, and stops at its answer
+		Assert.True(TestGame.WaitFor(() => Persistent.LoadingMgr.NetworkLoadingPanel.activeSelf, 2));
+		TestGame.Run("wait 2");
 		Assert.Equal(0, GameMgr.AccountMgr.GetJewel());
 		Assert.False(Persistent.LoadingMgr.NetworkLoadingPanel.activeSelf);
 		Assert.DoesNotContain("RewardName", TestGame.Screen());

@@ -12,8 +12,8 @@ public class SupportTests
 	[Fact]
 	public void OptionTogglesToastPersistAndDriveTheSound()
 	{
-		ShopTests.ToLobby();
-		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send OptionDetailPopup OnOpen", "wait 1",
+		TestGame.EnterLobby();
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send OptionDetailPopup OnOpen", "wait 1",
 			"send OptionDetailPopup OnBgmToggle", "wait 0.2");
 		string screen = TestGame.Screen();
 		Assert.Contains("ToastText: \"Music off\"", screen);
@@ -29,8 +29,8 @@ public class SupportTests
 	[Fact]
 	public void LanguageChoiceIsSavedAndRefreshesLocalizedTexts()
 	{
-		ShopTests.ToLobby();
-		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "send LanguagePopup OnOpen", "wait 1",
+		TestGame.EnterLobby();
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "send LanguagePopup OnOpen", "wait 1",
 			"send LanguagePopup OnCountryCode KR", "wait 0.2");
 		Assert.Equal(DataClass.CountryCode.KR, Persistent.CountryCode);
 		Assert.Equal("KR", PlayerPrefsMgr.GetString(OptionMgr.OptionType.Language.ToString(), ""));
@@ -40,8 +40,8 @@ public class SupportTests
 	[Fact]
 	public void DataLinkSavesToTheSignInStandInAndLoadRestoresAndQuits()
 	{
-		ShopTests.ToLobby();
-		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
+		TestGame.EnterLobby();
+		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
 			"send DataLinkDetailPopup OnSave", "wait 1", "send GeneralPopup OnOk", "wait 2");
 		Assert.Contains("DataLinkDetailPopup/StateText: \"Linked\"", TestGame.Screen());
 		Assert.True(GameMgr.AccountMgr.IsDataSaved());
@@ -55,12 +55,12 @@ public class SupportTests
 	[Fact]
 	public void FailedSignInShowsTheFailurePopupOnce()
 	{
-		ShopTests.ToLobby();
+		TestGame.EnterLobby();
 		PlayGamesPlatform.Instance.SignOut();
 		PlayGamesPlatform.SignInFails = true;
 		try
 		{
-			TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
+			TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
 				"send DataLinkDetailPopup OnSave", "wait 1", "send GeneralPopup OnOk", "wait 2");
 			Assert.Contains("Saving failed.", TestGame.Screen());
 			TestGame.Run("send GeneralPopup OnOk", "wait 2");
@@ -76,12 +76,12 @@ public class SupportTests
 	[Fact]
 	public void DataLinkCodeShowsTheServerCodeWithOneCountdown()
 	{
-		var lobby = ShopTests.ToLobby();
-		var popup = lobby.DataLinkCodeDetailPopup;
-		TestGame.Run("send LobbyScene OnClickSupport", "wait 1", "send DataLinkCodeDetailPopup OnOpen",
-			"send DataLinkCodeDetailPopup OnRequestDataLinkCodeGen");
-		Assert.True(TestGame.WaitFor(() => popup.DataLinkCodeState == DataLinkCodeDetailPopup.State.Generated, 5f));
-		Assert.Matches(new Regex("^[A-Z0-9]{4}(-[A-Z0-9]{4}){3}$"), popup.DataLinkCodeText.text);
+		var popup = TestGame.EnterLobby().DataLinkCodeDetailPopup;
+		// The answer comes within the run, whose output holds the in-process server's log of the code it sent
+		string log = TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkCodeDetailPopup OnOpen",
+			"send DataLinkCodeDetailPopup OnRequestDataLinkCodeGen", "wait 0.5");
+		Assert.Equal(DataLinkCodeDetailPopup.State.Generated, popup.DataLinkCodeState);
+		Assert.Contains($"data link code {popup.DataLinkCodeText.text} for uuid", log);
 		Assert.Matches(new Regex("Your data link code is 0[45]:[0-5][0-9]"), TestGame.Screen());
 
 		// Reopened half a second later, only the new countdown ticks: the text left alone stays for 0.75 s

@@ -64,14 +64,51 @@ static class TestGame
 		Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
 	}
 
-	// Starts the level as the lobby's map details Play does, with that gold spawn.
-	public static RB.RabbitScene StartLevel(int mapId, int goldSpawn)
+	// Through the title into the lobby (terms and nickname on a fresh install), until its UI is built and the
+	// last menu is back; the day's notice is left open.
+	public static LobbyScene EnterLobby(string dataDir = null, bool fresh = true)
 	{
-		GameMgr.AccountMgr.SetCurrentMapId(mapId);
-		RB.Mediator.GoldSpawn = goldSpawn;
-		Persistent.SceneMgr.MoveScene(SceneType.RabbitScene.ToString(), Common.SceneChangeType.Normal, true);
+		if (fresh)
+			LogIn("Bunny", dataDir);
+		else
+		{
+			Boot(dataDir);
+			Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
+		}
+		Run("send TitleScene NextScene");
+		return WaitForLobby();
+	}
+
+	// Until the lobby's UI is built (its last step wires the top dock) and the last menu is back.
+	public static LobbyScene WaitForLobby()
+	{
+		Assert.True(WaitFor(() => UnityEngine.Object.FindObjectOfType<LobbyScene>()?.TopDock.OnClick != null));
+		Run("wait 0.5");
+		return UnityEngine.Object.FindObjectOfType<LobbyScene>();
+	}
+
+	// From the lobby (notice closed), the level's map details as its level button opens them, then beforePlay and Play.
+	public static RB.RabbitScene StartLevel(int mapId, Action beforePlay = null)
+	{
+		LobbyScene lobby = EnterLobby();
+		Run("send GeneralPopup OnOk");
+		lobby.MapDetailPopup.Init(GameMgr.DataMgr.MapDataMgr.GetData(mapId));
+		Run("wait 1");
+		beforePlay?.Invoke();
+		Run("send SimpleMapDetailPopup(Clone) OnPlay");
 		Assert.True(WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
 		return RB.Mediator.RabbitScene;
+	}
+
+	// Presses the pad's buttons (F, B, L, R), each followed by frames until the hop ends.
+	public static void Move(string directions)
+	{
+		foreach (char direction in directions)
+		{
+			string name = direction switch { 'F' => "Forward", 'B' => "Back", 'L' => "Left", _ => "Right" };
+			Assert.DoesNotContain("Exception", Run("send ActionPad OnDirection " + name, "wait 0.02"));
+			Assert.True(WaitFor(() => RB.Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle, 3));
+		}
 	}
 
 	// Frames until the condition holds (at most the given seconds of game time).
@@ -95,12 +132,13 @@ static class TestGame
 			RunServer(5080);
 	}
 
-	// Runs the server stand-in in-process on the port with its shipped config and records, and the assets folder if given.
+	// Runs the server stand-in in-process on the port with its shipped config, the tests' records, and the assets folder if given.
 	public static void RunServer(int port, params string[] assets)
 	{
 		MethodInfo main = Assembly.Load("Server").EntryPoint;
 		string dir = Path.GetDirectoryName(main.Module.Assembly.Location);
-		string[] args = [port.ToString(), Path.Combine(dir, "config.json"), Path.Combine(dir, "records.json"), .. assets];
+		string records = Path.Combine(PlayerHost.ProjectDir, "tests", "Game.Tests", "records.json");
+		string[] args = [port.ToString(), Path.Combine(dir, "config.json"), records, .. assets];
 		new Thread(() => main.Invoke(null, new object[] { args })) { IsBackground = true }.Start();
 		for (int i = 0; i < 100 && !PortOpen(port); i++)
 			Thread.Sleep(50);
