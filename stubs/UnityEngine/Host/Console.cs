@@ -121,7 +121,14 @@ namespace UnityEngine.Headless
 			Type param = ParameterType(go, method);
 			if (param == null && InvokeMany(go, method, parts[1]))
 				return;
-			go.SendMessage(method, param == null ? parts[1] : Prefab.Convert(parts[1].Trim(), param), SendMessageOptions.RequireReceiver);
+			object arg = param == null ? parts[1] : Prefab.Convert(parts[1].Trim(), param);
+			// The editor calls nothing for a click in the scene view that hits no object
+			if (arg is RaycastHit hit && hit.collider == null)
+			{
+				System.Console.WriteLine("nothing hit at " + parts[1].Trim());
+				return;
+			}
+			go.SendMessage(method, arg, SendMessageOptions.RequireReceiver);
 		}
 
 		// An editor button whose method takes several arguments (one word each), called as the editor calls it.
