@@ -45,7 +45,8 @@ public class LobbyTests
 		Assert.Equal(101, GameMgr.AccountMgr.GetCurrentMapId());
 
 		// Back in the lobby the same day: the play menu and the map come back, the notice does not.
-		TestGame.Run("wait 2", "send RabbitScene PrevScene");
+		Assert.True(TestGame.WaitFor(() => GameMgr.IsPlay()));
+		TestGame.Run("click HomeButton");
 		TestGame.WaitForLobby();
 		Assert.Contains($"{Popup}/MapName: \"First Steps\"", TestGame.Screen());
 		Assert.DoesNotContain("Welcome!", TestGame.Screen());

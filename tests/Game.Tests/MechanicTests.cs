@@ -237,7 +237,7 @@ public class MechanicTests : IDisposable
 		EnterLevel(105);
 		rabbit = Mediator.Player.PlayerObject;
 		Move("RFF");
-		TestGame.Run("send ActionPad OnDirection Forward");	// the trap at (1,3)
+		TestGame.Run("click Forward");	// the trap at (1,3)
 		Assert.True(TestGame.WaitFor(() => rabbit.CurrentMoveState == MoveState.Trapped, 1));
 		Assert.True(TestGame.WaitFor(() => rabbit.CurrentMoveState == MoveState.Idle, 5));
 		speed = rabbit.GetCurrentSpeed();
@@ -292,7 +292,7 @@ public class MechanicTests : IDisposable
 		Move("LF");				// over the zone for statics
 		Assert.Equal(7, PlayerIndex());
 		Assert.True(rabbit.IsActive());
-		TestGame.Run("send ActionPad OnDirection Forward");	// into the zone for all
+		TestGame.Run("click Forward");	// into the zone for all
 		Assert.True(TestGame.WaitFor(() => !rabbit.IsActive(), 2));
 	}
 

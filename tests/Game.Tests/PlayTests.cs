@@ -59,7 +59,7 @@ public class PlayTests
 		Assert.NotEqual(GameMgr.GameState.Clear, GameMgr.GetGameState());
 		Assert.Equal(saved, SavedJson());
 
-		TestGame.Run("send RabbitScene Retry");
+		TestGame.Run("click RetryButton");
 		Assert.True(TestGame.WaitFor(() => Mediator.RabbitScene != scene && GameMgr.IsPlay(), 10));
 		Assert.Equal("3", Mediator.RabbitScene.CarrotCountText.text);
 		Assert.Equal(0, Mediator.Player.PlayerObject.GetIndex());
@@ -85,7 +85,7 @@ public class PlayTests
 		Assert.NotEqual(saved, SavedJson());
 
 		// a slower clear after a retry: no reward, the best record stays
-		TestGame.Run("send RabbitScene Retry");
+		TestGame.Run("click RetryButton");
 		Assert.True(TestGame.WaitFor(() => Mediator.RabbitScene.StepsCountText.text == "0" && GameMgr.IsPlay(), 10));
 		TestGame.Run("wait 2");
 		Move(Level01Clear);

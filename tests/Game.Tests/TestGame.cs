@@ -58,7 +58,7 @@ static class TestGame
 	{
 		Boot(dataDir);
 		Assert.True(WaitFor(() => Screen().Contains("TermsPopup(Clone)/AgreeButton")));
-		Run("send TermsPopup(Clone) OnAgree");
+		Run("click AgreeButton");
 		Assert.True(WaitFor(() => Screen().Contains("input  Persistent/GeneralPopup/InputField")));
 		Run("type InputField " + nickname, "send GeneralPopup OnOk");
 		Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
@@ -75,7 +75,7 @@ static class TestGame
 			Boot(dataDir);
 			Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
 		}
-		Run("send TitleScene NextScene");
+		Run("click NextSceneButton");
 		return WaitForLobby();
 	}
 
@@ -106,7 +106,7 @@ static class TestGame
 		foreach (char direction in directions)
 		{
 			string name = direction switch { 'F' => "Forward", 'B' => "Back", 'L' => "Left", _ => "Right" };
-			Assert.DoesNotContain("Exception", Run("send ActionPad OnDirection " + name, "wait 0.02"));
+			Assert.DoesNotContain("Exception", Run("click " + name, "wait 0.02"));
 			Assert.True(WaitFor(() => RB.Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle, 3));
 		}
 	}

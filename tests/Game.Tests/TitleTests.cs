@@ -18,7 +18,7 @@ public class TitleTests
 		TestGame.Boot(data);
 		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("TermsPopup(Clone)/AgreeButton")));
 		Assert.False(StartEnabled());
-		TestGame.Run("send TermsPopup(Clone) OnAgree");
+		TestGame.Run("click AgreeButton");
 		Assert.True(TestGame.WaitFor(() => PopupShows("UI_LocalNicknameDesc")));
 	}
 
@@ -36,7 +36,7 @@ public class TitleTests
 		var startPoint = Assert.Single(RabbitObjectMgr.MapObjects.Values, o => o.GetSubType() == StaticObject.StaticType.StartPoint.ToString());
 		Assert.False(startPoint.GameObject.activeSelf);
 
-		TestGame.Run("send TitleScene NextScene");
+		TestGame.Run("click NextSceneButton");
 		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("TopDock/NicknameText: \"Bunny\"")));
 		TestGame.Run("quit");
 

@@ -11,7 +11,8 @@ namespace UnityEngine.Headless
 	{
 		static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
 
-		// Lines: a component class name; "field = value" for the last component; "event <state> <seconds> <Method>"; # comments.
+		// Lines: a component class name; "field = value" for the last component; "event <state> <seconds> <Method>";
+		// "onClick <button> <target> <Method> [argument]"; # comments.
 		internal static GameObject Load(string path, string file)
 		{
 			GameObject go = GameObject.CreateAsset(Path.GetFileName(path));
@@ -48,6 +49,13 @@ namespace UnityEngine.Headless
 				{
 					Animator animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
 					animator.AddEvent(words[1], float.Parse(words[2], CultureInfo.InvariantCulture), words[3]);
+					continue;
+				}
+				// A persistent onClick call set in the inspector: the button and the target object are paths as in Reference
+				if (words[0] == "onClick" && (words.Length == 4 || words.Length == 5))
+				{
+					var button = (UI.Button)Reference(words[1], typeof(UI.Button), go);
+					button.onClick.AddPersistentCall((GameObject)Reference(words[2], typeof(GameObject), go), words[3], words.Length == 5 ? words[4] : null);
 					continue;
 				}
 				Type type = FindType(line, typeof(Component));
