@@ -35,7 +35,7 @@ public class AssetBundleTests
 		Persistent.Instance.StartCoroutine(Wrap());
 		Assert.True(TestGame.WaitFor(() => done || TestGame.Screen().Contains(Common.TextLoader.GetText("UI_DataWarning"))));
 		if (!done)
-			TestGame.Run("send GeneralPopup OnOk");
+			TestGame.Run("click OkButton");
 		Assert.True(TestGame.WaitFor(() => done));
 	}
 

@@ -16,8 +16,8 @@ public class CreditsTests
 		Assert.True(TestGame.WaitFor(() => credits.Pages[0].activeSelf && credits.LogoDevelopers.material.color.a < 0.1f, 10f));
 		Assert.True(TestGame.WaitFor(() => credits.Pages[credits.Pages.Length - 1].activeSelf && !credits.Pages[0].activeSelf, 30f));
 		Assert.True(TestGame.WaitFor(() => credits.LogoDevelopers.material.color.a > 0f, 10f));
-		Assert.Contains(Persistent.BuildConfigData.CompanyURL, TestGame.Run("send CreditsScene OnClickLink"));
-		TestGame.Run("send CreditsScene PrevScene");
+		Assert.Contains(Persistent.BuildConfigData.CompanyURL, TestGame.Run("click LinkButton"));
+		TestGame.Run("click NextSceneButton");
 		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
 	}
 }

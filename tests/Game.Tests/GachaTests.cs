@@ -46,7 +46,7 @@ public class GachaTests
 		Assert.Equal(5, Object.FindObjectsOfType<GachaBox>().Length);
 		Assert.Contains("RetryButton (not interactable)", TestGame.Screen());
 
-		TestGame.Run("send GachaScene PrevScene");
+		TestGame.Run("click BackButton");
 		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
 	}
 

@@ -18,12 +18,12 @@ public class LobbyTests
 	{
 		var lobby = TestGame.EnterLobby();
 		Assert.Contains("GeneralPopup/Content: \"Welcome! New levels every month.\"", TestGame.Screen());
-		TestGame.Run("send GeneralPopup OnOk");
+		TestGame.Run("click OkButton");
 
 		// The shop slides in from the right while the play menu is away; only one menu stays.
-		TestGame.Run("send LobbyScene OnClickShop", "wait 0.1");
+		TestGame.Run("click Shop", "wait 0.1");
 		Assert.True(Root(lobby, LobbyScene.MainMenu.Shop).GetComponent<RectTransform>().anchoredPosition.x > 0f);
-		TestGame.Run("wait 1", "send LobbyScene OnClickPlay", "wait 1");
+		TestGame.Run("wait 1", "click Play", "wait 1");
 		Assert.Equal(0f, Root(lobby, LobbyScene.MainMenu.Play).GetComponent<RectTransform>().anchoredPosition.x);
 		Assert.False(Root(lobby, LobbyScene.MainMenu.Shop).activeSelf);
 
@@ -40,7 +40,7 @@ public class LobbyTests
 		Assert.Contains("MapDetailPage/BestRecord: \"--:--.--\"", TestGame.Screen());
 		Assert.Contains("MapDetailPage/RewardName: \"Gold x10\"", TestGame.Screen());
 
-		TestGame.Run($"send {Popup} OnPlay");
+		TestGame.Run("click PlayButton");
 		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "RabbitScene"));
 		Assert.Equal(101, GameMgr.AccountMgr.GetCurrentMapId());
 
@@ -57,17 +57,17 @@ public class LobbyTests
 	{
 		string data = TestGame.NewDataDir();
 		TestGame.EnterLobby(data);
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickPlay", "wait 1");
+		TestGame.Run("click OkButton", "click Play", "wait 1");
 		GameMgr.AccountMgr.AddGold(99);
 
 		// Map 103 costs 100: 99 is not enough.
-		TestGame.Run("click LevelButton(Clone)#3", "wait 1", "send GeneralPopup OnOk", "wait 0.5");
+		TestGame.Run("click LevelButton(Clone)#3", "wait 1", "click OkButton", "wait 0.5");
 		Assert.Contains("ToastText: \"Not enough gold.\"", TestGame.Screen());
 		Assert.True(GameMgr.AccountMgr.IsLocked(103));
 		Assert.Equal(99, GameMgr.AccountMgr.GetGold());
 
 		GameMgr.AccountMgr.AddGold(1);
-		TestGame.Run("wait 2", "click LevelButton(Clone)#3", "wait 1", "send GeneralPopup OnOk", "wait 1");
+		TestGame.Run("wait 2", "click LevelButton(Clone)#3", "wait 1", "click OkButton", "wait 1");
 		Assert.False(GameMgr.AccountMgr.IsLocked(103));
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
 		Assert.Contains("MapName: \"Doors and Bombs\"", TestGame.Screen());
@@ -83,27 +83,27 @@ public class LobbyTests
 	{
 		var popup = TestGame.EnterLobby().MapDetailPopup;
 		GameMgr.AccountMgr.UpdateMapData(new DataClass.UserMapData { MapId = 101, BestRecordMs = 15500, IsMissionClear = true });
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickPlay", "wait 1", "click LevelButton(Clone)#1", "wait 1");
+		TestGame.Run("click OkButton", "click Play", "wait 1", "click LevelButton(Clone)#1", "wait 1");
 		Assert.Contains("MapDetailPage/BestRecord: \"00:15.50\"", TestGame.Screen());
 		TestGame.Run("click RankButton");
 		Assert.True(TestGame.WaitFor(() => Shows("Nickname: \"Juniper (1012)\"")));
 		Assert.False(popup.IsMaxPage);
 
 		// 12 records: the second page holds the last three and is the last one.
-		TestGame.Run($"send {Popup} OnNextPage");
+		TestGame.Run("click NextPageButton");
 		Assert.True(TestGame.WaitFor(() => Shows("Rank: \"12\"")));
 		Assert.True(popup.IsMaxPage);
-		TestGame.Run($"send {Popup} OnNextPage", "wait 1");
+		TestGame.Run("click NextPageButton", "wait 1");
 		Assert.Equal(1, popup.RankPage);
 
-		TestGame.Run($"send {Popup} OnPrevPage");
+		TestGame.Run("click PrevPageButton");
 		Assert.True(TestGame.WaitFor(() => Shows("Rank: \"1\"")));
-		TestGame.Run($"send {Popup} OnPrevPage", "wait 1");
+		TestGame.Run("click PrevPageButton", "wait 1");
 		Assert.Equal(0, popup.RankPage);
 
 		// With the server out of reach the page stays usable and a toast tells of the error.
 		Persistent.ConnectionMgr.WebHost = "http://localhost:1";
-		TestGame.Run($"send {Popup} OnNextPage");
+		TestGame.Run("click NextPageButton");
 		Assert.True(TestGame.WaitFor(() => Shows("ToastText: \"An unknown error occurred.\"")));
 		Assert.True(popup.NextPageButton.interactable);
 	}

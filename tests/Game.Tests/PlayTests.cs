@@ -29,7 +29,7 @@ public class PlayTests
 		foreach (string reward in new[] { "Clear reward", "First clear reward!", "Mission accomplished!" })
 		{
 			Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("RewardDescription/Text: \"" + reward), 5), reward);
-			TestGame.Run("send RewardPopup OnOK");
+			TestGame.Run("click OkButton");
 		}
 		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("NextButtonPopup/NextButton"), 5));
 		string screen = TestGame.Screen();
@@ -80,7 +80,7 @@ public class PlayTests
 		Assert.Contains("ClearPanel/AdButton", TestGame.Screen());
 		TestGame.Run("send ClearPanel Rattling", "send AdBox OnFinishRattling");
 		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("RewardDescription/Text: \"Thanks for watching!\""), 5));
-		TestGame.Run("send RewardPopup OnOK");
+		TestGame.Run("click OkButton");
 		Assert.True(TestGame.WaitFor(() => GameMgr.RewardMgr.IsRewardDone, 3));
 		Assert.NotEqual(saved, SavedJson());
 
@@ -104,7 +104,7 @@ public class PlayTests
 			if (at >= 0)
 			{
 				rewards.Add(screen.Substring(at + 25).Split('"')[0]);
-				TestGame.Run("send RewardPopup OnOK", "wait 0.1");
+				TestGame.Run("click OkButton", "wait 0.1");
 			}
 			return screen.Contains("NextButtonPopup/NextButton");
 		}, 10));

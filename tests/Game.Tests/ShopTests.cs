@@ -12,7 +12,7 @@ public class ShopTests
 	public void SkinMenuShowsOwnedSkinsAndOkMakesOneCurrent()
 	{
 		TestGame.EnterLobby();
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickChangeSkin", "wait 1");
+		TestGame.Run("click OkButton", "click ChangeSkin", "wait 1");
 		string icons = Lines(TestGame.Screen(), "SkinButton(Clone)/IconImage");
 		Assert.Contains("#FFFFFFFF Rabbit\n", icons + "\n");
 		Assert.Contains("#000000FF Rabbit_Fire", icons);
@@ -22,13 +22,13 @@ public class ShopTests
 		string detail = TestGame.Screen();
 		Assert.Contains("SkinDetailPopup/SkinName: \"???\"", detail);
 		Assert.Contains("SkinDetailPopup/OkButton (not interactable)", detail);
-		TestGame.Run("send SkinDetailPopup OnCancel", "wait 1");
+		TestGame.Run("click CancelButton", "wait 1");
 
 		// Owned only (Filter), then OK on the second owned skin
 		GameMgr.AccountMgr.AddSkinData(40003);
-		TestGame.Run("send LobbyScene Filter", "wait 1");
+		TestGame.Run("click FilterButton", "wait 1");
 		Assert.Equal(2, Lines(TestGame.Screen(), "SkinButton(Clone)/IconImage").Split('\n').Length);
-		TestGame.Run("click SkinButton(Clone)/Button#2", "wait 1", "send SkinDetailPopup OnOK", "wait 1");
+		TestGame.Run("click SkinButton(Clone)/Button#2", "wait 1", "click OkButton", "wait 1");
 		Assert.Equal(40003, GameMgr.AccountMgr.GetCurrentSkinId());
 		Assert.Contains("TopDock/ThumbImage: #FFFFFFFF Rabbit_Fire", TestGame.Screen());
 		Assert.Equal(40003, PlayerPrefsMgr.GetInt(AccountMgr.AccountPrefsType.CurrentSkinId.ToString(), 0));
@@ -39,21 +39,21 @@ public class ShopTests
 	{
 		TestGame.EnterLobby();
 		GameMgr.AccountMgr.AddJewel(40);
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickShop", "wait 1");
+		TestGame.Run("click OkButton", "click Shop", "wait 1");
 		Assert.Contains("ItemName: \"Ninja rabbit\"", TestGame.Screen());
 
 		// Item 5: the ninja rabbit, 30 jewels, sold once. Not linked: the data-link notice comes first.
-		TestGame.Run("send ShopItemButton(Clone)#5 BuyRequest", "wait 1");
+		TestGame.Run("click ShopItemButton(Clone)/Button#5", "wait 1");
 		Assert.Contains("Please link your data", TestGame.Screen());
-		TestGame.Run("send GeneralPopup OnOk", "wait 1");
+		TestGame.Run("click OkButton", "wait 1");
 		Assert.Contains("Buy [Ninja rabbit x1] for [Jewel x30]", TestGame.Screen());
-		TestGame.Run("send GeneralPopup OnOk", "wait 1");
+		TestGame.Run("click OkButton", "wait 1");
 
 		string screen = TestGame.Screen();
 		Assert.Contains("RewardPopup/RewardName: \"Ninja rabbit x 1\"", screen);
 		Assert.Contains("TopDock/JewelText: \"10\"", screen);
 		Assert.True(GameMgr.AccountMgr.HasSkin(40004));
-		TestGame.Run("send RewardPopup OnOK", "wait 2");
+		TestGame.Run("click OkButton", "wait 2");
 		Assert.DoesNotContain("Ninja rabbit", TestGame.Screen());
 	}
 
@@ -61,8 +61,8 @@ public class ShopTests
 	public void TooLittleGoldToastsAndTakesNothing()
 	{
 		TestGame.EnterLobby();
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#1 BuyRequest", "wait 1",
-			"send GeneralPopup OnOk", "wait 1", "send GeneralPopup OnOk", "wait 0.2");
+		TestGame.Run("click OkButton", "click Shop", "wait 1", "click ShopItemButton(Clone)/Button#1", "wait 1",
+			"click OkButton", "wait 1", "click OkButton", "wait 0.2");
 		Assert.Contains("ToastText: \"Not enough gold.\"", TestGame.Screen());
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
 		Assert.Null(Object.FindObjectsOfType<RewardPopup>().FirstOrDefault(p => !p.PopupEventHandler.IsPopDown));
@@ -72,8 +72,8 @@ public class ShopTests
 	public void UnpaidCashPurchaseGrantsNothingAndStopsTheSpinner()
 	{
 		TestGame.EnterLobby();
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickShop", "wait 1", "send ShopItemButton(Clone)#3 BuyRequest", "wait 1",
-			"send GeneralPopup OnOk", "wait 1", "send GeneralPopup OnOk");
+		TestGame.Run("click OkButton", "click Shop", "wait 1", "click ShopItemButton(Clone)/Button#3", "wait 1",
+			"click OkButton", "wait 1", "click OkButton");
 		// The spinner runs while the purchase is on, and stops at its answer
 		Assert.True(TestGame.WaitFor(() => Persistent.LoadingMgr.NetworkLoadingPanel.activeSelf, 2));
 		TestGame.Run("wait 2");

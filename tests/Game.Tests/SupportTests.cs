@@ -13,15 +13,15 @@ public class SupportTests
 	public void OptionTogglesToastPersistAndDriveTheSound()
 	{
 		TestGame.EnterLobby();
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send OptionDetailPopup OnOpen", "wait 1",
-			"send OptionDetailPopup OnBgmToggle", "wait 0.2");
+		TestGame.Run("click OkButton", "click Support", "wait 1", "click OptionButton", "wait 1",
+			"click BgmButton", "wait 0.2");
 		string screen = TestGame.Screen();
 		Assert.Contains("ToastText: \"Music off\"", screen);
 		Assert.Contains("OptionDetailPopup/BgmOffImage", screen);
 		Assert.False(PlayerPrefsMgr.GetBool(OptionMgr.OptionType.BgmPlay.ToString(), true));
 		Assert.Contains(Persistent.SoundMgr.GetComponents<AudioSource>(), s => s.volume == 0f);
 
-		TestGame.Run("send OptionDetailPopup OnShadowToggle", "wait 0.2");
+		TestGame.Run("click ShadowButton", "wait 0.2");
 		Assert.Contains("ToastText: \"Shadows off\"", TestGame.Screen());
 		Assert.Equal(0, PlayerPrefsMgr.GetInt(OptionMgr.OptionType.Shadow.ToString(), -1));
 	}
@@ -30,8 +30,8 @@ public class SupportTests
 	public void LanguageChoiceIsSavedAndRefreshesLocalizedTexts()
 	{
 		TestGame.EnterLobby();
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "send LanguagePopup OnOpen", "wait 1",
-			"send LanguagePopup OnCountryCode KR", "wait 0.2");
+		TestGame.Run("click OkButton", "click Support", "wait 1", "click DataLinkButton", "click LanguageButton", "wait 1",
+			"click KRButton", "wait 0.2");
 		Assert.Equal(DataClass.CountryCode.KR, Persistent.CountryCode);
 		Assert.Equal("KR", PlayerPrefsMgr.GetString(OptionMgr.OptionType.Language.ToString(), ""));
 		Assert.Contains("DataLinkDetailPopup/StateText: \"연결 안 됨\"", TestGame.Screen());
@@ -41,15 +41,15 @@ public class SupportTests
 	public void DataLinkSavesToTheSignInStandInAndLoadRestoresAndQuits()
 	{
 		TestGame.EnterLobby();
-		TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
-			"send DataLinkDetailPopup OnSave", "wait 1", "send GeneralPopup OnOk", "wait 2");
+		TestGame.Run("click OkButton", "click Support", "wait 1", "click DataLinkButton", "wait 1",
+			"click SaveButton", "wait 1", "click OkButton", "wait 2");
 		Assert.Contains("DataLinkDetailPopup/StateText: \"Linked\"", TestGame.Screen());
 		Assert.True(GameMgr.AccountMgr.IsDataSaved());
 
 		GameMgr.AccountMgr.AddGold(70);
-		TestGame.Run("send GeneralPopup OnOk", "wait 1", "send DataLinkDetailPopup OnLoad", "wait 1", "send GeneralPopup OnOk", "wait 2");
+		TestGame.Run("click OkButton", "wait 1", "click LoadButton", "wait 1", "click OkButton", "wait 2");
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
-		Assert.Contains("[Application] Quit", TestGame.Run("send GeneralPopup OnOk", "wait 1"));
+		Assert.Contains("[Application] Quit", TestGame.Run("click OkButton", "wait 1"));
 	}
 
 	[Fact]
@@ -60,10 +60,10 @@ public class SupportTests
 		PlayGamesPlatform.SignInFails = true;
 		try
 		{
-			TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkDetailPopup OnOpen", "wait 1",
-				"send DataLinkDetailPopup OnSave", "wait 1", "send GeneralPopup OnOk", "wait 2");
+			TestGame.Run("click OkButton", "click Support", "wait 1", "click DataLinkButton", "wait 1",
+				"click SaveButton", "wait 1", "click OkButton", "wait 2");
 			Assert.Contains("Saving failed.", TestGame.Screen());
-			TestGame.Run("send GeneralPopup OnOk", "wait 2");
+			TestGame.Run("click OkButton", "wait 2");
 			Assert.DoesNotContain("Saving failed.", TestGame.Screen());
 			Assert.False(GameMgr.AccountMgr.IsDataSaved());
 		}
@@ -78,14 +78,14 @@ public class SupportTests
 	{
 		var popup = TestGame.EnterLobby().DataLinkCodeDetailPopup;
 		// The answer comes within the run, whose output holds the in-process server's log of the code it sent
-		string log = TestGame.Run("send GeneralPopup OnOk", "send LobbyScene OnClickSupport", "wait 1", "send DataLinkCodeDetailPopup OnOpen",
-			"send DataLinkCodeDetailPopup OnRequestDataLinkCodeGen", "wait 0.5");
+		string log = TestGame.Run("click OkButton", "click Support", "wait 1", "click DataLinkCodeButton",
+			"click GenerateButton", "wait 0.5");
 		Assert.Equal(DataLinkCodeDetailPopup.State.Generated, popup.DataLinkCodeState);
 		Assert.Contains($"data link code {popup.DataLinkCodeText.text} for uuid", log);
 		Assert.Matches(new Regex("Your data link code is 0[45]:[0-5][0-9]"), TestGame.Screen());
 
 		// Reopened half a second later, only the new countdown ticks: the text left alone stays for 0.75 s
-		TestGame.Run("wait 0.5", "send DataLinkCodeDetailPopup OnCancel", "send DataLinkCodeDetailPopup OnOpen");
+		TestGame.Run("wait 0.5", "click CloseButton", "click DataLinkCodeButton");
 		popup.DataLinkCodeInfoText.text = "untouched";
 		TestGame.Run("wait 0.75");
 		Assert.Equal("untouched", popup.DataLinkCodeInfoText.text);

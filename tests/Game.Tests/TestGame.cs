@@ -60,7 +60,7 @@ static class TestGame
 		Assert.True(WaitFor(() => Screen().Contains("TermsPopup(Clone)/AgreeButton")));
 		Run("click AgreeButton");
 		Assert.True(WaitFor(() => Screen().Contains("input  Persistent/GeneralPopup/InputField")));
-		Run("type InputField " + nickname, "send GeneralPopup OnOk");
+		Run("type InputField " + nickname, "click OkButton");
 		Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
 	}
 
@@ -91,11 +91,11 @@ static class TestGame
 	public static RB.RabbitScene StartLevel(int mapId, Action beforePlay = null)
 	{
 		LobbyScene lobby = EnterLobby();
-		Run("send GeneralPopup OnOk");
+		Run("click OkButton");
 		lobby.MapDetailPopup.Init(GameMgr.DataMgr.MapDataMgr.GetData(mapId));
 		Run("wait 1");
 		beforePlay?.Invoke();
-		Run("send SimpleMapDetailPopup(Clone) OnPlay");
+		Run("click PlayButton");
 		Assert.True(WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
 		return RB.Mediator.RabbitScene;
 	}

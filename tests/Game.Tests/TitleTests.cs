@@ -27,7 +27,7 @@ public class TitleTests
 	{
 		string data = TestGame.NewDataDir();
 		BootToNickname(data);
-		TestGame.Run("type InputField Bunny", "send GeneralPopup OnOk");
+		TestGame.Run("type InputField Bunny", "click OkButton");
 		Assert.True(TestGame.WaitFor(StartEnabled));
 		Assert.Equal(40001, GameMgr.AccountMgr.GetCurrentSkinId());
 		// The backdrop map is built and playing, its start point hidden.
@@ -55,13 +55,13 @@ public class TitleTests
 		foreach (string name in new[] { "a", new string('b', 17) })
 		{
 			Persistent.Instance.Toaster.ToastText.text = "";
-			TestGame.Run("type InputField " + name, "send GeneralPopup OnOk", "wait 0.5");
+			TestGame.Run("type InputField " + name, "click OkButton", "wait 0.5");
 			Assert.True(ToastShows("UI_NicknameLimit"));
 			Assert.True(PopupShows("UI_LocalNicknameDesc"));
 			Assert.False(StartEnabled());
 		}
 		string longest = new string('c', 16);
-		TestGame.Run("type InputField " + longest, "send GeneralPopup OnOk");
+		TestGame.Run("type InputField " + longest, "click OkButton");
 		Assert.True(TestGame.WaitFor(StartEnabled));
 		Assert.Equal(longest, GameMgr.AccountMgr.GetNickname());
 	}
@@ -78,7 +78,7 @@ public class TitleTests
 		Persistent.AppVersionMgr.AppVersion = "1.0.1";
 		Persistent.Instance.StartCoroutine(Persistent.Instance.CheckAppVersion());
 		Assert.True(TestGame.WaitFor(() => PopupShows("UI_NeedUpdate")));
-		string output = TestGame.Run("send GeneralPopup OnOk", "wait 4");
+		string output = TestGame.Run("click OkButton", "wait 4");
 		Assert.Contains("OpenURL", output);
 		Assert.True(PlayerHost.QuitRequested);
 	}
