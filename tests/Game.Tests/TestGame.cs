@@ -58,9 +58,9 @@ static class TestGame
 	{
 		Boot(dataDir);
 		Assert.True(WaitFor(() => Screen().Contains("TermsPopup(Clone)/AgreeButton")));
-		Run("send TermsPopup(Clone) OnAgree");
+		Run("click AgreeButton");
 		Assert.True(WaitFor(() => Screen().Contains("input  Persistent/GeneralPopup/InputField")));
-		Run("type InputField " + nickname, "send GeneralPopup OnOk");
+		Run("type InputField " + nickname, "click OkButton");
 		Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
 	}
 
@@ -75,7 +75,7 @@ static class TestGame
 			Boot(dataDir);
 			Assert.True(WaitFor(() => Screen().Contains("button TitleScene/NextSceneButton\n")));
 		}
-		Run("send TitleScene NextScene");
+		Run("click NextSceneButton");
 		return WaitForLobby();
 	}
 
@@ -91,11 +91,11 @@ static class TestGame
 	public static RB.RabbitScene StartLevel(int mapId, Action beforePlay = null)
 	{
 		LobbyScene lobby = EnterLobby();
-		Run("send GeneralPopup OnOk");
+		Run("click OkButton");
 		lobby.MapDetailPopup.Init(GameMgr.DataMgr.MapDataMgr.GetData(mapId));
 		Run("wait 1");
 		beforePlay?.Invoke();
-		Run("send SimpleMapDetailPopup(Clone) OnPlay");
+		Run("click PlayButton");
 		Assert.True(WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RabbitScene" && GameMgr.IsPlay()));
 		return RB.Mediator.RabbitScene;
 	}
@@ -106,7 +106,7 @@ static class TestGame
 		foreach (char direction in directions)
 		{
 			string name = direction switch { 'F' => "Forward", 'B' => "Back", 'L' => "Left", _ => "Right" };
-			Assert.DoesNotContain("Exception", Run("send ActionPad OnDirection " + name, "wait 0.02"));
+			Assert.DoesNotContain("Exception", Run("click " + name, "wait 0.02"));
 			Assert.True(WaitFor(() => RB.Mediator.Player.PlayerObject.CurrentMoveState == MoveState.Idle, 3));
 		}
 	}
