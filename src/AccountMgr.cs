@@ -235,7 +235,7 @@ public class AccountMgr : IAccountMgr
     }
 
     /// <summary>
-    /// Marks the device as linked only when the cloud file's content equals this uuid exactly;
+    /// Marks the device as linked only when the cloud record's uuid part equals this uuid;
     /// nothing is loaded from the file.
     /// </summary>
     private void TryDataLink(string uuid)
@@ -248,9 +248,8 @@ public class AccountMgr : IAccountMgr
                     AccountSaveType.BraveRabbitLinkData.ToString(),
                     (data) =>
                     {
-                        // Data written by SaveData is "uuid|json", so a plain string compare
-                        // against the bare uuid matches only files that hold just a uuid.
-                        var fileUuid = Encoding.UTF8.GetString(data);
+                        // Data written by SaveData is "uuid|json".
+                        var fileUuid = Encoding.UTF8.GetString(data).Split('|')[0];
                         if (string.Equals(uuid, fileUuid))
                         { 
                             //연동 정보만 비교하고 로드하지는 않는다
@@ -349,7 +348,8 @@ public class AccountMgr : IAccountMgr
             {
                 Persistent.GamePlatformMgr.GameSaveDataMgr.Init();
             },
-            onFailed,
+            // A failed sign-in reaches onFailed once, through the IsLogin check below.
+            null,
             () =>
             { 
                 if (Persistent.GamePlatformMgr.IsLogin())
@@ -392,6 +392,7 @@ public class AccountMgr : IAccountMgr
         var uuid = strDataArray[0];
         var accountData = ClassSerializer.JsonTo<LoginResponse>(strDataArray[1]);
 
+        _accountData = new AccountData();
         LoadAccountData(accountData);
 
         // Set after LoadAccountData so the uuid from the record's prefix wins over the one inside

@@ -53,11 +53,10 @@ public static class OptionMgr
     public static void Init()
     {
         // Everyplay 지원여부.
-        _supportEveryPlay = (Everyplay.IsRecording() && Everyplay.IsRecordingSupported());
+        _supportEveryPlay = Everyplay.IsRecordingSupported();
 
-        // Support needs Everyplay to report both that it is recording and that recording is
-        // supported when Init runs. Otherwise the saved choice is ignored, the option stays off
-        // and ToggleEveryplayRec does nothing.
+        // Without support the saved choice is ignored, the option stays off and
+        // ToggleEveryplayRec does nothing.
         if (_supportEveryPlay)
             IsEveryplayRec = PlayerPrefsMgr.GetBool(OptionType.EveryplayRec.ToString(), false);
         else

@@ -46,7 +46,7 @@ namespace Common
         /// Parts are terminated first, so a subclass's TerminateInternal sees an object with no
         /// parts.
         /// </summary>
-        public void Terminate()
+        public override void Terminate()
         {
             ClearComponent();
             TerminateInternal();

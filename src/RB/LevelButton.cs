@@ -105,6 +105,7 @@ public class LevelButton : MonoBehaviour
         ClearStarIcon.SetActive(isMissionClear);
         LockIcon.SetActive(false);
         DisabledShadow.SetActive(false);
+        UnlockGoldPanel.gameObject.SetActive(false);
         Button.interactable = true;
 
         // SetData removes listeners first, so each SetData call adds this click handler only once.

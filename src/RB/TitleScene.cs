@@ -91,6 +91,7 @@ namespace RB
             var popup = obj.GetComponent<AgreementPopup>();
 
             popup.Init();
+            popup.SetProperty(BasePopup.PopupProperty.CanNotCancel);
             popup.PopUp();
 
             // Blocks until the player agrees. There is no path that leaves without agreeing.

@@ -65,11 +65,14 @@ public class LobbyTests
 		Assert.True(GameMgr.AccountMgr.IsLocked(103));
 		Assert.Equal(99, GameMgr.AccountMgr.GetGold());
 
+		// With its previous map cleared the unlocked map opens, its name in place of its cost.
 		GameMgr.AccountMgr.AddGold(1);
+		GameMgr.AccountMgr.UpdateMapData(new DataClass.UserMapData { MapId = 102 });
 		TestGame.Run("wait 2", "click LevelButton(Clone)#3", "wait 1", "send GeneralPopup OnOk", "wait 1");
 		Assert.False(GameMgr.AccountMgr.IsLocked(103));
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
 		Assert.Contains("MapName: \"Doors and Bombs\"", TestGame.Screen());
+		Assert.DoesNotContain("UnlockGoldPanel/Text: \"100\"", TestGame.Screen());
 
 		TestGame.Run("quit");
 		TestGame.EnterLobby(data, false);

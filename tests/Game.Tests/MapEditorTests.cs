@@ -61,8 +61,10 @@ public class MapEditorTests
 		try
 		{
 			TestGame.Run("set MapEditScene Width 5", "set MapEditScene Height 4", "send MapEditScene GenerateDefaultMap",
-				"send MapEditScene Add 2, 0.5, 1", "set MapEditScene CurrentObject Prefab/Static/Carrot.prefab", "send MapEditScene Add 1, 0.5, 2");
+				"send MapEditScene Add 2, 0.5, 1", "set MapEditScene CurrentObject Prefab/Static/Deco_Flower.prefab", "send MapEditScene Add 0, 0.5, 3",
+				"set MapEditScene CurrentObject Prefab/Static/Carrot.prefab", "send MapEditScene Add 1, 0.5, 2");
 			string made = Objects();
+			Assert.Contains("solid  Deco_Flower(Clone) (0.00, 1.00, 3.00)", made);
 			Assert.Contains("Tile_Grass(Clone) x21", made);
 			Assert.Contains(" 2,1,1", made);
 			Assert.Contains("solid  Carrot(Clone) (1.00, 1.00, 2.00)", made);

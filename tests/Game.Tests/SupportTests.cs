@@ -24,6 +24,10 @@ public class SupportTests
 		TestGame.Run("send OptionDetailPopup OnShadowToggle", "wait 0.2");
 		Assert.Contains("ToastText: \"Shadows off\"", TestGame.Screen());
 		Assert.Equal(0, PlayerPrefsMgr.GetInt(OptionMgr.OptionType.Shadow.ToString(), -1));
+
+		TestGame.Run("send OptionDetailPopup OnEveryplayToggle", "wait 0.2");
+		Assert.Contains("ToastText: \"Replay recording on\"", TestGame.Screen());
+		Assert.True(PlayerPrefsMgr.GetBool(OptionMgr.OptionType.EveryplayRec.ToString(), false));
 	}
 
 	[Fact]
@@ -47,8 +51,10 @@ public class SupportTests
 		Assert.True(GameMgr.AccountMgr.IsDataSaved());
 
 		GameMgr.AccountMgr.AddGold(70);
+		GameMgr.AccountMgr.UpdateMapData(new DataClass.UserMapData { MapId = 101 });
 		TestGame.Run("send GeneralPopup OnOk", "wait 1", "send DataLinkDetailPopup OnLoad", "wait 1", "send GeneralPopup OnOk", "wait 2");
 		Assert.Equal(0, GameMgr.AccountMgr.GetGold());
+		Assert.False(GameMgr.AccountMgr.IsClear(101));
 		Assert.Contains("[Application] Quit", TestGame.Run("send GeneralPopup OnOk", "wait 1"));
 	}
 
@@ -82,7 +88,7 @@ public class SupportTests
 			"send DataLinkCodeDetailPopup OnRequestDataLinkCodeGen", "wait 0.5");
 		Assert.Equal(DataLinkCodeDetailPopup.State.Generated, popup.DataLinkCodeState);
 		Assert.Contains($"data link code {popup.DataLinkCodeText.text} for uuid", log);
-		Assert.Matches(new Regex("Your data link code is 0[45]:[0-5][0-9]"), TestGame.Screen());
+		Assert.Matches(new Regex("The code is valid for 0[45]:[0-5][0-9]"), TestGame.Screen());
 
 		// Reopened half a second later, only the new countdown ticks: the text left alone stays for 0.75 s
 		TestGame.Run("wait 0.5", "send DataLinkCodeDetailPopup OnCancel", "send DataLinkCodeDetailPopup OnOpen");

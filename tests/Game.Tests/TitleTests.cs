@@ -18,6 +18,9 @@ public class TitleTests
 		TestGame.Boot(data);
 		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("TermsPopup(Clone)/AgreeButton")));
 		Assert.False(StartEnabled());
+		// The back key does not close the terms
+		TestGame.Run("key Escape", "wait 1");
+		Assert.Contains("TermsPopup(Clone)/AgreeButton", TestGame.Screen());
 		TestGame.Run("send TermsPopup(Clone) OnAgree");
 		Assert.True(TestGame.WaitFor(() => PopupShows("UI_LocalNicknameDesc")));
 	}
