@@ -78,7 +78,7 @@ public class PlayTests
 		// the ad box plays a video, then its reward is granted and saved
 		string saved = SavedJson();
 		Assert.Contains("ClearPanel/AdButton", TestGame.Screen());
-		TestGame.Run("send ClearPanel Rattling", "send AdBox OnFinishRattling");
+		TestGame.Run("click AdButton");
 		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("RewardDescription/Text: \"Thanks for watching!\""), 5));
 		TestGame.Run("click OkButton");
 		Assert.True(TestGame.WaitFor(() => GameMgr.RewardMgr.IsRewardDone, 3));

@@ -11,7 +11,7 @@ namespace UnityEngine.Headless
 	{
 		static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
 
-		// Lines: a component class name; "field = value" for the last component; "event <state> <seconds> <Method>";
+		// Lines: a component class name; "field = value" for the last component; "event <state> <seconds> <Method> [object]";
 		// "onClick <button> <target> <Method> [argument]"; # comments.
 		internal static GameObject Load(string path, string file)
 		{
@@ -45,9 +45,11 @@ namespace UnityEngine.Headless
 					continue;
 				}
 				string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-				if (words[0] == "event" && words.Length == 4)
+				// An animation event of the root's animator, or of the animator on the object at that path (as in Reference)
+				if (words[0] == "event" && (words.Length == 4 || words.Length == 5))
 				{
-					Animator animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
+					GameObject on = words.Length == 5 ? (GameObject)Reference(words[4], typeof(GameObject), go) : go;
+					Animator animator = on.GetComponent<Animator>() ?? on.AddComponent<Animator>();
 					animator.AddEvent(words[1], float.Parse(words[2], CultureInfo.InvariantCulture), words[3]);
 					continue;
 				}
@@ -111,7 +113,8 @@ namespace UnityEngine.Headless
 				FieldInfo f = t.GetField(head, flags | BindingFlags.DeclaredOnly);
 				PropertyInfo p = f == null ? t.GetProperty(head, flags | BindingFlags.DeclaredOnly) : null;
 				Type type = f?.FieldType ?? p?.PropertyType;
-				if (type == null || (f == null && !p.CanWrite))
+				// A read-only property is only passed through to an object's member (e.g. "Camera.transform.localPosition")
+				if (type == null || (f == null && !p.CanWrite && (dot < 0 || type.IsValueType)))
 					continue;
 				Action<object> set = v => { if (f != null) f.SetValue(target, v); else p.SetValue(target, v); };
 				if (dot < 0)
