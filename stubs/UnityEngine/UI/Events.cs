@@ -23,7 +23,7 @@ namespace UnityEngine.Events
 		// The persistent calls first, as Unity; then a copy of the listeners, so they may change the list while it runs
 		public void Invoke()
 		{
-			foreach (var call in _persistent.ToArray())
+			foreach (var call in _persistent)
 				if (call.Target != null)
 					call.Target.SendMessage(call.Method, call.Argument);
 			foreach (var call in _listeners.ToArray())
