@@ -257,7 +257,7 @@ public class MechanicTests : IDisposable
 		DynamicObject pig = UnityEngine.Object.FindObjectsOfType<DynamicObject>().Single(o => o.name.StartsWith("Pig"));
 		Assert.True(TestGame.WaitFor(() => pig.GetIndex() != 54, 4));
 		Move("RFFF");				// the trigger zone at (1,3)
-		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"^_^\"", TestGame.Screen());	// talk, then emotion
+		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"Welcome! Ride the platform across.\"", TestGame.Screen());
 
 		EnterLevel(101);
 		RabbitObject rabbit = Mediator.Player.PlayerObject;
