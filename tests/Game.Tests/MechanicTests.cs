@@ -225,7 +225,7 @@ public class MechanicTests : IDisposable
 		EnterLevel(104);
 		rabbit = Mediator.Player.PlayerObject;
 		float jump = rabbit.GetJumpHeight();
-		Find("Toadstool", 52).DispatchMessage("OnArrive", rabbit);
+		Find("Toadstool", 1).DispatchMessage("OnArrive", rabbit);
 		Find("Slime", 33).DispatchMessage("OnArrive", rabbit);
 		Find("Megaphone", 24).DispatchMessage("OnArrive", rabbit);
 		Assert.True(TestGame.WaitFor(() => rabbit.HasFlag(StateFlag.Tiny) && rabbit.HasFlag(StateFlag.Slow) && rabbit.HasFlag(StateFlag.Noisy), 1));
