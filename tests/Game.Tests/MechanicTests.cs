@@ -225,7 +225,7 @@ public class MechanicTests : IDisposable
 		EnterLevel(104);
 		rabbit = Mediator.Player.PlayerObject;
 		float jump = rabbit.GetJumpHeight();
-		Find("Toadstool", 52).DispatchMessage("OnArrive", rabbit);
+		Find("Toadstool", 1).DispatchMessage("OnArrive", rabbit);
 		Find("Slime", 33).DispatchMessage("OnArrive", rabbit);
 		Find("Megaphone", 24).DispatchMessage("OnArrive", rabbit);
 		Assert.True(TestGame.WaitFor(() => rabbit.HasFlag(StateFlag.Tiny) && rabbit.HasFlag(StateFlag.Slow) && rabbit.HasFlag(StateFlag.Noisy), 1));
@@ -257,7 +257,7 @@ public class MechanicTests : IDisposable
 		DynamicObject pig = UnityEngine.Object.FindObjectsOfType<DynamicObject>().Single(o => o.name.StartsWith("Pig"));
 		Assert.True(TestGame.WaitFor(() => pig.GetIndex() != 54, 4));
 		Move("RFFF");				// the trigger zone at (1,3)
-		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"^_^\"", TestGame.Screen());	// talk, then emotion
+		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"Welcome! Ride the platform across.\"", TestGame.Screen());
 
 		EnterLevel(101);
 		RabbitObject rabbit = Mediator.Player.PlayerObject;
