@@ -23,9 +23,9 @@ public class MechanicTests : IDisposable
 	}
 
 	// Level_01: the map's edge and a two-block wall or drop stop, a one-block step is climbed and dropped from;
-	// Level_05: an arrow tile shoves the rabbit on; Level_06: a moving platform carries the rabbit across the gap.
+	// Level_05: an arrow tile shoves the rabbit on (Level_06's moving platform: the trigger zone test).
 	[Fact]
-	public void WallsClimbingArrowsAndPlatformsMoveTheRabbit()
+	public void WallsClimbingAndArrowsMoveTheRabbit()
 	{
 		EnterLevel(101);
 		Move("L");			// the map's edge
@@ -46,16 +46,6 @@ public class MechanicTests : IDisposable
 		EnterLevel(105);
 		Move("FRR");		// onto the arrow at (2,1) pointing right
 		Assert.True(TestGame.WaitFor(() => PlayerIndex() == 11 && Idle(), 3));
-
-		EnterLevel(106);
-		RabbitObject platform = RabbitObjectMgr.MapObjects.Values.Single(o => o.GetSubType() == "Test" && o.MapObjectData.Index == 27);
-		Move("RRFFF");
-		Assert.True(TestGame.WaitFor(() => platform.Transform.position.x == 3 && platform.CurrentMoveState == MoveState.Idle, 5));
-		Move("R");
-		Assert.Equal(27, PlayerIndex());
-		Assert.True(TestGame.WaitFor(() => Math.Abs(Mediator.Player.PlayerObject.Transform.position.x - 4) < 0.01f, 5));
-		Move("R");
-		Assert.Equal(29, PlayerIndex());
 	}
 
 	// A* on Level_01: the way up the wall climbs the platform; the floor tile under the wall is out of reach.
@@ -108,14 +98,16 @@ public class MechanicTests : IDisposable
 		Assert.Equal(21 + 64, rabbit.CalcIndexToMove(DirectionType.Right));
 	}
 
-	// Level_03: the switch opens the timed door, which closes after the rabbit leaves (a toggle door instead turns
-	// at each visit); the other switch fires the remote bomb, which chains to its neighbour; a pushed time bomb
-	// counts down and blows up the tiles around it. None of it counts as the rabbit's steps.
+	// Level_03: the switch opens the timed door, which closes after the rabbit leaves; the toggle door at (0,3)
+	// turns at each visit to its switch; the other switch fires the remote bomb, which chains to its neighbour; a
+	// pushed time bomb counts down, blows up the tiles around it and sets off the bomb at (5,2). None of it counts
+	// as the rabbit's steps.
 	[Fact]
 	public void SwitchesOpenDoorsAndFireBombsTimeBombsExplode()
 	{
 		RabbitScene scene = EnterLevel(103);
 		RabbitObject door = Find("Door", 24), bomb1 = Find("RemoteBomb", 40), bomb2 = Find("RemoteBomb", 41), timeBomb = Find("TimeBomb", 10);
+		RabbitObject toggle = Find("Door", 21), bomb3 = Find("RemoteBomb", 19);
 		Move("FR");				// on the door's switch
 		Assert.True(TestGame.WaitFor(() => door.HasFlag(StateFlag.PassThrough), 1));
 		Move("RBRRRF");			// on the bomb's switch at (5,1)
@@ -123,20 +115,21 @@ public class MechanicTests : IDisposable
 		Assert.Equal(-1, TileMgr.IsValidTile(40));
 		Assert.True(TestGame.WaitFor(() => !door.HasFlag(StateFlag.PassThrough), 3));	// 5 s after the rabbit left its switch
 
-		((Door)door).IsToggle = true;	// as the map option "True" makes it
-		Move("BLLLLF");			// on the door's switch again
-		Assert.True(TestGame.WaitFor(() => door.HasFlag(StateFlag.PassThrough), 1));
+		Assert.False(bomb3.HasFlag(StateFlag.Dead));
+		Move("LFLLLL");			// on the toggle door's switch at (0,2)
+		Assert.True(TestGame.WaitFor(() => toggle.HasFlag(StateFlag.PassThrough), 1));
 		Move("B");
 		TestGame.Run("wait 1");
-		Assert.True(door.HasFlag(StateFlag.PassThrough));
+		Assert.True(toggle.HasFlag(StateFlag.PassThrough));
 		Move("F");
-		Assert.True(TestGame.WaitFor(() => !door.HasFlag(StateFlag.PassThrough), 1));
+		Assert.True(TestGame.WaitFor(() => !toggle.HasFlag(StateFlag.PassThrough), 1));
 
-		Move("RR");				// push the time bomb from (3,1) to (4,1)
+		Move("BRRR");			// push the time bomb from (3,1) to (4,1)
 		Assert.True(TestGame.WaitFor(() => timeBomb.GetIndex() == 11, 2));
 		Move("LL");
 		string steps = scene.StepsCountText.text;
 		Assert.True(TestGame.WaitFor(() => timeBomb.HasFlag(StateFlag.Dead), 5));
+		Assert.True(TestGame.WaitFor(() => bomb3.HasFlag(StateFlag.Dead), 1));
 		Assert.Equal(-1, TileMgr.IsValidTile(11));
 		Assert.Equal(8, PlayerIndex());
 		Assert.Equal(steps, scene.StepsCountText.text);
@@ -170,13 +163,14 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => Behaviour(pig) == "CTrace" && Behaviour(gazelle) == "CTrace", 2));
 	}
 
-	// Level_02: the giant rabbit presses the wolf; the wolf eats the pig; an ant is pressed only by a trampler;
-	// Level_04: the boar charges at the rabbit in its row; touched while rushing, it presses and kills him.
+	// Level_02: the giant rabbit presses the wolf; an ant is pressed only by a trampler; Level_04: the wolf eats the
+	// chipmunk and runs faster for a while; the boar charges at the rabbit in its row; touched while rushing, it
+	// presses and kills him.
 	[Fact]
 	public void BigAndRushingCreaturesPressEatersEatAttackersKill()
 	{
 		RabbitScene scene = EnterLevel(102);
-		RabbitObject rabbit = Mediator.Player.PlayerObject, pig = Find("Pig", 39), wolf = Find("Wolf", 34), ant = Find("Ant", 2);
+		RabbitObject rabbit = Mediator.Player.PlayerObject, wolf = Find("Wolf", 34), ant = Find("Ant", 2);
 		Move("FFR");			// the mushroom at (1,5)
 		Assert.True(TestGame.WaitFor(() => rabbit.HasFlag(StateFlag.Giant), 1));
 		foreach (char step in "FRRRBRB")		// on to the wolf at (6,4)
@@ -187,12 +181,6 @@ public class MechanicTests : IDisposable
 
 		// the collision rules, as DynamicObject.OnTriggerEnter hands them on
 		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Giant), 5));
-		Assert.True(TestGame.WaitFor(() => !wolf.HasFlag(StateFlag.Pressed) && !pig.HasFlag(StateFlag.Pressed), 3));
-		wolf.AddComponent("RapidOnPig");
-		float speed = wolf.GetCurrentSpeed();
-		wolf.DispatchMessage("OnCollision", pig);
-		Assert.True(TestGame.WaitFor(() => pig.HasFlag(StateFlag.Dead), 2));
-		Assert.Equal(speed * 1.5f, wolf.GetCurrentSpeed(), 3);			// the boost of eating a pig
 		ant.DispatchMessage("OnCollision", rabbit);
 		Assert.False(ant.HasFlag(StateFlag.Pressed));
 		rabbit.AddComponent("CanTrampleAnt");
@@ -202,7 +190,12 @@ public class MechanicTests : IDisposable
 		// Level_04: the boar sees the rabbit in its row and charges; touched while rushing, it presses and kills
 		scene = EnterLevel(104);
 		rabbit = Mediator.Player.PlayerObject;
-		RabbitObject boar = Find("Boar", 7);
+		RabbitObject boar = Find("Boar", 7), chipmunk = Find("Chipmunk", 49);
+		wolf = Find("Wolf", 50);
+		float speed = wolf.GetCurrentSpeed();
+		Assert.True(TestGame.WaitFor(() => chipmunk.HasFlag(StateFlag.Dead), 5));
+		Assert.Equal(speed * 1.5f, wolf.GetCurrentSpeed(), 3);			// the boost of eating a chipmunk
+		Assert.True(TestGame.WaitFor(() => Math.Abs(wolf.GetCurrentSpeed() - speed) < 0.01f, 3));
 		Move("FRR");			// (2,1): out of the ant's sight, in the boar's
 		Assert.True(TestGame.WaitFor(() => boar.HasFlag(StateFlag.Rushing), 8));
 		rabbit.DispatchMessage("OnCollision", boar);
@@ -210,8 +203,8 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => scene.DeadPanel.activeSelf, 5));
 	}
 
-	// Level_01 clover, Level_04 toadstool, slime and megaphone, Level_05 trap and water: each changes the rabbit for
-	// its run time.
+	// Level_01 clover, Level_04 toadstool (its higher jump takes the two-tile step), slime and megaphone, Level_05
+	// trap and water: each changes the rabbit for its run time.
 	[Fact]
 	public void BuffItemsTrapsAndWaterChangeTheRabbitForAWhile()
 	{
@@ -225,14 +218,21 @@ public class MechanicTests : IDisposable
 		EnterLevel(104);
 		rabbit = Mediator.Player.PlayerObject;
 		float jump = rabbit.GetJumpHeight();
-		Find("Toadstool", 1).DispatchMessage("OnArrive", rabbit);
-		Find("Slime", 33).DispatchMessage("OnArrive", rabbit);
-		Find("Megaphone", 24).DispatchMessage("OnArrive", rabbit);
-		Assert.True(TestGame.WaitFor(() => rabbit.HasFlag(StateFlag.Tiny) && rabbit.HasFlag(StateFlag.Slow) && rabbit.HasFlag(StateFlag.Noisy), 1));
+		Move("R");					// the toadstool at (1,0)
+		Assert.True(rabbit.HasFlag(StateFlag.Tiny));
 		Assert.Equal(jump * 2, rabbit.GetJumpHeight());
-		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Slow), 4));
-		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Tiny) && !rabbit.HasFlag(StateFlag.Noisy), 3));
+		Move("R");					// up the two-tile step at (2,0)
+		Assert.Equal(2 + 128, PlayerIndex());
+		Move("L");
+		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Tiny), 6));
 		Assert.Equal(jump, rabbit.GetJumpHeight());
+		Move("R");					// too high now
+		Assert.Equal(1, PlayerIndex());
+		Move("FFFF");				// the slime at (1,4)
+		Assert.True(rabbit.HasFlag(StateFlag.Slow));
+		Move("LB");					// the megaphone at (0,3), which calls the tracers
+		Assert.True(rabbit.HasFlag(StateFlag.Slow) && rabbit.HasFlag(StateFlag.Noisy));
+		Assert.True(TestGame.WaitFor(() => !rabbit.HasFlag(StateFlag.Slow), 4));
 
 		EnterLevel(105);
 		rabbit = Mediator.Player.PlayerObject;
@@ -269,43 +269,38 @@ public class MechanicTests : IDisposable
 		Assert.NotEqual(34, rabbit.CalcIndexToMove(DirectionType.Forward));	// the fence
 	}
 
-	// Level_01 with trigger zones spawned the game's way: the one for dynamics runs its events on the rabbit
-	// (rotate, show name, change skin, random spawn); the one for statics ignores him; the last one makes him
-	// disappear.
+	// Level_06: the zones for the rabbit at (5,3) turn him and show his name, at (5,1) change his skin and spawn
+	// a random one at (7,5); Level_02: the zone for statics at (1,3) lets the rabbit by, a box pushed on disappears.
 	[Fact]
 	public void TriggerZonesRunTheirEventsOnTheirTargetType()
 	{
-		EnterLevel(101);
+		EnterLevel(106);
 		RabbitObject rabbit = Mediator.Player.PlayerObject;
-		SpawnZone(1, RabbitObjectType.Dynamic,
-			(TriggerEvent.Rotate, new TriggerEventRotate { Data = { Direction = DirectionType.Back } }),
-			(TriggerEvent.ShowName, new TriggerEventShowName()),
-			(TriggerEvent.ChangeSkin, new TriggerEventChangeSkin { Data = { SkinId = 40002 } }),
-			(TriggerEvent.RandomSpawn, new TriggerEventRandomSpawn { Data = { Index = 44 } }));
-		SpawnZone(7, RabbitObjectType.Static, (TriggerEvent.Disappear, new TriggerEventDisappear()));
-		SpawnZone(14, RabbitObjectType.None, (TriggerEvent.Disappear, new TriggerEventDisappear()));
-
-		Move("R");
+		RabbitObject platform = RabbitObjectMgr.MapObjects.Values.Single(o => o.GetSubType() == "Test" && o.MapObjectData.Index == 27);
+		Move("RRFFF");
+		Assert.True(TestGame.WaitFor(() => platform.Transform.position.x == 3 && platform.CurrentMoveState == MoveState.Idle, 5));
+		Move("R");				// on the moving platform, which carries the rabbit across the gap
+		Assert.Equal(27, PlayerIndex());
+		Assert.True(TestGame.WaitFor(() => Math.Abs(rabbit.Transform.position.x - 4) < 0.01f, 5));
+		Move("R");				// the zone at (5,3)
+		Assert.Equal(29, PlayerIndex());
 		Assert.True(TestGame.WaitFor(() => rabbit.GetLastDirection() == DirectionType.Back, 1));
 		Assert.Contains("Rabbit(Clone)/Dialog(Clone)/DialogText: \"Rabbit\"", TestGame.Screen());
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType<DynamicObject>(), o => o != rabbit && o.GetIndex() == 44);
-		Move("LF");				// over the zone for statics
-		Assert.Equal(7, PlayerIndex());
-		Assert.True(rabbit.IsActive());
-		TestGame.Run("click Forward");	// into the zone for all
-		Assert.True(TestGame.WaitFor(() => !rabbit.IsActive(), 2));
-	}
+		UnityEngine.Mesh mesh = rabbit.GetComponent<UnityEngine.MeshFilter>().mesh;
+		Move("BB");				// the zone at (5,1)
+		Assert.NotSame(mesh, rabbit.GetComponent<UnityEngine.MeshFilter>().mesh);
+		Assert.True(TestGame.WaitFor(() => UnityEngine.Object.FindObjectsOfType<DynamicObject>().Any(o => o != rabbit && o.GetIndex() == 47), 1));
 
-	static void SpawnZone(int index, RabbitObjectType target, params (TriggerEvent type, ITriggerEvent data)[] events)
-	{
-		var options = new System.Collections.Generic.List<string>
-		{
-			ClassSerializer.ToJson(new Point3(new UnityEngine.Vector3(0, 0.5f, 0))),
-			ClassSerializer.ToJson(new Point3(UnityEngine.Vector3.one)),
-			ClassSerializer.ToJson(new TriggerZoneOption { IsOnArrive = true, IsOnce = true, TargetObjectType = target }),
-		};
-		options.AddRange(events.Select(e => ClassSerializer.ToJson(new TriggerEventData { EventType = e.type, Data = e.data.ToJson() })));
-		RabbitObjectMgr.Spawn(new MapObjectData { Id = 20023, Index = index, Position = ClassSerializer.ToJson(new Point3(TileMgr.GetPositionByIndex(index))), Options = options.ToArray() });
+		EnterLevel(102);
+		rabbit = Mediator.Player.PlayerObject;
+		RabbitObject box = Find("Box", 23);
+		Move("R");				// over the zone for statics
+		Assert.Equal(22, PlayerIndex());
+		Move("FRRBL");			// push the box onto it
+		Assert.True(TestGame.WaitFor(() => !box.IsActive(), 2));
+		Move("L");
+		Assert.Equal(22, PlayerIndex());
+		Assert.True(rabbit.IsActive() && !rabbit.HasFlag(StateFlag.Dead));
 	}
 
 	static RabbitObject Find(string name, int index) =>
