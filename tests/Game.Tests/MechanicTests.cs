@@ -131,6 +131,7 @@ public class MechanicTests : IDisposable
 		Assert.True(TestGame.WaitFor(() => timeBomb.HasFlag(StateFlag.Dead), 5));
 		Assert.True(TestGame.WaitFor(() => bomb3.HasFlag(StateFlag.Dead), 1));
 		Assert.Equal(-1, TileMgr.IsValidTile(11));
+		Assert.True(TestGame.WaitFor(() => TileMgr.IsValidTile(20) == -1, 6));	// (6,2): only the set-off bomb's blast reaches it
 		Assert.Equal(8, PlayerIndex());
 		Assert.Equal(steps, scene.StepsCountText.text);
 		Assert.Equal(GameMgr.GameState.Play, GameMgr.GetGameState());
