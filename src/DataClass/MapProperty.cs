@@ -185,8 +185,6 @@ namespace DataClass
 		/// </summary>
 		public DirectionType CalcNearDirection( int from, int to )
 		{
-			// A difference of 1 across a row edge also counts as near, so from the last tile of a
-			// row to the first tile of the next row this gives Right.
 			if ( IsNear(from, to) == false ) return DirectionType.None;
 			from %= AreaSize();
 			to %= AreaSize();
@@ -238,8 +236,8 @@ namespace DataClass
 			switch( type ){
 				case DirectionType.Forward :	return Vector3.left; 
 				case DirectionType.Back :		return Vector3.right; 
-				case DirectionType.Right :		return Vector3.back; 	
-				case DirectionType.Left :		return Vector3.forward;
+				case DirectionType.Right :		return Vector3.forward; 	
+				case DirectionType.Left :		return Vector3.back;
 				default :
 					return Vector3.zero;
 			}
@@ -284,7 +282,7 @@ namespace DataClass
 			a %= AreaSize();
 			b %= AreaSize();
 			int diff = Math.Abs( a - b );
-			if( diff == 1 || diff == Width )
+			if( ( diff == 1 && a / Width == b / Width ) || diff == Width )
 			{
 				return true;	
 			}

@@ -75,6 +75,20 @@ public class MechanicTests : IDisposable
 		Assert.NotEqual(MapProperty.InvalidPosition, map.BlockedPosition(21, 27));
 	}
 
+	// A 7x7 map as Level_01's: the last tile of a row and the first of the next are no neighbours; the side
+	// vector (a bump's torque axis) turns every direction a quarter counter-clockwise.
+	[Fact]
+	public void NeighboursStayInTheirRowAndSideVectorsTurnOneWay()
+	{
+		var map = new MapProperty { Width = 7, Height = 7, MaxFloor = 3 };
+		Assert.Equal(DirectionType.Right, map.CalcNearDirection(5, 6));
+		Assert.False(map.IsNear(6, 7));
+		Assert.Equal(DirectionType.None, map.CalcNearDirection(6, 7));
+		Assert.Equal(UnityEngine.Vector3.left, MapProperty.GetCrossVectorByDirection(DirectionType.Forward));
+		Assert.Equal(UnityEngine.Vector3.forward, MapProperty.GetCrossVectorByDirection(DirectionType.Right));
+		Assert.Equal(UnityEngine.Vector3.back, MapProperty.GetCrossVectorByDirection(DirectionType.Left));
+	}
+
 	// Level_02: the rabbit pushes a box along the floor, hops on the other box and on to the ledge;
 	// Level_04: the tree takes only a climber.
 	[Fact]
