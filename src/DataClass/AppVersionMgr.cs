@@ -53,14 +53,10 @@ public class AppVersionMgr
         request = new WWW(rpath);
         yield return request;
 
-        // The text is parsed before the error is checked, and the request is disposed only when it
-        // succeeded.
+        // The text is parsed before the request is disposed, whether or not the read failed.
         var appVersion = new IniParser(request.text, true);
 
-        if (request.error == null)
-        {
-            request.Dispose();
-        }
+        request.Dispose();
 
         var version = appVersion.Get("AppVersion", "Version");
         var versionCode = appVersion.Get("AppVersion", "VersionCode");
@@ -83,6 +79,7 @@ public class AppVersionMgr
         {
             assetVersion = "0";
         }
+        request.Dispose();
 
         // Version and VersionCode are joined with a dot, so "1.2" and "10" give "1.2.10".
         AppVersion = string.Format("{0}.{1}", version, versionCode);
@@ -110,6 +107,7 @@ public class AppVersionMgr
             var data = request.text.JsonTo<AssetBundleVersionData>();
             assetVersion = data.Version.ToString();
         }
+        request.Dispose();
 
         AssetVersion = assetVersion;
     }
