@@ -1,5 +1,5 @@
 /*
- * Physics part that stays inert until started: Init adds a disabled collider and a kinematic
+ * Physics part that stays inert until started: Init adds a disabled box collider and a kinematic
  * Rigidbody, Start enables both, and Stop returns to that state through Reset. ColliderMessage
  * names the messages BaseObject dispatches for contacts.
  */
@@ -26,7 +26,7 @@ namespace Common
         /// </summary>
         public override void Init()
         {
-            Collider = Owner.GameObject.AddComponent<Collider>();
+            Collider = Owner.GameObject.AddComponent<BoxCollider>();
             Collider.isTrigger = false;
             Collider.enabled = false;
             

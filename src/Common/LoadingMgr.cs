@@ -224,7 +224,7 @@ namespace Common
 
         public void StartAsyncLoading()
         {
-            ShowLoadingUI(ViewType.None);
+            ShowLoadingUI(ViewType.Bar);
 
             IsAsyncLoading = true;
             StartCoroutine(UpdateUI());

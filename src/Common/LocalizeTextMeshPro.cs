@@ -2,9 +2,9 @@
  * Does the same localization as LocalizeText for a TextMeshPro label, and also swaps the font for
  * each language. On Start and on each ChangeLanguage message, Reset first applies the FontData
  * entry that matches Persistent.CountryCode. It then reloads the string by key or id from the
- * common table, falling back to the game's table. A found record overwrites TextKey and TextId so
- * the next refresh loads the same entry. An unknown id throws; an unknown key shows
- * TEXT_LOAD_ERROR.
+ * common table, falling back to the game's table, and formats it again with the arguments of a
+ * formatted SetText. A found record overwrites TextKey and TextId so the next refresh loads the
+ * same entry. An unknown id throws; an unknown key shows TEXT_LOAD_ERROR.
  */
 using System;
 using DataClass;
@@ -37,6 +37,11 @@ namespace Common
         /// </summary>
         public TextMeshPro Text;
 
+        /// <summary>
+        /// The arguments of the last formatted SetText, applied again by Reset; null otherwise.
+        /// </summary>
+        object[] _args;
+
         void Awake()
         {
             SystemEventMgr.AddListener("ChangeLanguage", this);
@@ -62,7 +67,7 @@ namespace Common
 
             if (TextKey != "None" && !string.IsNullOrEmpty(TextKey))
             {
-                Text.text = GetLocalizeText(TextKey);
+                Text.text = _args == null ? GetLocalizeText(TextKey) : string.Format(GetLocalizeText(TextKey), _args);
             }
             else if (TextId != 0)
             {
@@ -82,6 +87,7 @@ namespace Common
 
         public void SetText(string textKey)
         {
+            _args = null;
             Text.SetText(GetLocalizeText(textKey));
         }
 
@@ -91,11 +97,13 @@ namespace Common
         /// </summary>
         public void SetText(string textKey, params object[] args)
         {
+            _args = args;
             Text.SetText(string.Format(GetLocalizeText(textKey), args));
         }
 
         public void SetText(int id)
         {
+            _args = null;
             Text.SetText(GetLocalizeText(id));
         }
 

@@ -1,8 +1,9 @@
 /*
  * Turns touches on TouchArea into named input messages. A press sends InputStart, then InputLeft
  * or InputRight depending on which half was touched. Holding past 0.2 seconds sends InputPressed
- * once, drags and swipes send InputDrag and InputSwipe, and release sends InputStop. Only the
- * pointer that began the press is followed. Init must run first so CenterPos is set.
+ * once, drags and swipes send InputDrag and InputSwipe with Parameter (the direction in its local
+ * position, the angle in its y rotation), and release sends InputStop. Only the pointer that began
+ * the press is followed. Init must run first so CenterPos and Parameter are set.
  */
 using UnityEngine.EventSystems;
 using UnityEngine;
@@ -18,6 +19,10 @@ namespace Common
             // rect.x is the left edge in local space, so with rect.x -200 and a GetWidth of 400,
             // CenterPos is 0.
             CenterPos = TouchArea.rect.x + TouchArea.GetWidth() / 2.0f;
+
+            // Drag and swipe messages carry this one object, as VirtualStick's do.
+            Parameter = BaseObjectFactory.CreateEmpty(transform);
+            Parameter.GameObject.name = "Actor";
         }
 
         private void Update()
@@ -97,6 +102,9 @@ namespace Common
             float radian = Mathf.Atan2(direction.y, direction.x);
             float angle = radian * Mathf.Rad2Deg;
 
+            Parameter.Transform.localPosition = direction;
+            Parameter.Transform.eulerAngles = new Vector3(0, angle, 0);
+
             DispatchMessage("InputDrag", Parameter);
         }
 
@@ -112,6 +120,9 @@ namespace Common
 
             float radian = Mathf.Atan2(direction.y, direction.x);
             float angle = radian * Mathf.Rad2Deg;
+
+            Parameter.Transform.localPosition = direction;
+            Parameter.Transform.eulerAngles = new Vector3(0, angle, 0);
 
             DispatchMessage("InputSwipe", Parameter);
         }

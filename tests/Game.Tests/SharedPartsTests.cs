@@ -162,7 +162,8 @@ public class SharedPartsTests
 	class Listener : IMessageListener<BaseObject>
 	{
 		public string Got = "";
-		public void OnMessage(string message, BaseObject obj) => Got += message + ":" + obj.GetId() + " ";
+		public BaseObject Last;
+		public void OnMessage(string message, BaseObject obj) => Got += message + ":" + (Last = obj).GetId() + " ";
 	}
 
 	[Fact]
@@ -185,5 +186,42 @@ public class SharedPartsTests
 		b.Transform.position = a.Transform.position + new Vector3(0.2f, 0, 0);
 		Assert.True(TestGame.WaitFor(() => listener.Got.Contains("Collide:8"), 1f));
 		Assert.StartsWith("Hello:8 ", listener.Got);
+
+		// The base part adds a collider of a kind the engine can add.
+		BaseObject c = BaseObjectFactory.CreateManually(new ObjectData { ID = 9, ResourceName = "Prefab/Effect/Eff_Buff", Components = new[] { "CColliderBase" } });
+		Assert.IsType<BoxCollider>(c.GetComponent<CColliderBase>("CColliderBase").Collider);
+	}
+
+	// The twin pad's drag carries its direction from the drag start (x, y), its length (z) and its angle.
+	[Fact]
+	public void TwinTouchPadDragCarriesItsDirection()
+	{
+		BootToTitle();
+		var pad = new GameObject("Pad").AddComponent<TwinTouchPad>();
+		pad.TouchArea = pad.gameObject.AddComponent<RectTransform>();
+		pad.Init();
+		var listener = new Listener();
+		pad.AddListener("InputDrag", listener);
+		pad.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(100, 100) });
+		pad.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(130, 140) });
+		Vector3 drag = listener.Last.Transform.localPosition;
+		Assert.Equal(0.8f, drag.y, 3);
+		Assert.Equal(50f, drag.z, 3);
+		Assert.Equal(53.13f, listener.Last.Transform.eulerAngles.y, 2);
+	}
+
+	// An async scene load shows the loading bar; a formatted label keeps its arguments when the language changes.
+	[Fact]
+	public void AsyncLoadShowsTheBarAndFormattedLabelsKeepTheirArguments()
+	{
+		BootToTitle();
+		Persistent.SceneMgr.MoveSceneAsync("TitleScene", SceneChangeType.Normal);
+		Assert.True(Persistent.LoadingMgr.LoadingBarRoot.activeSelf);
+
+		var label = new GameObject("Label").AddComponent<LocalizeTextMeshPro>();
+		label.SetText("UI_BuyConfirm", "7731", "8842");
+		SystemEventMgr.DispatchMessage("ChangeLanguage", null);
+		Assert.Contains("7731", label.Text.text);
+		Assert.DoesNotContain("{0}", label.Text.text);
 	}
 }
