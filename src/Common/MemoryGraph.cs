@@ -116,9 +116,9 @@ namespace Common
         }
 
         /// <summary>
-        /// Rotates screenshot names: the file from two runs ago is deleted, and the previous run's
-        /// "current" screenshot becomes the "last" one shown by LoadLastScreenShot. TakeScreenShot
-        /// later overwrites the current name.
+        /// Rotates screenshot names: the file from two runs ago is deleted unless it is still the
+        /// current one, and the previous run's "current" screenshot becomes the "last" one shown by
+        /// LoadLastScreenShot. TakeScreenShot later overwrites the current name.
         /// </summary>
         void UpdateScreenShot()
         {
@@ -126,7 +126,7 @@ namespace Common
             {
                 string lastScreenShot = PlayerPrefs.GetString(LastScreenShotPrefs);
                 string lastScreenShotPath = Path.Combine(_dataPath, lastScreenShot);
-                if (File.Exists(lastScreenShotPath))
+                if (File.Exists(lastScreenShotPath) && lastScreenShot != PlayerPrefs.GetString(CurrentScreenShotPrefs))
                 {
                     File.Delete(lastScreenShotPath);
                 }
@@ -401,9 +401,8 @@ namespace Common
             var memoryDataNode = new MemoryDataNode();
             if (0 < list.Count)
             {
-                // When the list is non-empty the last stored node is reused rather than a fresh
-                // one, so SetData overwrites that instance and it is then added a second time;
-                // list entries can share one object.
+                // The node is a struct, so this copies the last reading: SetData replaces its
+                // values, while its warning levels carry over for Compare to step from.
                 memoryDataNode = list.Last.Value;
             }
             
@@ -536,7 +535,7 @@ namespace Common
         {
             if (_snapShots.ContainsKey(key) == false)
             {
-                throw new KeyNotFoundException(key);
+                return;
             }
 
             // Graphs are created lazily, one per key, under the root so they show and hide with

@@ -40,4 +40,18 @@ public class MemoryGraphTests
 		graph.AutoSnap("MANUAL", 0, false, true);
 		Assert.True(TestGame.WaitFor(() => Directory.GetFiles(Application.temporaryCachePath, "*.png").Length == 1, 1f));
 	}
+
+	// A run that takes no screenshot keeps the one before it as the last to show.
+	[Fact]
+	public void LastScreenShotOutlivesARunWithoutOne()
+	{
+		TestGame.Boot();
+		Assert.True(TestGame.WaitFor(() => GameMgr.Instance != null));
+		MemoryGraph.Init();
+		MemoryGraph.Instance.TakeScreenShot();
+		MemoryGraph.Init();
+		MemoryGraph.Init();
+		string last = PlayerPrefs.GetString("MemorySnap_LastScreenShot");
+		Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, last)));
+	}
 }
