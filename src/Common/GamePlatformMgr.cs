@@ -39,8 +39,8 @@ namespace Common
                 // 활성화
                 PlayGamesPlatform.Activate();
 
-                // Save data and achievements are set up only after a successful sign-in; if
-                // already signed in this callback is not invoked.
+                // Save data and achievements are set up only after a successful sign-in, or at once
+                // when already signed in.
                 Login(() =>
                 {
                     // 저장 데이터, 구글플레이 게임 서비스 업적
@@ -58,6 +58,7 @@ namespace Common
         {
             if (Social.localUser.authenticated)
             {
+                onSuccess();
                 if (onFinished != null)
                     onFinished();
             }
@@ -68,7 +69,7 @@ namespace Common
                 {
                     if (success)
                     {
-                        // onSuccess is required; passing null throws on a successful sign-in.
+                        // onSuccess is required; passing null throws once signed in.
                         onSuccess();
                     }
                     else
