@@ -139,6 +139,7 @@ namespace RB
         {
             StayTime = RoamRoads[RoadIndex].WayPoints[WayPointIndex].StayTime;
 
+            bool isBackward = false;
             do
             {
                 switch (RoamRoads[RoadIndex].ReplayType)
@@ -169,6 +170,7 @@ namespace RB
                         {
                             // With Reverse, 3 waypoints go 0, 1, 2, 1, 0, 1. The direction flips
                             // on reaching either end.
+                            isBackward = IsReverse;
                             WayPointIndex += IsReverse ? -1 : 1;
                             if (WayPointIndex == RoamRoads[RoadIndex].WayPoints.Length - 1)
                             {
@@ -183,9 +185,10 @@ namespace RB
                 }
 
                 int index = RoamRoads[RoadIndex].WayPoints[WayPointIndex].Index;
-                // A waypoint whose tile is gone is removed from the road for good. Stepping the
-                // index back keeps the next advance in order, and the loop then tries the
-                // following waypoint.
+                // A waypoint whose tile is gone is removed from the road for good. After a forward
+                // step the index is stepped back, as the waypoints after it move down one place;
+                // after a backward step the next one is still just below it. The loop then tries
+                // the following waypoint.
                 if (TileMgr.IsValidTile(index) == -1)
                 {
                     var list = new LinkedList<WayPoint>();
@@ -198,7 +201,10 @@ namespace RB
                         list.AddLast(RoamRoads[RoadIndex].WayPoints[i]);
                     }
                     RoamRoads[RoadIndex].WayPoints = list.ToArray();
-                    WayPointIndex--;
+                    if (!isBackward)
+                    {
+                        WayPointIndex--;
+                    }
                     // Fewer than two waypoints left ends roaming.
                     if (list.Count < 2)
                     {
