@@ -23,6 +23,7 @@ namespace RB
         private Vector3 _originPosition;
         private Vector3 _targetPosition;
         private Coroutine _doorCoroutine;
+        private Coroutine _closeCoroutine;
 
         /// <summary>
         /// A player with CanUseDoor opens the door as a side effect and still returns false, so it
@@ -133,6 +134,11 @@ namespace RB
                     }
                     else
                     {
+                        // The switch is held again, so a pending close is called off.
+                        if (_closeCoroutine != null)
+                        {
+                            StopCoroutine(_closeCoroutine);
+                        }
                         if (IsOpened)
                         {
                             break;
@@ -141,10 +147,15 @@ namespace RB
                     }
                     break;
                 case "SwitchOff":
-                    // Only one-shot doors close after SwitchOff; toggle doors ignore it.
+                    // Only one-shot doors close after SwitchOff; toggle doors ignore it. The timer
+                    // starts over from the last SwitchOff.
                     if (!IsToggle)
                     {
-                        StartCoroutine(CloseByTimer());
+                        if (_closeCoroutine != null)
+                        {
+                            StopCoroutine(_closeCoroutine);
+                        }
+                        _closeCoroutine = StartCoroutine(CloseByTimer());
                     }
                     break;
             }
