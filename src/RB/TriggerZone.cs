@@ -103,14 +103,14 @@ namespace RB
             }
             else
             {
-                // Collider values are read only when there are options. The TriggerZoneOption is
-                // read from index 2 and events from index 3 onward.
+                // Collider values and the TriggerZoneOption (index 2) are read only when there are
+                // options; events from index 3 onward.
                 if(0 < options.Length)
                 {
                     BoxCollider.center = ClassSerializer.JsonTo<Point3>(options[(int)Option.ColliderCenter]).ToVector3();
                     BoxCollider.size = ClassSerializer.JsonTo<Point3>(options[(int)Option.ColliderSize]).ToVector3();
+                    Options = ClassSerializer.JsonTo<TriggerZoneOption>(options[(int)Option.Options]);
                 }
-                Options = ClassSerializer.JsonTo<TriggerZoneOption>(options[(int)Option.Options]);
                 for (int i = (int)Option.Events; i < options.Length; i++)
                 {
                     TriggerEventData triggerEventData = ClassSerializer.JsonTo<TriggerEventData>(options[i]);
