@@ -37,8 +37,6 @@ namespace RB
 		{
 			// 출발지와 목적지 좌표 계산
 			Vector3 targetPosition = Owner.GetTargetPosition();
-			// The position is sampled before this frame's move and used for snapping below.
-			Vector3 position = Owner.Transform.position;
 
 			// 좌표 계산
 			Vector3 coordinate = MoveCoordinate(targetPosition);
@@ -49,7 +47,7 @@ namespace RB
 			if (targetPosition == Owner.Transform.position)
 			{
 				// 현재 위치 교체
-				Owner.SetPosition(new Vector3((int)Mathf.Round(position.x), position.y, (int)Mathf.Round(position.z)));
+				Owner.SetPosition(new Vector3((int)Mathf.Round(targetPosition.x), targetPosition.y, (int)Mathf.Round(targetPosition.z)));
 				Owner.SetMoveState(MoveState.Stopping);
 				MoveTimer = 0.0f;
 			}
