@@ -203,8 +203,8 @@ namespace RB
             // 출발지와 목적지가 같을 경우
             if (StartIndex == EndIndex)
             {
-                // When start equals end, the search succeeds at once with an empty BestWay. Nodes
-                // left over from the previous search are not cleared.
+                // When start equals end, the search succeeds at once with an empty BestWay.
+                ClearNodes();
                 FinishPathfinding(AStarState.Success);
                 return;
             }
