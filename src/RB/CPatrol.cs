@@ -109,8 +109,10 @@ namespace RB
             {
                 var component = Controller.GetComponent<CReturn>("Return");
                 int returnFailedIndex = component.ReturnFailedIndex;
+                // With no failure point recorded, patrol centres on home.
                 if (returnFailedIndex == -1)
                 {
+                    returnFailedIndex = Controller.GetHomeIndex();
                 }
                 PatrolIndex = returnFailedIndex;
             }

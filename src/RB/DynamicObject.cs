@@ -96,8 +96,10 @@ namespace RB
             // player.
             if (HasFlag(StateFlag.Player))
             {
-                // This is reached even when Mediator.RabbitScene was null just above.
-                Mediator.RabbitScene.PlayerDead();
+                if (Mediator.RabbitScene)
+                {
+                    Mediator.RabbitScene.PlayerDead();
+                }
             }
             else
             {

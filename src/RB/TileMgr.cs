@@ -418,11 +418,11 @@ namespace RB
 
                         // 2. 퇴장한 곳 근처(퇴장하는 층까지) 타일이 있으면 입장할 수 없다.
                         var checkEnd = fromIndex;
-                        // checkEnd is taken as the cell above fromIndex for any objHeight of 1 or
-                        // more, and fromIndex itself when objHeight is 0.
+                        // checkEnd is the cell objHeight cells above fromIndex, and fromIndex
+                        // itself when objHeight is 0.
                         for (int i = 0; i < objHeight; ++i)
                         {
-                            checkEnd = RabbitObjectMgr.MapProperty.GetUp(fromIndex);
+                            checkEnd = RabbitObjectMgr.MapProperty.GetUp(checkEnd);
                             if (checkEnd == -1)
                                 return true;
                         }
