@@ -62,6 +62,13 @@ public class MechanicTests : IDisposable
 		Assert.Contains(way[way.Count - 2], new[] { 72, 73, 74 });
 		Assert.Equal(7, way.Count);		// 4 right, 3 forward
 		Assert.Equal(CPathfinder.AStarState.Failed, Search(finder, 0, 18));	// under the wall
+
+		// a search already at its goal leaves no step of the last path
+		Search(finder, 0, 123);
+		finder.StartIndex = finder.EndIndex = 5;
+		finder.Pathfinding();
+		Assert.Equal(CPathfinder.AStarState.Success, finder.PathfindingState);
+		Assert.Equal(-1, finder.PeekNextWay());
 	}
 
 	// Line of sight on Level_01: open floor, the fence (SightBlock) and the platform's blocks.
@@ -110,6 +117,9 @@ public class MechanicTests : IDisposable
 		RabbitObject toggle = Find("Door", 21), bomb3 = Find("RemoteBomb", 19);
 		Move("FR");				// on the door's switch
 		Assert.True(TestGame.WaitFor(() => door.HasFlag(StateFlag.PassThrough), 1));
+		Move("LR");				// off and on again: the door stays open while the switch is held
+		TestGame.Run("wait 6");
+		Assert.True(door.HasFlag(StateFlag.PassThrough));
 		Move("RBRRRF");			// on the bomb's switch at (5,1)
 		Assert.True(TestGame.WaitFor(() => bomb1.HasFlag(StateFlag.Dead) && bomb2.HasFlag(StateFlag.Dead), 3));
 		Assert.Equal(-1, TileMgr.IsValidTile(40));
@@ -162,6 +172,16 @@ public class MechanicTests : IDisposable
 		Move("LLLF");			// the megaphone at (0,3)
 		Assert.True(rabbit.HasFlag(StateFlag.Noisy));
 		Assert.True(TestGame.WaitFor(() => Behaviour(pig) == "CTrace" && Behaviour(gazelle) == "CTrace", 2));
+
+		// the wolf's road walked back from its last waypoint over one whose tile is gone: that one is dropped
+		RabbitObject wolf = Find("Wolf", 50);
+		var roaming = wolf.GetComponent<CBehaviourController>("BehaviourController").GetComponent<CRoaming>("Roaming");
+		Assert.Equal(-1, TileMgr.IsValidTile(49 + 64 * 3));
+		wolf.MapObjectData.RoamRoads[0].WayPoints = new[] { new WayPoint { Index = 48 }, new WayPoint { Index = 49 + 64 * 3 }, new WayPoint { Index = 50 } };
+		(roaming.WayPointIndex, roaming.IsReverse, roaming.StayTime, roaming.RoamingState) = (2, true, 0, CRoaming.RoamState.NextWay);
+		roaming.MoveComponent.Pathfinder.Reset();
+		roaming.ManagedUpdate();
+		Assert.Equal(48, roaming.MoveComponent.Pathfinder.EndIndex);
 	}
 
 	// Level_02: the giant rabbit presses the wolf; an ant is pressed only by a trampler; Level_04: the wolf eats the
@@ -291,6 +311,14 @@ public class MechanicTests : IDisposable
 		Move("BB");				// the zone at (5,1)
 		Assert.NotSame(mesh, rabbit.GetComponent<UnityEngine.MeshFilter>().mesh);
 		Assert.True(TestGame.WaitFor(() => UnityEngine.Object.FindObjectsOfType<DynamicObject>().Any(o => o != rabbit && o.GetIndex() == 47), 1));
+		// the platform sent a floor up ends its move on that floor
+		Assert.True(TestGame.WaitFor(() => platform.CurrentMoveState == MoveState.Idle, 5));
+		Assert.True(platform.ReserveNextIndexToMove(platform.GetIndex() + 64));
+		Assert.True(TestGame.WaitFor(() => platform.CurrentMoveState != MoveState.Moving, 5));
+		Assert.Equal(1f, platform.Transform.position.y);
+		// a zone's map row with no options loads with the default options
+		RabbitObject zone = RabbitObjectMgr.MapObjects.Values.First(o => o is TriggerZone);
+		Assert.NotNull(RabbitObjectMgr.LoadObject(new MapObjectData { Id = zone.MapObjectData.Id, SeqId = RabbitObjectMgr.GetLastSeqId() + 1, Index = 1, Position = zone.MapObjectData.Position, Options = new string[0] }));
 
 		EnterLevel(102);
 		rabbit = Mediator.Player.PlayerObject;
