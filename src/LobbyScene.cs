@@ -371,35 +371,35 @@ public class LobbyScene : BaseScene
 
 	/// <summary>
 	/// Each of the four popups is cancelled only when it is idle and showing, and is then waited on
-	/// one after another.
+	/// until it is down, one after another.
 	/// </summary>
 	public IEnumerator Popdown()
 	{
 		if (MapDetailPopup.GetState() == BasePopup.PopupState.Idle && MapDetailPopup.PopupEventHandler.IsPopDown == false)
 		{
 			MapDetailPopup.OnCancel();
-			while (MapDetailPopup.PopupEventHandler.IsPopDown)
+			while (!MapDetailPopup.PopupEventHandler.IsPopDown)
 				yield return null;
 		}
 
 		if (SkinDetailPopup.GetState() == BasePopup.PopupState.Idle && SkinDetailPopup.PopupEventHandler.IsPopDown == false)
 		{
 			SkinDetailPopup.OnCancel();
-			while (SkinDetailPopup.PopupEventHandler.IsPopDown)
+			while (!SkinDetailPopup.PopupEventHandler.IsPopDown)
 				yield return null;
 		}
 
 		if (OptionDetailPopup.GetState() == BasePopup.PopupState.Idle && OptionDetailPopup.PopupEventHandler.IsPopDown == false)
 		{
 			OptionDetailPopup.OnCancel();
-			while (OptionDetailPopup.PopupEventHandler.IsPopDown)
+			while (!OptionDetailPopup.PopupEventHandler.IsPopDown)
 				yield return null;
 		}
 
 		if (DataLinkDetailPopup.GetState() == BasePopup.PopupState.Idle && DataLinkDetailPopup.PopupEventHandler.IsPopDown == false)
 		{
 			DataLinkDetailPopup.OnCancel();
-			while (DataLinkDetailPopup.PopupEventHandler.IsPopDown)
+			while (!DataLinkDetailPopup.PopupEventHandler.IsPopDown)
 				yield return null;
 		}
 
@@ -706,7 +706,7 @@ public class LobbyScene : BaseScene
 	{
 		TopDock.UpdateUI();
 		// The listener is removed before any rebuild; InitShopUI attaches it again once it has
-		// finished.
+		// finished, and a purchase that leaves the shop as it is attaches it at once.
 		ShopScrollableList.RemoveOnValueChanged();
 
 		var shopData = GameMgr.DataMgr.ShopDataMgr.GetData(shopId);
@@ -728,6 +728,8 @@ public class LobbyScene : BaseScene
 			// and its scroll position are restored.
 			if (shopData.SaleType == ShopData.SaleDuration.Once)
 				StartCoroutine(InitShopUI(SetLastMenu));
+			else
+				ShopScrollableList.SetOnValueChanged(SaveLastScrollBarValue);
 		}
 	}
 

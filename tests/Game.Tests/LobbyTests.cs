@@ -84,7 +84,8 @@ public class LobbyTests
 	[Fact]
 	public void ClearedMapShowsBestRecordAndRankPagesStopAtTheEnds()
 	{
-		var popup = TestGame.EnterLobby().MapDetailPopup;
+		LobbyScene lobby = TestGame.EnterLobby();
+		var popup = lobby.MapDetailPopup;
 		GameMgr.AccountMgr.UpdateMapData(new DataClass.UserMapData { MapId = 101, BestRecordMs = 15500, IsMissionClear = true });
 		TestGame.Run("click OkButton", "click Play", "wait 1", "click LevelButton(Clone)#1", "wait 1");
 		Assert.Contains("MapDetailPage/BestRecord: \"00:15.50\"", TestGame.Screen());
@@ -109,5 +110,10 @@ public class LobbyTests
 		TestGame.Run("click NextPageButton");
 		Assert.True(TestGame.WaitFor(() => Shows("ToastText: \"An unknown error occurred.\"")));
 		Assert.True(popup.NextPageButton.interactable);
+
+		// Another menu: the open details go down before the slide starts.
+		TestGame.Run("click Shop");
+		Assert.True(TestGame.WaitFor(() => lobby.IsSliding, 1));
+		Assert.True(popup.PopupEventHandler.IsPopDown);
 	}
 }

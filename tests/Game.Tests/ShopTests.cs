@@ -37,7 +37,7 @@ public class ShopTests
 	[Fact]
 	public void BuyingWithJewelsRewardsAndOnceItemLeavesTheShop()
 	{
-		TestGame.EnterLobby();
+		LobbyScene lobby = TestGame.EnterLobby();
 		GameMgr.AccountMgr.AddJewel(40);
 		TestGame.Run("click OkButton", "click Shop", "wait 1");
 		Assert.Contains("ItemName: \"Ninja rabbit\"", TestGame.Screen());
@@ -55,6 +55,15 @@ public class ShopTests
 		Assert.True(GameMgr.AccountMgr.HasSkin(40004));
 		TestGame.Run("click OkButton", "wait 2");
 		Assert.DoesNotContain("Ninja rabbit", TestGame.Screen());
+
+		// A repeatable item (gold for 5 jewels) leaves the shop as it is; its scroll position is still saved.
+		TestGame.Run("click ShopItemButton(Clone)/Button#5", "wait 1", "click OkButton", "wait 1", "click OkButton", "wait 1",
+			"click OkButton", "wait 1");
+		Assert.Equal(500, GameMgr.AccountMgr.GetGold());
+		var scrollbar = lobby.ShopScrollableList.GetComponent<UnityEngine.UI.ScrollRect>().verticalScrollbar;
+		scrollbar.value = 0.5f;
+		Assert.Equal(0.5f, ScrollableList.LastScrollBarValue);
+		scrollbar.value = 1f;
 	}
 
 	[Fact]
