@@ -80,12 +80,19 @@ public class Entity : MonoBehaviour
     private void OnDestroy()
     {
         Terminate();
+
+        // The transparent material is the copy Awake made for this entity. DestroyImmediate, as
+        // Destroy may not be called in edit mode.
+        if (Material != null && TransparentMaterial != null)
+        {
+            DestroyImmediate(TransparentMaterial);
+        }
     }
 
     private void CreateTransparentMaterial()
     {
         // Creates a new material each Awake, sharing the main texture and drawn white at 10%
-        // alpha.
+        // alpha; OnDestroy destroys it.
         TransparentMaterial = new Material(Shader.Find("BRIVETIX/Transparent"));
         TransparentMaterial.mainTexture = Material.mainTexture;
         TransparentMaterial.color = new Color(1, 1, 1, 0.1f);

@@ -644,10 +644,10 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
 
     public void RemoveFromSpeakers()
     {
-        for (var i = 0; i < Speakers.Count; i++)
+        for (var i = Speakers.Count - 1; i >= 0; i--)
         {
-            // Each speaker's RemoveListener also edits this object's Speakers list. The final
-            // Clear empties whatever remains.
+            // Each speaker's RemoveListener also removes it from this object's Speakers list, so
+            // the loop runs from the end. The final Clear empties whatever remains.
             Speakers[i].RemoveListener(this);
         }
 

@@ -304,6 +304,25 @@ public class MechanicTests : IDisposable
 		Assert.True(rabbit.IsActive() && !rabbit.HasFlag(StateFlag.Dead));
 	}
 
+	// Level_03: an object that dies leaves the listeners of every speaker (two doors here); a destroyed one takes
+	// its transparent material along.
+	[Fact]
+	public void DeadObjectsLeaveEverySpeakerAndDestroyedOnesTheirMaterial()
+	{
+		EnterLevel(103);
+		RabbitObject door = Find("Door", 24), toggle = Find("Door", 21), bomb = Find("RemoteBomb", 19);
+		door.AddListener(bomb);
+		toggle.AddListener(bomb);
+		bomb.Die();
+		Assert.DoesNotContain(bomb, door.Listeners.Concat(toggle.Listeners));
+
+		UnityEngine.Material material = bomb.TransparentMaterial;
+		Assert.True(material != null);
+		UnityEngine.Object.Destroy(bomb.gameObject);
+		TestGame.Run("wait 0.1");
+		Assert.True(material == null);
+	}
+
 	static RabbitObject Find(string name, int index) =>
 		RabbitObjectMgr.MapObjects.Values.First(o => o.name.StartsWith(name) && o.MapObjectData.Index == index);
 
