@@ -2,7 +2,8 @@
  * Computes one axis-aligned box around the renderers under this object and draws it as a white
  * wire cube when the object is selected. Each calculation first resets the box to a zero-size
  * point at the average center of the direct children's renderers, then grows it to enclose their
- * bounds.
+ * bounds. The recursive one starts from the first renderer it finds instead, since with no
+ * renderer on a direct child that point is the origin.
  */
 using UnityEngine;
 
@@ -30,6 +31,7 @@ public class TotalBounds : MonoBehaviour
     public void CalcBoundsRecursive()
     {
         CreateCenterBounds();
+        bool started = false;
 
         foreach (Transform child in transform)
         {
@@ -40,7 +42,11 @@ public class TotalBounds : MonoBehaviour
             {
                 if (renderers[i])
                 {
-                    TotalBound.Encapsulate(renderers[i].bounds);
+                    if (started)
+                        TotalBound.Encapsulate(renderers[i].bounds);
+                    else
+                        TotalBound = renderers[i].bounds;
+                    started = true;
                 }
             }
         }

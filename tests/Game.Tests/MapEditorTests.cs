@@ -26,6 +26,21 @@ public class MapEditorTests
 
 	static string Objects() => string.Join("\n", TestGame.Screen().Split('\n').Where(l => l.StartsWith("solid  ")));
 
+	// TotalBounds over renderers found only below the children: the box holds them, not the origin too
+	[Fact]
+	public void RecursiveBoundsHoldOnlyTheRenderers()
+	{
+		var bounds = new GameObject("Root").AddComponent<TotalBounds>();
+		var child = new GameObject("Child");
+		child.transform.SetParent(bounds.transform, false);
+		var leaf = new GameObject("Leaf");
+		leaf.transform.SetParent(child.transform, false);
+		leaf.transform.position = new Vector3(4, 2, 6);
+		leaf.AddComponent<MeshRenderer>();
+		bounds.CalcBoundsRecursive();
+		Assert.Equal((new Vector3(4, 2, 6), Vector3.zero), (bounds.TotalBound.center, bounds.TotalBound.size));
+	}
+
 	[Fact]
 	public void ResavingEveryShippedMapLeavesItUnchanged()
 	{
