@@ -88,8 +88,9 @@ public static class BRIVETIXUtil
 
     public static bool IsEqual(float a, float b)
     {
-        // The tolerance is Mathf.Epsilon, the smallest positive float.
-        return a <= b + Mathf.Epsilon && b - Mathf.Epsilon <= a;
+        // Equal within a millionth of the larger value (as Mathf.Approximately), so rounding error
+        // after ordinary arithmetic still counts as equal.
+        return Mathf.Abs(a - b) <= Mathf.Max(1e-06f * Mathf.Max(Mathf.Abs(a), Mathf.Abs(b)), Mathf.Epsilon * 8);
     }
 
     public static int FastAbs(int i)

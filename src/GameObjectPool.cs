@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public sealed class GameObjectPool : MonoBehaviour
@@ -20,7 +21,8 @@ public sealed class GameObjectPool : MonoBehaviour
     /// </summary>
     public void Terminate()
     {
-        foreach (Transform t in gameObject.transform)
+        // Over a copy of the children, as destroying one shifts the live list being walked.
+        foreach (Transform t in gameObject.transform.Cast<Transform>().ToArray())
         {
             if (t.gameObject == OriginObject)
             {

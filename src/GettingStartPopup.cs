@@ -63,7 +63,7 @@ public class GettingStartPopup : BasePopup
         {
             // A valid 16-character code is upper-cased and split into groups of four:
             // "abcd1234efgh5678" becomes "ABCD-1234-EFGH-5678".
-            DataLinkCode = InputField.text.ToUpper();
+            DataLinkCode = InputField.text.ToUpperInvariant();
             DataLinkCode = Regex.Replace(DataLinkCode, ".{4}", "$0-");
             // Removes the trailing dash that the replace adds after the last group.
             DataLinkCode = DataLinkCode.Substring(0, DataLinkCode.Length - 1);

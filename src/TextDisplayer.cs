@@ -75,7 +75,7 @@ public class TextDisplayer : MonoBehaviour
         }
 
         // Text that fits inside Owner never scrolls.
-        if (Owner.sizeDelta.x >= Mover.sizeDelta.x)
+        if (Owner.rect.width >= Mover.rect.width)
         {
             return;
         }
