@@ -379,6 +379,10 @@ namespace RB
             // produced.
             yield return new WaitForFixedUpdate();
 
+            // A second pause asked for before that step finds the game already paused here.
+            if (!GameMgr.IsPlay())
+                yield break;
+
             GameMgr.SetGameState(GameMgr.GameState.Pause);
             Persistent.SoundMgr.Pause();
             Persistent.SoundMgr.Play2D("FX_Pause");

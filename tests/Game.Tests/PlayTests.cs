@@ -93,6 +93,24 @@ public class PlayTests
 		Assert.Equal(best.BestRecordMs, Saved().UserMapDatas.Single(m => m.MapId == 101).BestRecordMs);
 	}
 
+	[Fact]
+	public void PausingTwiceInOneFramePausesOnce()
+	{
+		TestGame.StartLevel(103, () => GameMgr.AccountMgr.UpdateMapUnlockData(103));
+		Move("FRRBRRRF");	// Level_03's switch fires the remote bombs: the blown tiles fly
+		Assert.True(TestGame.WaitFor(() => TileMgr.IsValidTile(40) == -1, 3));
+		var bodies = RabbitObjectMgr.DeadObjects.Values.Where(o => o.IsActive() && o.Rigidbody).Select(o => o.Rigidbody).ToArray();
+		bool[] kinematic = bodies.Select(b => b.isKinematic).ToArray();
+		Assert.NotEmpty(bodies);
+
+		// The pause button and the app's pause before the physics step: the bodies frozen once, and freed by one resume
+		TestGame.Run("click PauseButton", "send RabbitScene OnApplicationPause", "wait 0.1");
+		Assert.Equal(kinematic.Select(k => !k), bodies.Select(b => b.isKinematic));
+		TestGame.Run("click ResumeButton", "wait 0.1");
+		Assert.Equal(kinematic, bodies.Select(b => b.isKinematic));
+		Assert.True(GameMgr.IsPlay());
+	}
+
 	// The reward popups shown (each closed with OK) until the Next button appears.
 	static string[] RewardsUntilNext()
 	{
