@@ -308,11 +308,12 @@ namespace RB
             {
                 UserGachaBoxData data = GameMgr.AccountMgr.GetUserGachaBoxData(gachaBox.GachaBoxKey);
                 // When the last box of a type is used, the whole panel list is rebuilt so that the
-                // type disappears; otherwise only the count on its panel changes.
+                // type disappears; otherwise only the count on its panel changes. A type past the
+                // pooled panels has none; its count is read again when it scrolls into view.
                 if(data.GachaBoxId == 0 || data.Amount == 0)
                     SetGachaPanel();
-                else
-                    _gachaBoxPanels[data.GachaBoxId].UpdateData(data.Amount);
+                else if (_gachaBoxPanels.TryGetValue(data.GachaBoxId, out GachaBoxPanel panel))
+                    panel.UpdateData(data.Amount);
 
                 ProbabilityData probabilityData = GameMgr.DataMgr.ProbabilityDataMgr.GetData(50000 + gachaBox.GachaBoxKey);
 
