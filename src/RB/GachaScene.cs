@@ -207,11 +207,10 @@ namespace RB
 
                 //상자의 위치, 방향
                 obj.transform.position = new Vector3(posX, UnityEngine.Random.Range(4, 6), posZ);
-                // The four random components are not normalised.
-                obj.transform.localRotation = new Quaternion(UnityEngine.Random.Range(0, 360),
-                                                             UnityEngine.Random.Range(0, 360),
-                                                             UnityEngine.Random.Range(0, 360),
-                                                             UnityEngine.Random.Range(0, 360));
+                // A random orientation from three random angles in degrees.
+                obj.transform.localRotation = Quaternion.Euler(UnityEngine.Random.Range(0, 360),
+                                                               UnityEngine.Random.Range(0, 360),
+                                                               UnityEngine.Random.Range(0, 360));
 
                 // worldPositionStays is true, so the random world position is kept under
                 // GachaRoot.
@@ -418,10 +417,10 @@ namespace RB
             _selectedGachaBox.GetComponent<BoxCollider>().enabled = false;
             // 중복획득 골드 개수 만큼 반복
             float elapsedTime = 0;
-            // Spawns one coin per frame until _goldList holds goldAmount coins. Retry clears the
-            // list, so it must run before the next box; otherwise the loop condition sees leftover
-            // coins.
-            while (_goldList.Count != goldAmount)
+            // Spawns one coin per frame until _goldList holds goldAmount coins, or until Retry has
+            // taken the box away. Retry clears the list, so it must run before the next box;
+            // otherwise the loop condition sees leftover coins.
+            while (_selectedGachaBox && _goldList.Count != goldAmount)
             {
                 GameObject gold = RBUtil.CreateObject(GameMgr.ClientConfigData.DefaultGoldId);
                 gold.transform.SetParent(_selectedGachaBox.transform);
