@@ -94,6 +94,7 @@ namespace RB
 
         // 캐시
         protected long RunningTime = CryptMgr.Encode(0); // 현재 맵에서 플레이어가 보낸 시간 (밀리세컨드)
+        private float _runningTimeRest; // the part of a millisecond not yet added to RunningTime
         private string _skinName = "Unknown";
 
         // 현재 씬의 동적 오브젝트 (월드 오브젝트중 움직이는 오브젝트)
@@ -129,8 +130,10 @@ namespace RB
         #region transition
         public override void PrevScene()
         {
-            // Logs before StageClear so the time sent is the one at the moment of giving up.
-            AnalyticsMgr.LogEvent(MapTitle.GetMapName(), "GiveUp(Home)", _skinName, (int)CryptMgr.Decode(RunningTime) / 1000);
+            // Logs before StageClear so the time sent is the one at the moment of giving up. A
+            // cleared run is not given up.
+            if (GameMgr.GetGameState() != GameMgr.GameState.Clear)
+                AnalyticsMgr.LogEvent(MapTitle.GetMapName(), "GiveUp(Home)", _skinName, (int)CryptMgr.Decode(RunningTime) / 1000);
             StageClear(ClearState.GiveUp);
 
             EndTransition(delegate
@@ -804,10 +807,12 @@ namespace RB
         private void UpdateTimeText()
         {
             long ms = CryptMgr.Decode(RunningTime);
-            // Each frame's delta is truncated to whole milliseconds before it is added, so the
-            // total is a running sum of truncated deltas. At 60 fps a 16.67 ms frame adds 16. The
+            // Each frame adds its delta in whole milliseconds and carries the fraction left over
+            // to the next frame, so no time is lost: at 60 fps the frames add 16, 17, 17, ... The
             // total is kept as a 64-bit encoded long.
-            ms += (long)(Time.deltaTime * 1000f);   // 프레임마다 추가되는 ms는 Float이라 32비트로 해도 절삭이 생겨서 ms가 고정값은 아니라서 64비트 암호화로
+            float frameMs = Time.deltaTime * 1000f + _runningTimeRest;
+            ms += (long)frameMs;   // 프레임마다 추가되는 ms는 Float이라 32비트로 해도 절삭이 생겨서 ms가 고정값은 아니라서 64비트 암호화로
+            _runningTimeRest = frameMs - (long)frameMs;
             RunningTime = CryptMgr.Encode(ms);
             float second = ms / 1000f;
 
