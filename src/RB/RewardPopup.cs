@@ -34,8 +34,8 @@ public class RewardPopup : BasePopup {
       RBUtil.SetLayerRecursive(_model.transform, gameObject.layer);
       CanvasDragger.Owner = _model.transform;
       _model.SetActive(false);
-      // This uses +=, so every Init adds one more listener to the handler.
-      PopupEventHandler.OnPopupStartListener += () => {
+      // Set, not added, so each Init leaves one listener on the handler.
+      PopupEventHandler.OnPopupStartListener = () => {
         if(_model) {
           _model.SetActive(true);
         }

@@ -72,8 +72,8 @@ public class SkinDetailPopup : BasePopup {
       _model.GetComponent<MeshRenderer>().sharedMaterial = BlackMaterial;
     }
     OkDisabledImage.SetActive(!OkButton.interactable);
-    // This uses +=, so a listener is added on every Init and earlier ones stay registered.
-    PopupEventHandler.OnPopupStartListener += () => {
+    // Set, not added, so each Init leaves one listener on the handler.
+    PopupEventHandler.OnPopupStartListener = () => {
       _model.SetActive(true);
     };
     PopUp();
