@@ -125,11 +125,15 @@ namespace RB
         }
 
         /// <summary>
-        /// GetEffect can return null, in which case the next line throws.
+        /// Plays nothing when GetEffect returns null, as for a key with no effect data.
         /// </summary>
         public static void PlayEffect(EffectKey key, Transform parent)
         {
             Effect Target = GetEffect(key);
+            if (Target == null)
+            {
+                return;
+            }
 
             // worldPositionStays is false so the local offset set in GetEffect is kept relative to
             // the new parent.
