@@ -461,6 +461,10 @@ namespace RB {
                 
                 DestroyImmediate( gameObject );
             } else {
+                // The old object, already unregistered, is loaded back from its data, so a failed
+                // replace loses nothing from saves and clears.
+                DestroyImmediate( gameObject );
+                LoadObject( objectData );
             }
         }
 
