@@ -445,7 +445,8 @@ namespace RB {
             RabbitObjectType hitType = GetObjectType(gameObject);
 
             // Replacement is allowed only between objects of the same type. The old data is
-            // cloned, so the index, position and SeqId are kept and only Id changes.
+            // cloned, so the index, position and SeqId are kept and only Id changes (and a
+            // decoration's options).
             if( hitType != currType ) {
                 return;
             }
@@ -456,6 +457,11 @@ namespace RB {
 
             DataClass.MapObjectData newObjData = objectData.Clone();
             newObjData.Id = GetObjectData( CurrentObject.name ).ID;
+            // A decoration loads the prefab its options name, so it records its own, as in
+            // CreateObject.
+            if( GetObjectData( CurrentObject.name ).SubType == StaticObject.StaticType.Decoration.ToString() ) {
+                newObjData.Options = new string[] { CurrentObject.name };
+            }
             GameObject newObj = ReplaceObject( newObjData );
             if( newObj ) {
                 

@@ -80,6 +80,11 @@ public class MapEditorTests
 			TestGame.Run("send MapEditScene Remove 1, 1, 2", $"send MapEditScene LoadMapFile {file}");
 			Assert.DoesNotContain("Exception", TestGame.Run("send MapEditScene Add 4, 0.5, 3"));
 			Assert.Equal(new[] { 11, 19 }, RabbitObjectMgr.MapObjects.Values.Where(o => o.name.StartsWith("Carrot")).Select(o => o.GetIndex()).OrderBy(i => i));
+
+			// A decoration, and a carrot, replaced by another decoration become that one
+			TestGame.Run("set MapEditScene CurrentObject Prefab/Static/Deco_Stump.prefab", "send MapEditScene Replace 0, 1, 3", "send MapEditScene Replace 4, 1, 3");
+			Assert.Contains("solid  Deco_Stump(Clone) (0.00, 1.00, 3.00)", Objects());
+			Assert.Contains("solid  Deco_Stump(Clone) (4.00, 1.00, 3.00)", Objects());
 		}
 		finally
 		{
