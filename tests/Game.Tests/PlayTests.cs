@@ -18,6 +18,10 @@ public class PlayTests
 	{
 		RabbitScene scene = TestGame.StartLevel(101);
 		Assert.Equal("3", scene.CarrotCountText.text);
+		// the clock keeps each frame's fraction of a millisecond: 3 s of frames add 3000 ms
+		long before = RunningMs(scene);
+		TestGame.Run("wait 3");
+		Assert.InRange(RunningMs(scene) - before, 2999, 3001);
 
 		Move("RRFFFRR");
 		Assert.Equal("1", scene.CarrotCountText.text);
@@ -91,6 +95,9 @@ public class PlayTests
 		Move(Level01Clear);
 		Assert.Empty(RewardsUntilNext());
 		Assert.Equal(best.BestRecordMs, Saved().UserMapDatas.Single(m => m.MapId == 101).BestRecordMs);
+
+		// home after a clear gives nothing up
+		Assert.DoesNotContain("GiveUp", TestGame.Run("click HomeButton"));
 	}
 
 	[Fact]
@@ -130,6 +137,9 @@ public class PlayTests
 	}
 
 	// The account as saved in PlayerPrefs.
+	static long RunningMs(RabbitScene scene) =>
+		CryptMgr.Decode((long)typeof(RabbitScene).GetField("RunningTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(scene));
+
 	static LoginResponse Saved() => ClassSerializer.JsonTo<LoginResponse>(SavedJson());
 
 	static string SavedJson() => PlayerPrefsMgr.GetString(AccountMgr.AccountPrefsType.LocalData + "_Bunny", null);
