@@ -265,9 +265,9 @@ public class AccountMgr : IAccountMgr
 
     private bool IsValidNickname(string nick)
     {
-        // Two to sixteen characters of any kind except line breaks; "ab" passes, "a" and a
-        // 17-character name fail.
-        if (Regex.IsMatch(nick, @"^.{2,16}$"))
+        // Two to sixteen characters of any kind except line breaks and '|', the separator of the
+        // cloud record; "ab" passes, "a", "a|b" and a 17-character name fail.
+        if (Regex.IsMatch(nick, @"^[^|\n]{2,16}$"))
         {
             return true;
         }
@@ -315,8 +315,7 @@ public class AccountMgr : IAccountMgr
                     var uuid = GetUuid();
                     var data = SaveLocalAccountData();
                     // The record is "uuid|json"; LoadDataInternal rejects anything that does not
-                    // split into exactly two parts, so a '|' in the uuid or the JSON makes the
-                    // save unloadable.
+                    // split into exactly two parts, which is why nicknames hold no '|'.
                     var bufferData = $"{uuid}|{ClassSerializer.ToJson(data)}";
                     byte[] saveData = Encoding.UTF8.GetBytes(bufferData);
 
@@ -359,7 +358,7 @@ public class AccountMgr : IAccountMgr
                             AccountSaveType.BraveRabbitLinkData.ToString(),
                             (data) =>
                             {
-                                LoadDataInternal(data, onSuccess);
+                                LoadDataInternal(data, onSuccess, onFailed);
                             },
                             onFailed
                         )
@@ -375,17 +374,16 @@ public class AccountMgr : IAccountMgr
 
     /// <summary>
     /// Replaces the in-memory account and the local PlayerPrefs copy with the cloud data, then
-    /// hands the restored uuid to onSuccess.
+    /// hands the restored uuid to onSuccess; malformed data is not loaded and reaches onFailed.
     /// </summary>
-    private void LoadDataInternal(byte[] data, Action<string> onSuccess)
+    private void LoadDataInternal(byte[] data, Action<string> onSuccess, Action onFailed)
     {
         var bufferData = Encoding.UTF8.GetString(data);
         var strDataArray = bufferData.Split('|');
-        // Malformed data returns without calling either callback, so a caller waiting on one of
-        // them sees no completion.
         if (strDataArray.Length != 2)
         { 
             //일단 문제 있는건 로드하지 않는다
+            onFailed?.Invoke();
             return;
         }
 
@@ -645,6 +643,7 @@ public class AccountMgr : IAccountMgr
         }
 
         var accountData = ClassSerializer.JsonTo<LoginResponse>(jsonData);
+        _accountData = new AccountData();
         LoadAccountData(accountData);
 
         return true;

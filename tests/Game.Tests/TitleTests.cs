@@ -52,10 +52,11 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void NicknameOutsideTwoToSixteenCharactersToastsAndAsksAgain()
+	public void NicknameOutsideTwoToSixteenCharactersOrWithABarToastsAndAsksAgain()
 	{
 		BootToNickname(TestGame.NewDataDir());
-		foreach (string name in new[] { "a", new string('b', 17) })
+		// '|' separates the cloud record's uuid (the nickname) from its data
+		foreach (string name in new[] { "a", new string('b', 17), "Bun|ny" })
 		{
 			Persistent.Instance.Toaster.ToastText.text = "";
 			TestGame.Run("type InputField " + name, "click OkButton", "wait 0.5");
@@ -67,6 +68,30 @@ public class TitleTests
 		TestGame.Run("type InputField " + longest, "click OkButton");
 		Assert.True(TestGame.WaitFor(StartEnabled));
 		Assert.Equal(longest, GameMgr.AccountMgr.GetNickname());
+	}
+
+	[Fact]
+	public void FirstStartLoadsTheLinkedDataOnce()
+	{
+		string data = TestGame.NewDataDir(), fresh = TestGame.NewDataDir();
+		TestGame.LogIn("Bunny", data);
+		GameMgr.AccountMgr.AddGachaData(50001, 2);
+		GameMgr.AccountMgr.AddItemData(new DataClass.UserItemData { ItemId = 1, Amount = 1 });
+		bool saved = false;
+		GameMgr.AccountMgr.SaveData(() => saved = true, null);
+		Assert.True(TestGame.WaitFor(() => saved));
+		TestGame.Run("quit");
+
+		// A new install with that data linked: the load offer, then the account as saved
+		System.IO.File.Copy(System.IO.Path.Combine(data, "PlayGames.json"), System.IO.Path.Combine(fresh, "PlayGames.json"));
+		TestGame.Boot(fresh);
+		Assert.True(TestGame.WaitFor(() => TestGame.Screen().Contains("TermsPopup(Clone)/AgreeButton")));
+		TestGame.Run("click AgreeButton");
+		Assert.True(TestGame.WaitFor(() => PopupShows("UI_LoadDataConfirm")));
+		TestGame.Run("click OkButton");
+		Assert.True(TestGame.WaitFor(StartEnabled));
+		Assert.Equal(2, GameMgr.AccountMgr.GetUserGachaBoxData(1).Amount);
+		Assert.Equal(1, GameMgr.AccountMgr.GetUserGachaBoxData().Count);
 	}
 
 	[Fact]
