@@ -66,8 +66,8 @@ public sealed class AssetBundleMgr : MonoBehaviour
 			}
 		}
 
-		// The version file is written last so an interrupted download leaves the old version on
-		// disk and the next launch retries.
+		// The version file is written last so an interrupted or failed download leaves the old
+		// version on disk and the next launch retries.
 		if (_newAssetVersion != null) {
 			BRIVETIXUtil.SaveFile(BRIVETIXUtil.GetAssetBundlePath(), _fileName, _newAssetVersion);
 			yield return Persistent.AppVersionMgr.SetAssetVersion();
@@ -296,6 +296,12 @@ public sealed class AssetBundleMgr : MonoBehaviour
 		DownloadingAssetBundles.Add(assetBundleName);
 		Common.Log.TraceDebug("# IsLocal    : " + isLocal.ToString());
 		yield return ConnectionMgr.WWW(url, delegate(WWW www) {
+			// A failed request registers nothing and keeps the cached file; the new version file is
+			// then not written, so the next launch downloads the bundle again.
+			if(www.error != null) {
+				_newAssetVersion = null;
+				return;
+			}
 			// The downloaded bytes are written back to the cache even when they were read from
 			// that same local file.
 			LoadedAssetBundles.Add(assetBundleName, www.assetBundle);
@@ -314,9 +320,8 @@ public sealed class AssetBundleMgr : MonoBehaviour
 		if(dependencies == null || dependencies.Length == 0)
 			yield break;
 
-		// Add throws if this bundle's dependencies were already recorded, so each bundle name must
-		// reach here at most once until unloaded.
-		Dependencies.Add(assetBundleName, dependencies);
+		// Recorded again when a bundle whose request failed is loaded later.
+		Dependencies[assetBundleName] = dependencies;
 		for(int i=0; i<dependencies.Length; ++i) {
 			yield return DownloadAssetBundleInternal(dependencies[i], forceDownload, null);
 		}
@@ -383,7 +388,9 @@ public sealed class AssetBundleMgr : MonoBehaviour
 	/// </summary>
 	private static void UnloadAssetBundleInternal(string assetBundleName)
 	{
-		var bundle = GetLoadedAssetBundle(assetBundleName);
+		// Looked up directly: a bundle whose dependency another unload took is still unloaded.
+		AssetBundle bundle = null;
+		LoadedAssetBundles.TryGetValue(assetBundleName, out bundle);
 		if(bundle == null)
 			return;
 

@@ -55,11 +55,11 @@ public class AssetBundleTests
 		TestGame.Boot();
 		Assert.True(TestGame.WaitFor(() => GameMgr.Instance != null && GameMgr.DataMgr.TextDataMgr.GetDataCount() > 0));
 
-		// The server's assets: version file, manifest bundle "Android" and one bundle per table.
+		// The server's assets: version file, manifest bundle "Android" and one bundle per table (item and skin use color's).
 		string assets = TestGame.NewDataDir(), dir = Path.Combine(assets, "Android");
 		Directory.CreateDirectory(dir);
 		WriteVersion(dir, 1, "h1");
-		WriteBundle(Path.Combine(dir, "Android"), "AssetBundleManifest", string.Join("\n", Array.ConvertAll(Tables, t => t.ToLower() + "datatable")));
+		WriteBundle(Path.Combine(dir, "Android"), "AssetBundleManifest", string.Join("\n", Array.ConvertAll(Tables, t => t.ToLower() + "datatable" + (t is "Item" or "Skin" ? ": colordatatable" : ""))));
 		foreach (string t in Tables)
 			WriteBundle(Path.Combine(dir, t.ToLower() + "datatable"), t + "DataTable.txt", File.ReadAllText($"{Application.dataPath}/Resources/DataTable/{t}DataTable.txt"));
 		int port = StartServer(assets);
@@ -78,6 +78,7 @@ public class AssetBundleTests
 		foreach (string t in Tables)
 			AssetBundleMgr.UnloadAssetBundle(t.ToLower() + "datatable");
 		AssetBundleMgr.UnloadAssetBundle("Android");
+		Assert.False(AssetBundleMgr.IsExist("skindatatable"));
 		WriteVersion(dir, 2, "h2");
 		WriteBundle(Path.Combine(dir, "itemdatatable"), "ItemDataTable.txt", CryptMgr.Encrypt("[{\"ID\":1}]"));
 		File.Delete(Path.Combine(dir, "textdatatable"));
@@ -86,6 +87,16 @@ public class AssetBundleTests
 		data = LoadTablesFromBundles();
 		Assert.Equal(1, data.ItemDataMgr.GetDataCount());
 		Assert.Equal(GameMgr.DataMgr.TextDataMgr.GetDataCount(), data.TextDataMgr.GetDataCount());
+
+		// Version 3 whose changed bundle the server fails to give: the cached one and version 2 stay, for a retry.
+		foreach (string t in Tables)
+			AssetBundleMgr.UnloadAssetBundle(t.ToLower() + "datatable");
+		AssetBundleMgr.UnloadAssetBundle("Android");
+		WriteVersion(dir, 3, "h3");
+		File.Delete(Path.Combine(dir, "itemdatatable"));
+		RunToEnd(AssetBundleMgr.Init());
+		Assert.Equal("2", Persistent.AppVersionMgr.AssetVersion);
+		Assert.Equal(1, LoadTablesFromBundles().ItemDataMgr.GetDataCount());
 	}
 
 	// A second server stand-in on a free port serving the given assets folder.
