@@ -82,8 +82,9 @@ public static class ResourceMgr
     {
         if (_gameObjects.ContainsKey(key))
         {
-            Resources.UnloadAsset(_gameObjects[key]);
+            // A prefab cannot be unloaded on its own: once uncached, UnloadUnusedAssets frees it.
             _gameObjects.Remove(key);
+            Resources.UnloadUnusedAssets();
         }
         else if (_textures.ContainsKey(key))
         {
@@ -159,8 +160,9 @@ public static class ResourceMgr
             {
                 obj = (GameObject)Object.Instantiate(prefab);
 
+                // Set rather than added: an overlapping load of the same path may have cached it.
                 if (obj)
-                    _gameObjects.Add(fileNameWithPath, (GameObject)prefab);
+                    _gameObjects[fileNameWithPath] = (GameObject)prefab;
             }
         }
 
@@ -232,8 +234,9 @@ public static class ResourceMgr
                 {
                     texture = op.asset as Texture2D;
 
+                    // Set rather than added: an overlapping load of the same path may have cached it.
                     if (texture != null)
-                        _textures.Add(fileNameWithPath, texture);
+                        _textures[fileNameWithPath] = texture;
                 }
             }
         }
@@ -288,8 +291,9 @@ public static class ResourceMgr
             {
                 texture = op.GetAsset<Texture2D>();
 
+                // Set rather than added: an overlapping load of the same asset may have cached it.
                 if (texture != null)
-                    _textures.Add(assetName, texture);
+                    _textures[assetName] = texture;
             }
         }
 
@@ -380,7 +384,8 @@ public static class ResourceMgr
             if (audioClip == null)
                 yield break;
 
-            _audioClips.Add(fileName, audioClip);
+            // Set rather than added: an overlapping load of the same name may have cached it.
+            _audioClips[fileName] = audioClip;
 
             onLoadComplete?.Invoke(_audioClips[fileName]);
         }

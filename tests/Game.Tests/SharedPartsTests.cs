@@ -159,6 +159,22 @@ public class SharedPartsTests
 		Assert.Equal(AdsMgr.AdType.None, NewAds().GetAd(true));
 	}
 
+	[Fact]
+	public void OverlappingLoadsOfOneUncachedAssetBothReachTheirCallbacks()
+	{
+		BootToTitle();
+		ResourceMgr.ClearCache();
+		var got = new System.Collections.Generic.List<UnityEngine.Object>();
+		for (int i = 0; i < 2; i++)
+		{
+			Persistent.Instance.StartCoroutine(ResourceMgr.LoadPrefabAsync("Prefab/Effect/Eff_Buff", got.Add));
+			Persistent.Instance.StartCoroutine(ResourceMgr.LoadTexture2DAsync("Icon/Map/Overlap", got.Add));
+			Persistent.Instance.StartCoroutine(ResourceMgr.LoadAudioClipAsync(ResourceMgr.FxPath, "Overlap", got.Add));
+		}
+		Assert.True(TestGame.WaitFor(() => got.Count == 6, 1f));
+		Assert.DoesNotContain(null, got);
+	}
+
 	class Listener : IMessageListener<BaseObject>
 	{
 		public string Got = "";
