@@ -3,9 +3,10 @@
  * functions into a Video list and a Normal list, and shows are tried in round-robin order. GetAd
  * decides which type can play now, gated by policy limits: minimum seconds between ads and a daily
  * count, with the last time and count stored in PlayerPrefsMgr and the count reset when the stored
- * day is before today. Network callbacks only record a result in _completeEvent; a coroutine
- * started on each accepted show forwards that result to the caller or reports a timeout. The call
- * order is Init, then SetMediatorConfig, then GetAd and ShowAd or ShowAdSync.
+ * day is before today (at Init, and at the checks and shows of a new day). Network callbacks only
+ * record a result in _completeEvent; a coroutine started on each accepted show forwards that result
+ * to the caller or reports a timeout. The call order is Init, then SetMediatorConfig, then GetAd
+ * and ShowAd or ShowAdSync.
  */
 using System.Collections;
 using UnityEngine;
@@ -421,6 +422,9 @@ public class AdsMgr : MonoBehaviour
                 if (adType == AdType.Video)
                 {
                     _showVideoAdListIndex = (showIndex + 1) % adList.Count;
+                    // The daily count starts again on the first show of a new day.
+                    if (_lastVideoTime.Date < showTime.Date)
+                        _totalVideoCount = 0;
                     _lastVideoTime = showTime;
                     totalAdCount = ++_totalVideoCount;
                     
@@ -430,6 +434,8 @@ public class AdsMgr : MonoBehaviour
                 else if (adType == AdType.Normal)
                 {
                     _showNormalAdListIndex = (showIndex + 1) % adList.Count;
+                    if (_lastNormalTime.Date < showTime.Date)
+                        _totalNormalCount = 0;
                     _lastNormalTime = showTime;
                     totalAdCount = ++_totalNormalCount;
                     
@@ -492,7 +498,8 @@ public class AdsMgr : MonoBehaviour
     {
         var now = DateTime.Now;
         var lastDate = (adType == AdType.Video) ? _lastVideoTime : _lastNormalTime;
-        var totalCount = (adType == AdType.Video) ? _totalVideoCount : _totalNormalCount;
+        // A count from an earlier day no longer counts, also in a session open across midnight.
+        var totalCount = (lastDate.Date < now.Date) ? 0 : ((adType == AdType.Video) ? _totalVideoCount : _totalNormalCount);
         var limitCount = (adType == AdType.Video) ? _limitVideoCount : _limitNormalCount;
         var limitIntervalSeconds = (adType == AdType.Video) ? _limitVideoIntervalSeconds : _limitNormalIntervalSeconds;
 

@@ -156,7 +156,15 @@ public class SharedPartsTests
 		Last(DateTime.Now.AddSeconds(-interval - 2), cap - 1);
 		Assert.Equal(AdsMgr.AdType.Video, NewAds().GetAd(true));
 		Last(DateTime.Now.AddSeconds(-interval - 2), cap);
-		Assert.Equal(AdsMgr.AdType.None, NewAds().GetAd(true));
+		AdsMgr open = NewAds();
+		Assert.Equal(AdsMgr.AdType.None, open.GetAd(true));
+
+		// The same session the next day: the cap was the last day's, the first show counts 1.
+		typeof(AdsMgr).GetField("_lastVideoTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(open, DateTime.Now.AddDays(-1));
+		Assert.Equal(AdsMgr.AdType.Video, open.GetAd(true));
+		Assert.True(open.ShowAd(AdsMgr.AdType.Video));
+		Assert.Equal(1, PlayerPrefsMgr.GetInt("AdLastVideoCount"));
 	}
 
 	[Fact]
