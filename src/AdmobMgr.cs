@@ -2,9 +2,9 @@
  * Drives a Google Mobile Ads banner and interstitial for AdsMgr's Normal ad slot. Init builds one
  * shared AdRequest, loads a top banner and hides it, loads an interstitial, and then stores the
  * completion callback. ShowInterstitial shows a loaded interstitial or starts a coroutine that
- * loads one and waits. Closing either ad reports success and replaces the ad object with a freshly
- * loaded one, while load failures report false. Every result goes out as AdType.Normal through a
- * static callback.
+ * loads one and waits until it loads or fails. Closing either ad reports success and replaces the
+ * ad object with a freshly loaded one, while load failures report false. Every result goes out as
+ * AdType.Normal through a static callback.
  */
 using GoogleMobileAds.Api;
 using System;
@@ -21,6 +21,8 @@ public class AdmobMgr
     private InterstitialAd _interstitial;
 
     private AdRequest _adRequest;
+
+    private bool _isInterstitialFailed;
 
     /// <summary>
     /// CreateAdRequest must run first because both loaders pass _adRequest. HideBanner runs right
@@ -99,15 +101,19 @@ public class AdmobMgr
     }
 
     /// <summary>
-    /// Checks IsLoaded once per frame and shows the ad as soon as it turns true. The coroutine runs
-    /// on Persistent.Instance because this class is not a MonoBehaviour.
+    /// Checks IsLoaded once per frame and shows the ad as soon as it turns true; a failed load,
+    /// already reported through the callback, ends the wait. The coroutine runs on
+    /// Persistent.Instance because this class is not a MonoBehaviour.
     /// </summary>
     public IEnumerator LoadAd()
     {
+        _isInterstitialFailed = false;
         _interstitial.LoadAd(_adRequest);
 
         while (!_interstitial.IsLoaded())
         {
+            if (_isInterstitialFailed)
+                yield break;
             yield return null;
         }
 
@@ -227,6 +233,7 @@ public class AdmobMgr
 
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
+        _isInterstitialFailed = true;
         if (_adsMgrCompletionRoution != null)
         {
             _adsMgrCompletionRoution(AdsMgr.AdType.Normal, false);
