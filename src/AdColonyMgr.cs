@@ -3,8 +3,9 @@
  * through a single callback. Init stores the callback and registers the configuration, request and
  * reward handlers. A show call then requests an interstitial; its arrival triggers PlayAd, and
  * either a failed request or a reward grant calls FinishAd, which always reports AdType.Video.
- * Requests go out only after configuration has reported at least one zone. The callback field is
- * static, so the most recent Init applies to every instance.
+ * Requests go out only after configuration has reported at least one zone; before that a show
+ * call reports a failure at once. The callback field is static, so the most recent Init applies
+ * to every instance.
  */
 using System;
 using System.Collections.Generic;
@@ -26,8 +27,8 @@ public class AdColonyMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true even when nothing was requested because configuration has not finished. The
-    /// real outcome arrives later through the completion callback.
+    /// Returns true; the outcome arrives through the completion callback, a failure at once when
+    /// configuration has not reported a zone.
     /// </summary>
     public bool ShowVideoAd()
     {
@@ -70,7 +71,7 @@ public class AdColonyMgr : MonoBehaviour
         appOptions.AdOrientation = AdColony.AdOrientationType.AdColonyOrientationAll;
         AdColony.Ads.Configure(AppID, appOptions, new string[] {ZoneID});
         // Configuration counts as successful only when at least one zone comes back. A null or
-        // empty list leaves _configured false, so RequestAd sends nothing.
+        // empty list leaves _configured false, so RequestAd sends nothing and reports a failure.
         AdColony.Ads.OnConfigurationCompleted += delegate (List<AdColony.Zone> zones)
         {
             if (zones != null && zones.Count > 0)
@@ -114,7 +115,7 @@ public class AdColonyMgr : MonoBehaviour
         }
         else
         {
-            
+            FinishAd(false);
         }
     }
 
