@@ -2,8 +2,8 @@
  * Builds VoxelBusters share views and shows them through NPBinding.Sharing. The Facebook, Twitter
  * and mail methods first ask whether that service is available and do nothing when it is not.
  * Their ScreenShot variants attach a screenshot and their Image variants attach the given texture.
- * The two native share-sheet methods pass the message text (the Image one its texture too) and
- * anchor the iOS popover at the last touch. Instances hold no state.
+ * The two native share-sheet methods pass the message text with a screenshot or the given texture
+ * and anchor the iOS popover at the last touch. Instances hold no state.
  */
 using UnityEngine;
 using VoxelBusters.NativePlugins;
@@ -17,6 +17,7 @@ public class ShareMgr
     {
         ShareSheet shareSheet = new ShareSheet();
         shareSheet.Text = msg;
+        shareSheet.AttachScreenShot();
 
         //set point position for ios popover
         NPBinding.UI.SetPopoverPointAtLastTouchPosition();
