@@ -74,10 +74,11 @@ public static class CryptMgr
 
 	static void Clear()
 	{
-		Buffer.SetByte(_saltForKey, 0, 0);
-		Buffer.SetByte(_key, 0, 0);
-		Buffer.SetByte(_iv, 0, 0);
-		Buffer.SetByte(_keySalt, 0, 0);
+		// Every byte is zeroed; an array that Init did not reach is still null.
+		if (_saltForKey != null) Array.Clear(_saltForKey, 0, _saltForKey.Length);
+		if (_key != null) Array.Clear(_key, 0, _key.Length);
+		if (_iv != null) Array.Clear(_iv, 0, _iv.Length);
+		if (_keySalt != null) Array.Clear(_keySalt, 0, _keySalt.Length);
 		_encodeSeed = 0;
 		_encodeSalt = 0;
 	}
