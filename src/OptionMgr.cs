@@ -199,18 +199,20 @@ public static class OptionMgr
     public static void ToggleActionPad()
     {
         ActionPadFlag++;
-        // Alternates between PlusPad (0) and XPad (1). This toggle shows its toast whatever
-        // IsShowToaster is set to.
+        // Alternates between PlusPad (0) and XPad (1).
         ActionPadFlag %= 2;
 
-        switch (ActionPadFlag)
+        if (IsShowToaster)
         {
-            case (int)PadType.PlusPad:
-                Toaster.Toast("UI_PadPlus");
-                break;
-            case (int)PadType.XPad:
-                Toaster.Toast("UI_PadX");
-                break;
+            switch (ActionPadFlag)
+            {
+                case (int)PadType.PlusPad:
+                    Toaster.Toast("UI_PadPlus");
+                    break;
+                case (int)PadType.XPad:
+                    Toaster.Toast("UI_PadX");
+                    break;
+            }
         }
 
         PlayerPrefsMgr.SetInt(OptionType.PadType.ToString(), ActionPadFlag);
