@@ -156,7 +156,31 @@ public class SharedPartsTests
 		Last(DateTime.Now.AddSeconds(-interval - 2), cap - 1);
 		Assert.Equal(AdsMgr.AdType.Video, NewAds().GetAd(true));
 		Last(DateTime.Now.AddSeconds(-interval - 2), cap);
-		Assert.Equal(AdsMgr.AdType.None, NewAds().GetAd(true));
+		AdsMgr open = NewAds();
+		Assert.Equal(AdsMgr.AdType.None, open.GetAd(true));
+
+		// The same session the next day: the cap was the last day's, the first show counts 1.
+		typeof(AdsMgr).GetField("_lastVideoTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(open, DateTime.Now.AddDays(-1));
+		Assert.Equal(AdsMgr.AdType.Video, open.GetAd(true));
+		Assert.True(open.ShowAd(AdsMgr.AdType.Video));
+		Assert.Equal(1, PlayerPrefsMgr.GetInt("AdLastVideoCount"));
+	}
+
+	[Fact]
+	public void OverlappingLoadsOfOneUncachedAssetBothReachTheirCallbacks()
+	{
+		BootToTitle();
+		ResourceMgr.ClearCache();
+		var got = new System.Collections.Generic.List<UnityEngine.Object>();
+		for (int i = 0; i < 2; i++)
+		{
+			Persistent.Instance.StartCoroutine(ResourceMgr.LoadPrefabAsync("Prefab/Effect/Eff_Buff", got.Add));
+			Persistent.Instance.StartCoroutine(ResourceMgr.LoadTexture2DAsync("Icon/Map/Overlap", got.Add));
+			Persistent.Instance.StartCoroutine(ResourceMgr.LoadAudioClipAsync(ResourceMgr.FxPath, "Overlap", got.Add));
+		}
+		Assert.True(TestGame.WaitFor(() => got.Count == 6, 1f));
+		Assert.DoesNotContain(null, got);
 	}
 
 	class Listener : IMessageListener<BaseObject>
