@@ -25,12 +25,8 @@ public class GachaTests
 		Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<GachaBox>().Length == 6, 3f));
 		TestGame.Run("wait 2");
 
-		// A tap at a box in view, through the scene's camera and Raycaster
-		Camera camera = Object.FindObjectOfType<GachaScene>().Raycaster.Camera;
-		Vector3 point = Object.FindObjectsOfType<GachaBox>().Select(b => camera.WorldToScreenPoint(b.transform.position))
-			.First(p => p.z > 0 && p.x > 0 && p.x < UnityEngine.Screen.width && p.y > 0 && p.y < UnityEngine.Screen.height);
 		int gold = GameMgr.AccountMgr.GetGold(), skins = SkinCount();
-		string tapOut = TestGame.Run(System.FormattableString.Invariant($"tap {point.x} {point.y}"));
+		string tapOut = TapABox();
 		Assert.True(TestGame.Screen().Contains("GachaBoxPanel(Clone)/Amount: \"5\""), tapOut);
 		// A new skin, or a duplicate turned into 10..29 gold; saved either way
 		bool newSkin = SkinCount() == skins + 1;
@@ -46,8 +42,25 @@ public class GachaTests
 		Assert.Equal(5, Object.FindObjectsOfType<GachaBox>().Length);
 		Assert.Contains("RetryButton (not interactable)", TestGame.Screen());
 
+		// With every skin held the draw is gold; Retry while its coins still spawn takes them away with the box
+		foreach (int skinId in GameMgr.DataMgr.ProbabilityDataMgr.GetData(50001).Datas.Where((_, i) => i % 2 == 0))
+			GameMgr.AccountMgr.AddSkinData(skinId);
+		TapABox();
+		Assert.True(TestGame.WaitFor(() => !TestGame.Screen().Contains("RetryButton (not"), 5f));
+		Assert.DoesNotContain("Exception", TestGame.Run("click RetryButton", "wait 1"));
+		Assert.Equal(4, Object.FindObjectsOfType<GachaBox>().Length);
+
 		TestGame.Run("click BackButton");
 		Assert.True(TestGame.WaitFor(() => SceneManager.GetActiveScene().name == "LobbyScene"));
+	}
+
+	// A tap at a box in view, through the scene's camera and Raycaster
+	static string TapABox()
+	{
+		Camera camera = Object.FindObjectOfType<GachaScene>().Raycaster.Camera;
+		Vector3 point = Object.FindObjectsOfType<GachaBox>().Select(b => camera.WorldToScreenPoint(b.transform.position))
+			.First(p => p.z > 0 && p.x > 0 && p.x < UnityEngine.Screen.width && p.y > 0 && p.y < UnityEngine.Screen.height);
+		return TestGame.Run(System.FormattableString.Invariant($"tap {point.x} {point.y}"));
 	}
 
 	static int SkinCount() => GameMgr.AccountMgr.GetUserSkinDatas().Count;
