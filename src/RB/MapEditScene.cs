@@ -456,10 +456,11 @@ namespace RB {
             RemoveObject( baseObject );
 
             DataClass.MapObjectData newObjData = objectData.Clone();
-            newObjData.Id = GetObjectData( CurrentObject.name ).ID;
+            DataClass.ObjectData objects = GetObjectData( CurrentObject.name );
+            newObjData.Id = objects.ID;
             // A decoration loads the prefab its options name, so it records its own, as in
             // CreateObject.
-            if( GetObjectData( CurrentObject.name ).SubType == StaticObject.StaticType.Decoration.ToString() ) {
+            if( objects.SubType == StaticObject.StaticType.Decoration.ToString() ) {
                 newObjData.Options = new string[] { CurrentObject.name };
             }
             GameObject newObj = ReplaceObject( newObjData );
