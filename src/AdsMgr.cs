@@ -142,15 +142,15 @@ public class AdsMgr : MonoBehaviour
         if (bUseVideoAd == true)
         {
             this._unityAdsMgr.Init(this.MediatorFinishedAd);
-            this.MediatorSetShowAd(new Func<bool>(this._unityAdsMgr.ShowAd), AdsMgr.AdType.Video);
-            this.MediatorSetCheckAd(new Func<bool>(this._unityAdsMgr.IsAvailableAd), AdsMgr.AdType.Video);
+            this.MediatorSetShowAd(this._unityAdsMgr.ShowAd, AdsMgr.AdType.Video);
+            this.MediatorSetCheckAd(this._unityAdsMgr.IsAvailableAd, AdsMgr.AdType.Video);
         }
 
         if (bUseNormalAd == true)
         {
             this._admobMgr.Init(this.MediatorFinishedAd);
-            this.MediatorSetShowAd(new Func<bool>(this._admobMgr.ShowInterstitialAd), AdsMgr.AdType.Normal);
-            this.MediatorSetCheckAd(new Func<bool>(this._admobMgr.IsAvailableAd), AdsMgr.AdType.Normal);
+            this.MediatorSetShowAd(this._admobMgr.ShowInterstitialAd, AdsMgr.AdType.Normal);
+            this.MediatorSetCheckAd(this._admobMgr.IsAvailableAd, AdsMgr.AdType.Normal);
         }
     }
 
