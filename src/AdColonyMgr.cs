@@ -20,9 +20,9 @@ public class AdColonyMgr : MonoBehaviour
     /// Init must run before any show call. ConfigureAds adds handlers to the SDK's events each time
     /// it runs, so calling Init twice makes every event fire its handler twice.
     /// </summary>
-    public void Init(Action<AdsMgr.AdType, bool> completionRoution)
+    public void Init(Action<AdsMgr.AdType, bool> completionRoutine)
     {
-        _adsMgrCompletionRoution = completionRoution;
+        _adsMgrCompletionRoutine = completionRoutine;
         ConfigureAds();
     }
 
@@ -58,9 +58,9 @@ public class AdColonyMgr : MonoBehaviour
     {
         Persistent.Instance.StartCoroutine(CoroutineMgr.While(1f, null, () =>
         {
-            if (_adsMgrCompletionRoution != null)
+            if (_adsMgrCompletionRoutine != null)
             {
-                _adsMgrCompletionRoution(AdsMgr.AdType.Video, true);
+                _adsMgrCompletionRoutine(AdsMgr.AdType.Video, true);
             }
         }));
     }
@@ -133,16 +133,16 @@ public class AdColonyMgr : MonoBehaviour
 
     private void FinishAd(bool success)
     {
-        if (_adsMgrCompletionRoution != null)
+        if (_adsMgrCompletionRoutine != null)
         {
-            _adsMgrCompletionRoution(AdsMgr.AdType.Video, success);
+            _adsMgrCompletionRoutine(AdsMgr.AdType.Video, success);
         }
     }
 
     /// <summary>
     /// This field is static so the static dummy-ad path can reach it.
     /// </summary>
-    private static Action<AdsMgr.AdType, bool> _adsMgrCompletionRoution;
+    private static Action<AdsMgr.AdType, bool> _adsMgrCompletionRoutine;
 
     private AdColony.InterstitialAd _ad;
 

@@ -14,7 +14,7 @@ using UnityEngine;
 
 public class AdmobMgr
 {
-    private static Action<AdsMgr.AdType, bool> _adsMgrCompletionRoution = null;
+    private static Action<AdsMgr.AdType, bool> _adsMgrCompletionRoutine = null;
 
     private BannerView _bannerView;
 
@@ -28,13 +28,13 @@ public class AdmobMgr
     /// CreateAdRequest must run first because both loaders pass _adRequest. HideBanner runs right
     /// after RequestBanner so the banner loads but stays hidden until ShowBanner is called.
     /// </summary>
-    public void Init(Action<AdsMgr.AdType, bool> completionRoution)
+    public void Init(Action<AdsMgr.AdType, bool> completionRoutine)
     {
         CreateAdRequest();
         RequestBanner();
         HideBanner();
         RequestInterstitial();
-        _adsMgrCompletionRoution = completionRoution;
+        _adsMgrCompletionRoutine = completionRoutine;
     }
 
     /// <summary>
@@ -63,9 +63,9 @@ public class AdmobMgr
     {
         Persistent.Instance.StartCoroutine(CoroutineMgr.While(1f, null, () =>
         {
-            if (_adsMgrCompletionRoution != null)
+            if (_adsMgrCompletionRoutine != null)
             {
-                _adsMgrCompletionRoution(AdsMgr.AdType.Normal, true);
+                _adsMgrCompletionRoutine(AdsMgr.AdType.Normal, true);
             }
         }));
     }
@@ -187,9 +187,9 @@ public class AdmobMgr
     /// </summary>
     public void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        if (_adsMgrCompletionRoution != null)
+        if (_adsMgrCompletionRoutine != null)
         {
-            _adsMgrCompletionRoution(AdsMgr.AdType.Normal, false);
+            _adsMgrCompletionRoutine(AdsMgr.AdType.Normal, false);
         }
     }
 
@@ -209,9 +209,9 @@ public class AdmobMgr
     /// </summary>
     public void HandleAdClosed(object sender, EventArgs args)
     {
-        if (_adsMgrCompletionRoution != null)
+        if (_adsMgrCompletionRoutine != null)
         {
-            _adsMgrCompletionRoution(AdsMgr.AdType.Normal, true);
+            _adsMgrCompletionRoutine(AdsMgr.AdType.Normal, true);
         }
         _bannerView.Destroy();
         RequestBanner();
@@ -234,9 +234,9 @@ public class AdmobMgr
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         _isInterstitialFailed = true;
-        if (_adsMgrCompletionRoution != null)
+        if (_adsMgrCompletionRoutine != null)
         {
-            _adsMgrCompletionRoution(AdsMgr.AdType.Normal, false);
+            _adsMgrCompletionRoutine(AdsMgr.AdType.Normal, false);
         }
     }
 
@@ -256,9 +256,9 @@ public class AdmobMgr
     /// </summary>
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
-        if (_adsMgrCompletionRoution != null)
+        if (_adsMgrCompletionRoutine != null)
         {
-            _adsMgrCompletionRoution(AdsMgr.AdType.Normal, true);
+            _adsMgrCompletionRoutine(AdsMgr.AdType.Normal, true);
         }
         _interstitial.Destroy();
         RequestInterstitial();
