@@ -179,13 +179,13 @@ public static class ResourceMgr
     /// Texture2D 불러옴
     /// </summary>
     /// <param name="fileNameWithPath">파일명</param>
-    public static Texture2D LoadTexture2D(string fileNameWithPath, bool useCashing = true)
+    public static Texture2D LoadTexture2D(string fileNameWithPath, bool useCaching = true)
     {
         Texture2D texture = null;
 
-        // With useCashing false, the cache is neither read nor written, and each call goes to
+        // With useCaching false, the cache is neither read nor written, and each call goes to
         // Resources.Load.
-        if (useCashing)
+        if (useCaching)
         {
             if (_textures.ContainsKey(fileNameWithPath))
             {
@@ -213,11 +213,11 @@ public static class ResourceMgr
     /// Texture2D 불러옴
     /// </summary>
     /// <param name="fileNameWithPath">파일명</param>
-    public static IEnumerator LoadTexture2DAsync(string fileNameWithPath, System.Action<Texture2D> onLoadComplete, bool useCashing = true)
+    public static IEnumerator LoadTexture2DAsync(string fileNameWithPath, System.Action<Texture2D> onLoadComplete, bool useCaching = true)
     {
         Texture2D texture = null;
 
-        if (useCashing)
+        if (useCaching)
         {
             if (_textures.ContainsKey(fileNameWithPath))
             {
@@ -394,7 +394,7 @@ public static class ResourceMgr
     /// <summary>
     /// 이미 로드된 리소스를 가져옴
     /// </summary>
-    public static Object GetCahcedResource(ResourceType type, string key)
+    public static Object GetCachedResource(ResourceType type, string key)
     {
         // Returns an untyped Object, so callers cast; a prefab entry is the original prefab, not
         // an instance.
