@@ -142,7 +142,7 @@ public static class ResourceMgr
         if (_gameObjects.ContainsKey(fileNameWithPath))
         {
             // Instances are created without a parent, unlike LoadPrefab.
-            obj = (GameObject)Object.Instantiate(_gameObjects[fileNameWithPath]);
+            obj = Object.Instantiate(_gameObjects[fileNameWithPath]);
         }
         else
         {
@@ -221,7 +221,7 @@ public static class ResourceMgr
         {
             if (_textures.ContainsKey(fileNameWithPath))
             {
-                texture = (Texture2D)_textures[fileNameWithPath];
+                texture = _textures[fileNameWithPath];
             }
             else
             {
@@ -258,9 +258,7 @@ public static class ResourceMgr
 
     private static Texture2D LoadTextureInternal(string fileNameWithPath)
     {
-        Texture2D texture = Resources.Load(fileNameWithPath) as Texture2D;
-
-        return texture;
+        return Resources.Load(fileNameWithPath) as Texture2D;
     }
 
     #endregion
@@ -280,7 +278,7 @@ public static class ResourceMgr
         // Looks up the bare asset name, ignoring the bundle name, in the same dictionary as
         // path-keyed textures.
         if (_textures.ContainsKey(assetName))
-            texture = (Texture2D)_textures[assetName];
+            texture = _textures[assetName];
         else
         {
             AssetBundleMgr.LoadAssetOperation op = AssetBundleMgr.LoadAssetAsync(assetBundleName, assetName, typeof(Texture2D));
@@ -306,8 +304,6 @@ public static class ResourceMgr
 
     public static AudioClip LoadAudio(string soundKey)
     {
-        AudioClip shotClip = null;
-
         SoundData soundData = default;
 
         // The common sound table is consulted first, and only when Persistent.Instance exists; the
@@ -336,9 +332,7 @@ public static class ResourceMgr
             case SoundType.BGM: filePath = BgmPath; break;
         }
 
-        shotClip = LoadAudioInternal(filePath, soundData.ResourceName);
-
-        return shotClip;
+        return LoadAudioInternal(filePath, soundData.ResourceName);
     }
 
     private static AudioClip LoadAudioInternal(string path, string fileName)
@@ -428,9 +422,7 @@ public static class ResourceMgr
     {
         // Materials are not cached; every call goes through Resources.Load and returns null if the
         // asset is not a Material.
-        Material mat = Resources.Load(fileNameWithPath) as Material;
-
-        return mat;
+        return Resources.Load(fileNameWithPath) as Material;
     }
 
     #endregion
