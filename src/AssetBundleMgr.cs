@@ -209,17 +209,17 @@ public sealed class AssetBundleMgr : MonoBehaviour
 		var downloadList = new List<string>();
 		if(isNew) {
 			if(localData != null) {
-				var temp = new Dictionary<string, string>();
+				var localHashes = new Dictionary<string, string>();
 				for(int i=0; i<localData.Hashs.Length; ++i) {
-					temp.Add(localData.Hashs[i].AssetBundleName, localData.Hashs[i].Hash128);
+					localHashes.Add(localData.Hashs[i].AssetBundleName, localData.Hashs[i].Hash128);
 				}
 				for(int i=0; i<assetBundles.Count; ++i) {
 					var bundle = assetBundles[i];
 					bool isDownload = false;
-					if(temp.ContainsKey(assetBundles[i].AssetBundleName)) {
+					if(localHashes.ContainsKey(assetBundles[i].AssetBundleName)) {
 						// Hashes differ means changed content. Bundles missing from the new list
 						// are not removed locally.
-						isDownload = temp[bundle.AssetBundleName].CompareTo(bundle.Hash128) == 0 ? false : true;
+						isDownload = localHashes[bundle.AssetBundleName].CompareTo(bundle.Hash128) == 0 ? false : true;
 						if(isDownload) {
 							Common.Log.TraceWarning(string.Format("## {0}({1}) => NEW!!!", bundle.AssetBundleName, bundle.Hash128));
 						}
@@ -230,7 +230,7 @@ public sealed class AssetBundleMgr : MonoBehaviour
 						downloadList.Add(bundle.AssetBundleName);
 					}
 				}
-				temp.Clear();
+				localHashes.Clear();
 			} else {
 				for(int i=0; i<assetBundles.Count; ++i) {
 					downloadList.Add(assetBundles[i].AssetBundleName);
@@ -248,9 +248,9 @@ public sealed class AssetBundleMgr : MonoBehaviour
 	/// </summary>
 	private static IEnumerator DownloadAssetBundle(string assetBundleName, bool forceDownload = false)
 	{
-		bool firstDownload = false;
-		yield return DownloadAssetBundleInternal(assetBundleName, forceDownload, delegate(bool isAlreadyProcessed) { firstDownload = isAlreadyProcessed; });
-		if(!firstDownload) {
+		bool alreadyProcessed = false;
+		yield return DownloadAssetBundleInternal(assetBundleName, forceDownload, delegate(bool isAlreadyProcessed) { alreadyProcessed = isAlreadyProcessed; });
+		if(!alreadyProcessed) {
 			yield return DownloadDependencies(assetBundleName, forceDownload);
 		}
 	}
