@@ -305,8 +305,7 @@ public sealed class AssetBundleMgr : MonoBehaviour
 			// The downloaded bytes are written back to the cache even when they were read from
 			// that same local file.
 			LoadedAssetBundles.Add(assetBundleName, www.assetBundle);
-			var tempByte = www.bytes;
-			BRIVETIXUtil.SaveFile(BRIVETIXUtil.GetAssetBundlePath(), assetBundleName, tempByte);
+			BRIVETIXUtil.SaveFile(BRIVETIXUtil.GetAssetBundlePath(), assetBundleName, www.bytes);
 		});
 		DownloadingAssetBundles.Remove(assetBundleName);
 	}
