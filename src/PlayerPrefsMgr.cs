@@ -35,15 +35,15 @@ public static class PlayerPrefsMgr
         string decrypted_value = CryptMgr.Decrypt(encrypted_value);
 
         // 長さのチェック
-        if (64 > decrypted_value.Length)
+        if (CryptMgr.HashLen > decrypted_value.Length)
         {
             return string.Empty;
         }
 
         // For a 66-character decrypted string, the first 2 characters are the value and the last
         // 64 the hash.
-        string value = decrypted_value.Substring(0, decrypted_value.Length - 64);                   // プレイヤーデータ（末尾64文字を除く文字列全て）
-        string hash_value = decrypted_value.Substring(decrypted_value.Length - 64);                // 整合性チェック用ハッシュ値（末尾64文字）
+        string value = decrypted_value.Substring(0, decrypted_value.Length - CryptMgr.HashLen);                   // プレイヤーデータ（末尾64文字を除く文字列全て）
+        string hash_value = decrypted_value.Substring(decrypted_value.Length - CryptMgr.HashLen);                // 整合性チェック用ハッシュ値（末尾64文字）
 
         // 改竄チェック
         string hash = CryptMgr.MakeHash(value);
