@@ -196,13 +196,13 @@ public static class PlayerPrefsMgr
         string value = GetSecurityValue( key );
         if( string.IsNullOrEmpty( value ) )
         {
-            return (long)0;
+            return 0;
         }
 
-        long temp = (long)0;
+        long temp = 0;
         if( !System.Int64.TryParse( value, out temp ) )
         {
-            return (long)0;
+            return 0;
         }
 
         return temp;
@@ -216,7 +216,7 @@ public static class PlayerPrefsMgr
             return defaultValue;
         }
 
-        long temp = (long)0;
+        long temp = 0;
         if (!System.Int64.TryParse(value, out temp))
         {
             return defaultValue;
