@@ -145,8 +145,8 @@ public static class CryptMgr
 	{
 		using (SHA256Managed crypto = new SHA256Managed())
 		{
-			byte[] olgArray = Encoding.UTF8.GetBytes(original);
-			byte[] hash = crypto.ComputeHash(olgArray);
+			byte[] originalBytes = Encoding.UTF8.GetBytes(original);
+			byte[] hash = crypto.ComputeHash(originalBytes);
 			StringBuilder result = new StringBuilder(hash.Length);
 			for (int i = 0; i < hash.Length; i++)
 			{
