@@ -362,14 +362,14 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
         Velocity = velocity;
     }
 
-    public Vector3 GetAngluarVelocity()
+    public Vector3 GetAngularVelocity()
     {
         return AngularVelocity;
     }
 
-    public void SetAngluarVelocity(Vector3 angluarVelocity)
+    public void SetAngularVelocity(Vector3 angularVelocity)
     {
-        AngularVelocity = angluarVelocity;
+        AngularVelocity = angularVelocity;
     }
     #endregion
 

@@ -348,12 +348,12 @@ namespace RB
                         if (rigidbody.isKinematic)
                         {
                             rigidbody.velocity = go.Velocity;
-                            rigidbody.angularVelocity = go.GetAngluarVelocity();
+                            rigidbody.angularVelocity = go.GetAngularVelocity();
                         }
                         else
                         {
                             go.SetVelocity(rigidbody.velocity);
-                            go.SetAngluarVelocity(rigidbody.angularVelocity);
+                            go.SetAngularVelocity(rigidbody.angularVelocity);
                         }
                         // Each call flips the state, so pause and resume must come in pairs or
                         // bodies end up frozen or moving the wrong way.
