@@ -85,7 +85,7 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
     #region Entity Overrides
     public override int GetId()
     {
-        return (int)_mapObjectData.Id;
+        return _mapObjectData.Id;
     }
 
     public override int GetSeqId()
@@ -97,7 +97,7 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
         }
 
         // 아이템의 경우 없을 수 있음
-        return (int)_mapObjectData.SeqId;
+        return _mapObjectData.SeqId;
     }
 
     public override void ManagedUpdate()
@@ -791,9 +791,9 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
     {
         // The report is built but not written anywhere. Each line reads "O: name" for flags that
         // are set and "X: name" for flags that are not.
-        var array = System.Enum.GetValues(typeof(StateFlag));
+        var flags = System.Enum.GetValues(typeof(StateFlag));
         var builder = new StringBuilder();
-        foreach (var item in array)
+        foreach (var item in flags)
         {
             if (HasFlag((StateFlag)item))
             {
@@ -1188,7 +1188,7 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
         // The rotation is applied first. The previous facing is then kept in LastDirection.
         Transform.localRotation = Quaternion.Euler(GetRotationByDirection(type));
         LastDirection = CurrentDirection;
-        CurrentDirection = (DirectionType)type;
+        CurrentDirection = type;
     }
     protected Vector3 GetRotationByDirection(DirectionType type)
     {
