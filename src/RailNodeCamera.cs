@@ -120,7 +120,7 @@ public class RailNodeCamera : MonoBehaviour
 		SelectRoad(CurrentRoadIndex);
 	}
 
-	public void ResetLoad()
+	public void ResetRoad()
 	{
 		_state = State.None;
 		

@@ -522,7 +522,7 @@ namespace RB
         *******************************************/
         private void ResetActionCamera()
         {
-            ActionCamera.ResetLoad();
+            ActionCamera.ResetRoad();
             // The camera is placed 1 unit above GachaRoot with the rotation saved before the last
             // box was opened.
             this.ActionCamera.transform.position = GachaRoot.position + Vector3.up * 1;
