@@ -18,7 +18,7 @@ public class StretchCanvas : MonoBehaviour
     public float WidthGap;
     public float HeightMin;
     public float HeightGap;
-    public float LastWitdh;
+    public float LastWidth;
     public float LastHeight;
 
     public void SetDirty()
@@ -39,17 +39,17 @@ public class StretchCanvas : MonoBehaviour
         {
             if (WidthMin < Child.sizeDelta.x + WidthGap)
             {
-                // A Child 300 wide with a gap of 40 and LastWitdh 320 gives a change of +20, so
-                // Parent widens by 20 and LastWitdh becomes 340.
-                float calc = Mathf.Round(Child.sizeDelta.x + WidthGap - LastWitdh);
-                LastWitdh = Child.sizeDelta.x + WidthGap;
-                Parent.sizeDelta += new Vector2(calc, 0);
+                // A Child 300 wide with a gap of 40 and LastWidth 320 gives a change of +20, so
+                // Parent widens by 20 and LastWidth becomes 340.
+                float change = Mathf.Round(Child.sizeDelta.x + WidthGap - LastWidth);
+                LastWidth = Child.sizeDelta.x + WidthGap;
+                Parent.sizeDelta += new Vector2(change, 0);
             }
             else
             {
                 Parent.sizeDelta = new Vector2(WidthMin, Parent.sizeDelta.y);
-                // LastWitdh becomes the minimum so that the next growth is measured from it.
-                LastWitdh = WidthMin;
+                // LastWidth becomes the minimum so that the next growth is measured from it.
+                LastWidth = WidthMin;
             }
         }
 
@@ -57,9 +57,9 @@ public class StretchCanvas : MonoBehaviour
         {
             if (HeightMin < Child.sizeDelta.y + HeightGap)
             {
-                float calc = Mathf.Round(Child.sizeDelta.y + HeightGap - LastHeight);
+                float change = Mathf.Round(Child.sizeDelta.y + HeightGap - LastHeight);
                 LastHeight = Child.sizeDelta.y + HeightGap;
-                Parent.sizeDelta += new Vector2(0, calc);
+                Parent.sizeDelta += new Vector2(0, change);
             }
             else
             {
