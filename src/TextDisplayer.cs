@@ -14,7 +14,7 @@ public class TextDisplayer : MonoBehaviour
     public Text Text;
 
     [Header("Options")]
-    public AllignType Allign;
+    public AlignType Align;
 
     public float Margin;
     public float Timer = 1.0f;
@@ -23,7 +23,7 @@ public class TextDisplayer : MonoBehaviour
     private Vector2 _direction = Vector2.left;
     private bool _wait;
 
-    public enum AllignType
+    public enum AlignType
     {
         Center,
         Left
