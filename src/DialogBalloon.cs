@@ -48,16 +48,16 @@ public class DialogBalloon : MonoBehaviour
         _gameObject.SetActive(false);
     }
 
-    public void Dialog(Emotion emotion, bool defalutSound = true, float time = 1.5f)
+    public void Dialog(Emotion emotion, bool defaultSound = true, float time = 1.5f)
     {
         // Emotion value 0 shows nothing; any other value is used directly as a text id.
         if ((int) emotion != 0)
         {
-            Dialog(TextLoader.GetText((int) emotion), defalutSound, time);
+            Dialog(TextLoader.GetText((int) emotion), defaultSound, time);
         }
     }
 
-    public void Dialog(string message, bool defalutSound = true, float time = 1.5f)
+    public void Dialog(string message, bool defaultSound = true, float time = 1.5f)
     {
         // Stops any balloon already showing so only one timer ever hides the object.
         Stop();
@@ -69,7 +69,7 @@ public class DialogBalloon : MonoBehaviour
         _process = StartCoroutine(DialogProcess(time));
 
         //NOTE: 기본으로 지원되는 나레이션 팝업 소리.
-        if (defalutSound)
+        if (defaultSound)
             Persistent.SoundMgr.Play3D("UI_Popup", _transform.position);
     }
 
