@@ -11,15 +11,15 @@ public class GachaBox : MonoBehaviour
 	{
 		// Throws if OnFinish was never assigned. The callback runs before the smash sound.
 		OnFinish ();
-        Persistent.SoundMgr.Play2D(SoundPath);
+        Persistent.SoundMgr.Play2D(SmashSoundPath);
     }
 
 	public void OnRattiling ()
 	{
 
-        Persistent.SoundMgr.Play2D(SoundPath1);
+        Persistent.SoundMgr.Play2D(ShakeSoundPath);
     }
 
-    private const String SoundPath = "FX_SmashVoxel";
-    private const String SoundPath1 = "FX_ShakeBox";
+    private const String SmashSoundPath = "FX_SmashVoxel";
+    private const String ShakeSoundPath = "FX_ShakeBox";
 }
