@@ -24,21 +24,21 @@ public class RankLabel : MonoBehaviour {
     Rank.text = rankData.Rank.ToString();
 
     // Nickname
-    var nn = rankData.Nickname.Split(Convert.ToChar(":"));
-    Nickname.text = String.Format("{0} ({1})", nn[(int)Sets.Nickname], nn[(int)Sets.Oid]);
+    var nicknameParts = rankData.Nickname.Split(Convert.ToChar(":"));
+    Nickname.text = String.Format("{0} ({1})", nicknameParts[(int)Sets.Nickname], nicknameParts[(int)Sets.Oid]);
 
     // Highlight
-    bool oldNick = false;
+    bool isMine = false;
     // The row is highlighted only when both the nickname and the oid match the local account.
-    if(GameMgr.AccountMgr.GetNickname().Equals(nn[(int)Sets.Nickname])
-      && GameMgr.AccountMgr.GetOid() == int.Parse(nn[(int)Sets.Oid])) {
-      oldNick = true;
+    if(GameMgr.AccountMgr.GetNickname().Equals(nicknameParts[(int)Sets.Nickname])
+      && GameMgr.AccountMgr.GetOid() == int.Parse(nicknameParts[(int)Sets.Oid])) {
+      isMine = true;
     }
-    Highlight.SetActive(oldNick);
+    Highlight.SetActive(isMine);
 
     // Record
-    TimeSpan tsReocrd = TimeSpan.FromMilliseconds(rankData.RecordMs);
-    Record.text = BRIVETIXUtil.GetTimeString(tsReocrd);
+    TimeSpan record = TimeSpan.FromMilliseconds(rankData.RecordMs);
+    Record.text = BRIVETIXUtil.GetTimeString(record);
 
     // Thumbnail
     Thumbnail.gameObject.SetActive(GameMgr.DataMgr.SkinDataMgr.IsExist(rankData.SkinId));
