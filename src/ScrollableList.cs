@@ -300,12 +300,12 @@ public class ScrollableList : MonoBehaviour
                                 break;
                             }
 
-                            var task = _listNodes[0];
+                            var node = _listNodes[0];
                             _listNodes.RemoveAt(0);
-                            _listNodes.Add(task);
+                            _listNodes.Add(node);
 
-                            AdjustPosition(LastIndex, task);
-                            _onIndexChanged(LastIndex, task);
+                            AdjustPosition(LastIndex, node);
+                            _onIndexChanged(LastIndex, node);
                         }
                     }
 
@@ -325,22 +325,22 @@ public class ScrollableList : MonoBehaviour
                             --LastIndex;
 
                             // Keeps LastIndex at least _listNodes.Count - 1, so the first node's
-                            // index, LastIndex - lastIndex, never goes below 0.
+                            // index, LastIndex - lastNodeIndex, never goes below 0.
                             if (LastIndex + 1 < _listNodes.Count)
                             {
                                 ++LastIndex;
                                 break;
                             }
 
-                            int lastIndex = _listNodes.Count - 1;
-                            var task = _listNodes[lastIndex];
-                            _listNodes.RemoveAt(lastIndex);
-                            _listNodes.Insert(0, task);
+                            int lastNodeIndex = _listNodes.Count - 1;
+                            var node = _listNodes[lastNodeIndex];
+                            _listNodes.RemoveAt(lastNodeIndex);
+                            _listNodes.Insert(0, node);
 
                             // The moved node now heads the list, and its index is LastIndex minus
                             // the number of nodes after it: LastIndex 20 with 14 nodes gives 7.
-                            AdjustPosition(LastIndex - lastIndex, task);
-                            _onIndexChanged(LastIndex - lastIndex, task);
+                            AdjustPosition(LastIndex - lastNodeIndex, node);
+                            _onIndexChanged(LastIndex - lastNodeIndex, node);
                         }
                     }
 
