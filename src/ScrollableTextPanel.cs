@@ -62,13 +62,13 @@ public class ScrollableTextPanel : MonoBehaviour
             
         try 
         {
-            var calc = CalcScrollSize();
-            var charactersToShow = (int)Mathf.Round(_textList.Count * (1 - VerticalScrollbar.value));
+            var visibleLines = CalcScrollSize();
+            var endLine = (int)Mathf.Round(_textList.Count * (1 - VerticalScrollbar.value));
 
             var builder = new StringBuilder();
-            for (int i = 0, length = Math.Min(calc, _textList.Count); i < length; ++i)
+            for (int i = 0, length = Math.Min(visibleLines, _textList.Count); i < length; ++i)
             {
-                var index = Math.Max(charactersToShow - calc, 0) + i;
+                var index = Math.Max(endLine - visibleLines, 0) + i;
                 builder.Append(_textList[index]);
                 builder.Append("\n");
             }
@@ -82,11 +82,11 @@ public class ScrollableTextPanel : MonoBehaviour
 
     int CalcScrollSize()
     {
-        float calc = Area.GetHeight() / FontHeight;
+        float visibleLines = Area.GetHeight() / FontHeight;
 
         // The thumb size is the visible share: 10 fitting lines out of 100 gives 0.1.
-        VerticalScrollbar.size = calc / _textList.Count;
+        VerticalScrollbar.size = visibleLines / _textList.Count;
         
-        return (int)calc;
+        return (int)visibleLines;
     }
 }
