@@ -44,8 +44,7 @@ public abstract class DataTableMgrBase<T> where T : struct
 		{
 			if(isLocal)
 			{
-				TextAsset asset = null;
-				asset = Resources.Load("DataTable/" + fileName, typeof(TextAsset)) as TextAsset;
+				TextAsset asset = Resources.Load("DataTable/" + fileName, typeof(TextAsset)) as TextAsset;
 				if(asset == null)
 				{
 					// A missing resource returns false and leaves LoadDone unset, so a later call
@@ -219,11 +218,11 @@ public abstract class DataTableMgrBase<T> where T : struct
 		if(index < this.DatasById.Count)
 		{
 			int nCount = 0;
-			foreach(var temp in DatasById)
+			foreach(var pair in DatasById)
 			{
 				if(nCount == index)
 				{
-					return ClassSerializer.Decode<T>(temp.Value);
+					return ClassSerializer.Decode<T>(pair.Value);
 				}
 				nCount++;
 			}
@@ -290,18 +289,18 @@ public abstract class DataTableMgrBase<T> where T : struct
     {
         // Returns the key that comes right after the given id in enumeration order, which need not
         // be the next larger id; the last or an unknown id gives -1.
-        bool bCheck = false;
+        bool found = false;
         Dictionary<int, T>.Enumerator iter = this.DatasById.GetEnumerator();
 		while(iter.MoveNext())
 		{
-            if(bCheck)
+            if(found)
             {
                 return iter.Current.Key;
             }
             
             if(iter.Current.Key == id)
             {
-                bCheck = true;
+                found = true;
             }
 		}
 
@@ -343,7 +342,7 @@ public class DataTableMgr<T,TKey> : DataTableMgrBase<T>
 
 	public DataTableMgr(IEqualityComparer<TKey> comparer)
 	{
-		this._datasByKey = new Dictionary<TKey, T>(comparer as IEqualityComparer<TKey>);
+		this._datasByKey = new Dictionary<TKey, T>(comparer);
 	}
 
 	/// <summary>
