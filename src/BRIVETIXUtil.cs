@@ -128,18 +128,14 @@ public static class BRIVETIXUtil
         // Only minutes, seconds and truncated hundredths are shown; hours and days are dropped. 1h
         // 2m 3.456s gives "02:03.45". A negative span throws in the DateTime constructor.
         DateTime timeDate = new DateTime(timeSpan.Ticks);
-        string timeString = timeDate.ToString("mm:ss.ff");
-
-        return timeString;
+        return timeDate.ToString("mm:ss.ff");
     }
 
     public static Color GetColor(ColorKey colorKey)
     {
         DataClass.ColorData colorData = GameMgr.DataMgr.ColorDataMgr.GetData(colorKey);
         // Components stored as 0 to 255 are scaled to 0 to 1, so 255 becomes 1.0.
-        Color color = new Color((float)colorData.R / 255.0f, (float)colorData.G / 255.0f, (float)colorData.B / 255.0f, (float) colorData.A / 255.0f);
-
-        return color;
+        return new Color(colorData.R / 255.0f, colorData.G / 255.0f, colorData.B / 255.0f, colorData.A / 255.0f);
     }
 
     public static float GetCurrentAnimClipLength(Animator animator)
