@@ -120,7 +120,7 @@ public class IniParser
                 // Lines before any header are stored under the section named by the empty string.
                 while ((line = sr.ReadLine()) != null)
                 {
-                    string secName = IsSection(line);
+                    string secName = GetSectionName(line);
 
                     if (null == secName)
                     {
@@ -152,7 +152,7 @@ public class IniParser
 
             for (int i = 0; i < lines.Length; ++i)
             {
-                string secName = IsSection(lines[i]);
+                string secName = GetSectionName(lines[i]);
 
                 if (null == secName)
                 {
@@ -169,7 +169,7 @@ public class IniParser
         }
     }
 
-    private string IsSection(string line)
+    private string GetSectionName(string line)
     {
         // Everything between the first character and the first ']' is the name, so "[Audio]" gives
         // "Audio". Any line containing ']' is treated as a header.
