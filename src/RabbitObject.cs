@@ -1562,13 +1562,13 @@ public abstract class RabbitObject : Entity, IMessageListener<RabbitObject>
         }
     }
 
-    public void AddTorque(Vector3 pos, DirectionType torque)
+    public void AddTorque(Vector3 pos, DirectionType direction)
     {
         if (Rigidbody)
         {
             Rigidbody.isKinematic = false;
             Rigidbody.AddExplosionForce(100.0f, pos, Random.Range(2, 5), 50);
-            Rigidbody.AddTorque(MapProperty.GetCrossVectorByDirection(torque) * 20);
+            Rigidbody.AddTorque(MapProperty.GetCrossVectorByDirection(direction) * 20);
         }
     }
 
