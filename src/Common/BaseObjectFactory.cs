@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace Common
 {
-    public class BaseObjectFactory: ObjectFacory<BaseObject>
+    public class BaseObjectFactory: ObjectFactory<BaseObject>
     {
         /// <summary>
         /// Either a failed load or a prefab without a BaseObject throws NullReferenceException.

@@ -20,9 +20,9 @@ namespace Common
 
 		public bool IsInitialized;
 
-		private ObjectFacory<T> _factory;
+		private ObjectFactory<T> _factory;
 		
-		public BaseObjectPool(ObjectFacory<T> factory)
+		public BaseObjectPool(ObjectFactory<T> factory)
 		{
 			_factory = factory;
 		}

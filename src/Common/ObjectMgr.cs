@@ -13,7 +13,7 @@ namespace Common
     public class ObjectMgr<T> where T : Entity
     {
         #region Variable
-        private readonly ObjectFacory<T> _factory;
+        private readonly ObjectFactory<T> _factory;
 
         private readonly List<T> _objects = new List<T>();
         private readonly Queue<QueueData<T>> _queue = new Queue<QueueData<T>>();
@@ -23,7 +23,7 @@ namespace Common
         #endregion
 
         #region Function
-        public ObjectMgr(ObjectFacory<T> factory)
+        public ObjectMgr(ObjectFactory<T> factory)
         {
             _factory = factory;
         }

@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Common
 {
     /// <summary>
-    /// Creates objects from their data and clones pooled originals (spelling as the callers use it).
+    /// Creates objects from their data and clones pooled originals.
     /// </summary>
-    public interface ObjectFacory<T>
+    public interface ObjectFactory<T>
     {
         T Create(DataClass.ObjectData data, Transform parent);
         T Clone(T origin);
