@@ -73,10 +73,10 @@ namespace Common
         {
             if (other.attachedRigidbody)
             {
-                var gameObj =
+                var obj =
                     other.attachedRigidbody.gameObject.GetComponent<BaseObject>();
-                if (gameObj != null && tag != gameObj.tag)
-                    DispatchMessage(ColliderMessage.TriggerEnter, gameObj);
+                if (obj != null && tag != obj.tag)
+                    DispatchMessage(ColliderMessage.TriggerEnter, obj);
             }
         }
 

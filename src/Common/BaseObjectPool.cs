@@ -80,16 +80,16 @@ namespace Common
 
 		private T Add()
 		{
-			T origin = _factory.Clone(OriginObject);
+			T clone = _factory.Clone(OriginObject);
 
-			if (origin)
+			if (clone)
 			{
-				origin.GameObject.SetActive(false);
-				origin.Transform.SetParent(OriginObject.Transform.parent, false);
-				origin.Transform.localScale = OriginObject.Transform.localScale;
-				Pool.Add(origin);
+				clone.GameObject.SetActive(false);
+				clone.Transform.SetParent(OriginObject.Transform.parent, false);
+				clone.Transform.localScale = OriginObject.Transform.localScale;
+				Pool.Add(clone);
 
-				return origin;
+				return clone;
 			}
 			else
 			{

@@ -42,14 +42,14 @@ namespace Common
         {
 			PreAwake();
 			{
-				var eventSystems = FindObjectsOfType(typeof(Camera)) as Camera[];
-				if (eventSystems != null)
+				var cameras = FindObjectsOfType(typeof(Camera)) as Camera[];
+				if (cameras != null)
 				{
-					foreach (var eventSystem in eventSystems)
+					foreach (var camera in cameras)
 					{
 						// A mask of 0 stops every camera found in the scene from sending UI or
 						// physics events.
-						eventSystem.eventMask = 0;	
+						camera.eventMask = 0;	
 					}
 				}
 				

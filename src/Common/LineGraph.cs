@@ -72,12 +72,12 @@ namespace Common
         {
             foreach (var pair in _gridLines)
             {
-                var PoolLineSet = pair.Value;
-                PoolLineSet.LineRenderer.Points = null;
+                var lineSet = pair.Value;
+                lineSet.LineRenderer.Points = null;
                 // Detaching removes the line from its layer at once, since Destroy only acts at
                 // the end of the frame.
-                PoolLineSet.gameObject.transform.SetParent(null);
-                GameObject.Destroy(PoolLineSet.gameObject);
+                lineSet.gameObject.transform.SetParent(null);
+                GameObject.Destroy(lineSet.gameObject);
             }
 
             _gridLines.Clear();
@@ -92,18 +92,18 @@ namespace Common
         /// </summary>
         public void Draw(LinkedList<MemoryDataNode> datas)
         {
-            var mono = new List<Vector2>[(int) MemoryDataNode.MemoryDataType.End];
-            if (_lines.Length != mono.Length)
+            var points = new List<Vector2>[(int) MemoryDataNode.MemoryDataType.End];
+            if (_lines.Length != points.Length)
             {
                 throw new OverflowException("Lines.Length != points.Length");
             }
 
-            for (var i = 0; i < mono.Length; i++)
+            for (var i = 0; i < points.Length; i++)
             {
-                mono[i] = new List<Vector2>(datas.Count);
+                points[i] = new List<Vector2>(datas.Count);
                 // Each series starts at the origin, so the first sample lands at x = Spacing.x and
                 // every line rises from (0, 0).
-                mono[i].Add(Vector2.zero);
+                points[i].Add(Vector2.zero);
             }
 
             // MaxValue only grows: it keeps the value already in Property and raises it to the
@@ -155,18 +155,18 @@ namespace Common
 
             foreach (var node in datas)
             {
-                AddPoint(mono[(int) MemoryDataNode.MemoryDataType.MonoHeap], node.MonoHeap);
-                AddPoint(mono[(int) MemoryDataNode.MemoryDataType.MonoUsed], node.MonoUsed);
-                AddPoint(mono[(int) MemoryDataNode.MemoryDataType.TotalAllocatedMemory], node.TotalAllocatedMemory);
-                AddPoint(mono[(int) MemoryDataNode.MemoryDataType.TotalUnusedReservedMemory],
+                AddPoint(points[(int) MemoryDataNode.MemoryDataType.MonoHeap], node.MonoHeap);
+                AddPoint(points[(int) MemoryDataNode.MemoryDataType.MonoUsed], node.MonoUsed);
+                AddPoint(points[(int) MemoryDataNode.MemoryDataType.TotalAllocatedMemory], node.TotalAllocatedMemory);
+                AddPoint(points[(int) MemoryDataNode.MemoryDataType.TotalUnusedReservedMemory],
                     node.TotalUnusedReservedMemory);
-                AddPoint(mono[(int) MemoryDataNode.MemoryDataType.TotalReservedMemory], node.TotalReservedMemory);
-                AddPoint(mono[(int) MemoryDataNode.MemoryDataType.UsedHeap], node.UsedHeap);
+                AddPoint(points[(int) MemoryDataNode.MemoryDataType.TotalReservedMemory], node.TotalReservedMemory);
+                AddPoint(points[(int) MemoryDataNode.MemoryDataType.UsedHeap], node.UsedHeap);
             }
 
-            for (var i = 0; i < mono.Length; i++)
+            for (var i = 0; i < points.Length; i++)
             {
-                _lines[i].Points = mono[i].ToArray();
+                _lines[i].Points = points[i].ToArray();
             }
 
             DrawGrid(datas);

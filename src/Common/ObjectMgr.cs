@@ -107,19 +107,19 @@ namespace Common
         /// </summary>
         public IEnumerator PrepareObject(Transform parent)
         {
-            using (var pair = _reservedIds.GetEnumerator())
+            using (var enumerator = _reservedIds.GetEnumerator())
             {
-                while (pair.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    var data = GameMgr.DataMgr.ObjectDataMgr.GetData(pair.Current.Key);
+                    var data = GameMgr.DataMgr.ObjectDataMgr.GetData(enumerator.Current.Key);
                     var obj = _factory.Create(data, parent);
 
-                    var pool = new BaseObjectPool<T>(_factory) {OriginObject = obj, Capacity = pair.Current.Value, WillGrow = true};
+                    var pool = new BaseObjectPool<T>(_factory) {OriginObject = obj, Capacity = enumerator.Current.Value, WillGrow = true};
 
                     yield return pool.InitAsync();
 
                     // Throws if PrepareObject already made a pool for this id.
-                    _pools.Add(pair.Current.Key, pool);
+                    _pools.Add(enumerator.Current.Key, pool);
                 }
             }
         }
