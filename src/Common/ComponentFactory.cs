@@ -26,9 +26,7 @@ namespace Common
         /// </summary>
         public static BaseComponent<string, BaseObject> CreateInternal(string key)
         {
-            var component = ClassFactory.Create<BaseComponent<string, BaseObject>>(key);
-
-            return component;
+            return ClassFactory.Create<BaseComponent<string, BaseObject>>(key);
         }
 
         #endregion

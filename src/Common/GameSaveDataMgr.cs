@@ -361,7 +361,7 @@ namespace Common
         {
             Texture2D snap = new Texture2D(1024, 700);
             snap.ReadPixels(
-                new Rect(0, 0, Screen.width, (int) (Screen.width / 1024 * 700)), 0, 0);
+                new Rect(0, 0, Screen.width, Screen.width / 1024 * 700), 0, 0);
             return snap;
         }
     }
