@@ -37,9 +37,9 @@ namespace RB
         {
             // Any option count other than one keeps the current WayType, but direction is always
             // refreshed.
-            if (options != null && options.Length == 1)
+            if (options != null && options.Length == (int)Option.Max)
             {
-                WayType = (ArrowTile.ArrowWayType)System.Enum.Parse(typeof(ArrowTile.ArrowWayType), options[0]);
+                WayType = (ArrowTile.ArrowWayType)System.Enum.Parse(typeof(ArrowTile.ArrowWayType), options[(int)Option.WayType]);
             }
             DirectionType = GetDirectionByRotate();
         }

@@ -45,7 +45,7 @@ namespace RB
         {
             if (options != null && 0 < options.Length)
             {
-                return options[0];
+                return options[(int)Option.ResourceName];
             }
 
             return string.Empty;

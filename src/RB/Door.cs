@@ -92,11 +92,11 @@ namespace RB
         {
             // Exactly three options are required; otherwise the serialized fields stay as they
             // are.
-            if (options != null && options.Length == 3)
+            if (options != null && options.Length == (int)Option.Max)
             {
-                DirectionType = (DirectionType)System.Enum.Parse(typeof(DirectionType), options[0]);
-                Timer = int.Parse(options[1]);
-                IsToggle = bool.Parse(options[2]);
+                DirectionType = (DirectionType)System.Enum.Parse(typeof(DirectionType), options[(int)Option.DirectionType]);
+                Timer = int.Parse(options[(int)Option.Timer]);
+                IsToggle = bool.Parse(options[(int)Option.IsToggle]);
             }
         }
 

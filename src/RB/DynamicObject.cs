@@ -51,9 +51,9 @@ namespace RB
             }
 
             // Only a single-element array is applied. Enum.Parse throws on an unknown name.
-            if (options.Length == 1)
+            if (options.Length == (int)Option.Max)
             {
-                CurrentMoveState = (MoveState) Enum.Parse(typeof (MoveState), options[0]);
+                CurrentMoveState = (MoveState) Enum.Parse(typeof (MoveState), options[(int)Option.MoveState]);
             }
         }
 
