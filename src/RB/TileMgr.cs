@@ -782,16 +782,15 @@ namespace RB
         }
 
         /// <summary>
-        /// Indexes 3, 0 and 5 are the Right, Up and Back neighbours; a solid one there reverses the
-        /// winding of vertex quads 0, 12 and 20.
+        /// A solid Right, Up or Back neighbour reverses the winding of vertex quads 0, 12 and 20.
         /// </summary>
         public static void FlipQuads(List<int> indexes)
         {
-            if (IsSolidTile(indexes[3]) != -1)
+            if (IsSolidTile(indexes[(int)NearTilePosition.Right]) != -1)
                 FlipQuad(0);
-            if (IsSolidTile(indexes[0]) != -1)
+            if (IsSolidTile(indexes[(int)NearTilePosition.Up]) != -1)
                 FlipQuad(12);
-            if (IsSolidTile(indexes[5]) != -1)
+            if (IsSolidTile(indexes[(int)NearTilePosition.Back]) != -1)
                 FlipQuad(20);
         }
 
@@ -865,85 +864,85 @@ namespace RB
                         _newVertexColor[i] = DefaultColor;
                     }
 
-                    if (IsSolidTile(nearIndexes[21]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownBack]) != -1)
                     {
                         AdjustVertexColor(21);
                         AdjustVertexColor(22);
                     }
-                    if (IsSolidTile(nearIndexes[19]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownRight]) != -1)
                     {
                         AdjustVertexColor(1);
                         AdjustVertexColor(2);
                     }
-                    if (IsSolidTile(nearIndexes[23]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownLeftBack]) != -1)
                     {
                         AdjustVertexColor(22);
                     }
-                    if (IsSolidTile(nearIndexes[24]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownRightForward]) != -1)
                     {
                         AdjustVertexColor(1);
                     }
-                    if (IsSolidTile(nearIndexes[25]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownRightBack]) != -1)
                     {
                         AdjustVertexColor(2);
                         AdjustVertexColor(21);
                     }
-                    if (IsSolidTile(nearIndexes[7]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.LeftBack]) != -1)
                     {
                         AdjustVertexColor(22);
                         AdjustVertexColor(23);
                     }
-                    if (IsSolidTile(nearIndexes[8]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.RightForward]) != -1)
                     {
                         AdjustVertexColor(0);
                         AdjustVertexColor(1);
                     }
-                    if (IsSolidTile(nearIndexes[9]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.RightBack]) != -1)
                     {
                         AdjustVertexColor(2);
                         AdjustVertexColor(3);
                         AdjustVertexColor(20);
                         AdjustVertexColor(21);
                     }
-                    if (IsSolidTile(nearIndexes[10]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpLeft]) != -1)
                     {
                         AdjustVertexColor(12);
                         AdjustVertexColor(15);
                     }
-                    if (IsSolidTile(nearIndexes[11]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpRight]) != -1)
                     {
                         AdjustVertexColor(0);
                         AdjustVertexColor(3);
                         AdjustVertexColor(13);
                         AdjustVertexColor(14);
                     }
-                    if (IsSolidTile(nearIndexes[12]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpForward]) != -1)
                     {
                         AdjustVertexColor(12);
                         AdjustVertexColor(13);
                     }
-                    if (IsSolidTile(nearIndexes[13]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpBack]) != -1)
                     {
                         AdjustVertexColor(14);
                         AdjustVertexColor(15);
                         AdjustVertexColor(20);
                         AdjustVertexColor(23);
                     }
-                    if (IsSolidTile(nearIndexes[14]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpLeftForward]) != -1)
                     {
                         AdjustVertexColor(12);
                     }
-                    if (IsSolidTile(nearIndexes[16]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpRightForward]) != -1)
                     {
                         AdjustVertexColor(0);
                         AdjustVertexColor(13);
                     }
-                    if (IsSolidTile(nearIndexes[15]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpLeftBack]) != -1)
                     {
                         AdjustVertexColor(15);
                         AdjustVertexColor(23);
                     }
-                    if (IsSolidTile(nearIndexes[17]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpRightBack]) != -1)
                     {
                         AdjustVertexColor(3);
                         AdjustVertexColor(14);
@@ -952,7 +951,7 @@ namespace RB
 
                     // A face covered by a solid neighbour gets no shading; otherwise the quad is
                     // re-split along the brighter diagonal so the darkening interpolates evenly.
-                    if (IsSolidTile(nearIndexes[3]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.Right]) != -1)
                     {
                         _newVertexColor[0] = DefaultColor;
                         _newVertexColor[1] = DefaultColor;
@@ -963,7 +962,7 @@ namespace RB
                     {
                         RotateQuad(0);
                     }
-                    if (IsSolidTile(nearIndexes[0]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.Up]) != -1)
                     {
                         _newVertexColor[12] = DefaultColor;
                         _newVertexColor[13] = DefaultColor;
@@ -974,7 +973,7 @@ namespace RB
                     {
                         RotateQuad(12);
                     }
-                    if (IsSolidTile(nearIndexes[5]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.Back]) != -1)
                     {
                         _newVertexColor[20] = DefaultColor;
                         _newVertexColor[21] = DefaultColor;
