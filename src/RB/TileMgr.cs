@@ -71,9 +71,9 @@ namespace RB
         /// </summary>
         public static void Clear()
         {
-            foreach (var hash in _tilesByFloor)
+            foreach (var floorTiles in _tilesByFloor)
             {
-                hash.Value.Clear();
+                floorTiles.Value.Clear();
             }
             _tilesByFloor.Clear();
             _mapTiles.Clear();
@@ -89,9 +89,9 @@ namespace RB
 
         public static void InitArrive()
         {
-            foreach (var hash in _mapTiles)
+            foreach (var kvp in _mapTiles)
             {
-                hash.Value.InitArrive();
+                kvp.Value.InitArrive();
             }
         }
 
@@ -394,9 +394,9 @@ namespace RB
         {
             // High means a step down from fromIndex onto toIndex, Low a step up; on the same floor
             // nothing can close the way, so the method returns false.
-            var fromT = RabbitObjectMgr.MapProperty.IsHigher(toIndex, fromIndex);
+            var heightOrder = RabbitObjectMgr.MapProperty.IsHigher(toIndex, fromIndex);
 
-            switch (fromT)
+            switch (heightOrder)
             {
                 case IntCompare.High:  //  2 -> 1 : 내려가는 기준
                     {
@@ -524,8 +524,7 @@ namespace RB
             var x = (index % RabbitObjectMgr.MapProperty.AreaSize()) % RabbitObjectMgr.MapProperty.Width;
             var z = (index % RabbitObjectMgr.MapProperty.AreaSize()) / RabbitObjectMgr.MapProperty.Width;
 
-            var floor = y;
-            return new Vector3(x, floor, z);
+            return new Vector3(x, y, z);
         }
 
         /// <summary>
@@ -673,24 +672,24 @@ namespace RB
         /// </summary>
         public static bool SetFloorTransparent(int index)
         {
-            bool isGoted = false;
+            bool anyTransparent = false;
 
             var targetTile = _mapTiles[index];
 
-            foreach (var hash in _tilesByFloor)
+            foreach (var floorTiles in _tilesByFloor)
             {
-                var floors = hash.Key;
-                if (floors < targetTile.CurrentHeight)
+                var floor = floorTiles.Key;
+                if (floor < targetTile.CurrentHeight)
                     continue;
 
-                foreach (var hh in _tilesByFloor[floors])
+                foreach (var kvp in _tilesByFloor[floor])
                 {
-                    if (SetTransparent(hh.Value.CurrentIndex))
-                        isGoted = true;
+                    if (SetTransparent(kvp.Value.CurrentIndex))
+                        anyTransparent = true;
                 }
             }
 
-            return isGoted;
+            return anyTransparent;
         }
 
         private static void AddTransparentObject(RabbitObject obj)
