@@ -163,7 +163,7 @@ namespace RB
         private IEnumerator RandGachaBox(int key, int amount)
         {
             // Box data ids are the box key plus 50000; for example, key 3 reads entry 50003.
-            GachaBoxData gachaData = GameMgr.DataMgr.GachaBoxDataMgr.GetData(50000 + key);
+            GachaBoxData gachaData = GameMgr.DataMgr.GachaBoxDataMgr.GetData(GachaBoxData.IdBase + key);
 
             int maxAmount = 100; // 한번에 만들 수 있는 상자의 최대 개수
             // At most 100 boxes of one type are spawned even when the player owns more.
@@ -314,7 +314,7 @@ namespace RB
                 else if (_gachaBoxPanels.TryGetValue(data.GachaBoxId, out GachaBoxPanel panel))
                     panel.UpdateData(data.Amount);
 
-                ProbabilityData probabilityData = GameMgr.DataMgr.ProbabilityDataMgr.GetData(50000 + gachaBox.GachaBoxKey);
+                ProbabilityData probabilityData = GameMgr.DataMgr.ProbabilityDataMgr.GetData(GachaBoxData.IdBase + gachaBox.GachaBoxKey);
 
                 //스킨 뽑기
                 int rewardSkinId = RewardMgr.Lotter(probabilityData.Datas);

@@ -67,21 +67,21 @@ public class OptionDetailPopup : BasePopup {
   }
 
   private void SetShadowOption() {
-    // Shadow levels are 0 = off, 1 = low, 2 = high. Level 0 turns on both the off and none images.
-    ShadowOffImage.SetActive(OptionMgr.ShadowFlag == 0);
-    ShadowNoneImage.SetActive(OptionMgr.ShadowFlag == 0);
-    ShadowLowImage.SetActive(OptionMgr.ShadowFlag == 1);
-    ShadowHighImage.SetActive(OptionMgr.ShadowFlag == 2);
+    // Shadow level None turns on both the off and none images.
+    ShadowOffImage.SetActive(OptionMgr.ShadowFlag == (int)OptionMgr.ShadowType.None);
+    ShadowNoneImage.SetActive(OptionMgr.ShadowFlag == (int)OptionMgr.ShadowType.None);
+    ShadowLowImage.SetActive(OptionMgr.ShadowFlag == (int)OptionMgr.ShadowType.Low);
+    ShadowHighImage.SetActive(OptionMgr.ShadowFlag == (int)OptionMgr.ShadowType.High);
   }
 
   private void SetActionPadOption() {
-    // Any ActionPadFlag value other than 0 or 1 leaves both pad images as they were.
+    // Any ActionPadFlag value other than PlusPad or XPad leaves both pad images as they were.
     switch(OptionMgr.ActionPadFlag) {
-      case 0:
+      case (int)OptionMgr.PadType.PlusPad:
         PlusPadImage.SetActive(true);
         XPadImage.SetActive(false);
         break;
-      case 1:
+      case (int)OptionMgr.PadType.XPad:
         PlusPadImage.SetActive(false);
         XPadImage.SetActive(true);
         break;

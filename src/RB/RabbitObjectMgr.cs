@@ -16,8 +16,8 @@ namespace RB
     public static class RabbitObjectMgr
     {
         /// <summary>
-        /// Returned by GetValidSeqId for ids not in MapObjects; AddDeadObject also skips the
-        /// literal -1.
+        /// Returned by GetValidSeqId for ids not in MapObjects; AddDeadObject skips objects with
+        /// this id.
         /// </summary>
         public const int InvalidSeqId = -1;
 
@@ -144,7 +144,7 @@ namespace RB
             var seqId = obj.GetSeqId();
 
             // Objects without a valid sequence id are never tracked as dead.
-            if (-1 == seqId)
+            if (InvalidSeqId == seqId)
             {
                 return;
             }

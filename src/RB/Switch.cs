@@ -50,7 +50,7 @@ namespace RB
                 case "OnArrive":
                     {
                         // The message is sent only when the linked id resolves to a live object.
-                        if (RabbitObjectMgr.GetValidSeqId(LinkedId) != -1)
+                        if (RabbitObjectMgr.GetValidSeqId(LinkedId) != RabbitObjectMgr.InvalidSeqId)
                         {
                             RabbitObjectMgr.MapObjects[LinkedId].DispatchMessage("SwitchOn", obj);
                         }
@@ -62,7 +62,7 @@ namespace RB
                 // held.
                 case "OnLeave":
                     {
-                        if (RabbitObjectMgr.GetValidSeqId(LinkedId) != -1)
+                        if (RabbitObjectMgr.GetValidSeqId(LinkedId) != RabbitObjectMgr.InvalidSeqId)
                         {
                             RabbitObjectMgr.MapObjects[LinkedId].DispatchMessage("SwitchOff", obj);
                         }
