@@ -162,9 +162,7 @@ namespace RB
 
             // MoveTimer divided by the move time ratio gives the progress fraction, e.g. 0.15 of
             // 0.3 gives 0.5 and the midpoint on the curve.
-            Vector3 Result = Vector3.Lerp(StartPosition, EndPosition, MoveCurve.Evaluate(Movement.MoveTimer / obj.GetMoveTimeRatio()));
-
-            return Result;
+            return Vector3.Lerp(StartPosition, EndPosition, MoveCurve.Evaluate(Movement.MoveTimer / obj.GetMoveTimeRatio()));
         }
 
         private void UpdateCamera()

@@ -239,8 +239,7 @@ namespace RB {
         /// map, (2, 1, 3) gives 2 + 21 + 49 = 72.
         /// </summary>
         int GetIndexByTilePosition(Vector3 pos) {
-            int blockSpace = (int)pos.x + ((int)pos.z * Width) + ((int)pos.y * (Width * Height));
-            return blockSpace;
+            return (int)pos.x + ((int)pos.z * Width) + ((int)pos.y * (Width * Height));
         }
 
         /// <summary>
@@ -248,8 +247,7 @@ namespace RB {
         /// 1, 3) gives 23, which is the index of the tile under it.
         /// </summary>
         int GetIndexByPosition(Vector3 pos) {
-            int blockSpace = (int)pos.x + ((int)pos.z * Width) + ((int)(pos.y - 1) * (Width * Height));
-            return blockSpace;
+            return (int)pos.x + ((int)pos.z * Width) + ((int)(pos.y - 1) * (Width * Height));
         }
 
         public void MoveToDirection(RabbitObject obj, int index) {

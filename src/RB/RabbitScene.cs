@@ -844,10 +844,9 @@ namespace RB
             _timeString.SetText(ref TimeText);
         }
 
-        private TimeSpan MsToTimeSpan(float  milliseSeconds)
+        private TimeSpan MsToTimeSpan(float milliseconds)
         {
-            double ms = (double)milliseSeconds;
-            return TimeSpan.FromMilliseconds(ms);
+            return TimeSpan.FromMilliseconds(milliseconds);
         }
 
         public void SetInteractableBottomUI(bool enable)

@@ -66,8 +66,7 @@ namespace RB
         {
             // Passing false makes the downward search go to any depth, not only within jump
             // height.
-            toIndex = MoveTester.SeekTile(this, fromIndex, toIndex, toDir, GetJumpHeight(), false);
-            return toIndex;
+            return MoveTester.SeekTile(this, fromIndex, toIndex, toDir, GetJumpHeight(), false);
         }
 
         /// <summary>
