@@ -144,8 +144,8 @@ namespace RB
 
             // Clear all flipquads
 
-            Dictionary<int, Tile> test = TileMgr.GetAOTargetTiles();
-            var tileEnum = test.GetEnumerator();
+            Dictionary<int, Tile> aoTargetTiles = TileMgr.GetAOTargetTiles();
+            var tileEnum = aoTargetTiles.GetEnumerator();
             while (tileEnum.MoveNext())
             {
                 TileMgr.UnflipQuad(tileEnum.Current.Value);

@@ -227,13 +227,13 @@ namespace RB
                     return;
                 }
 
-                var icHeight = obj.GetJumpHeight();
+                var jumpHeight = obj.GetJumpHeight();
                 var targetCurHeight = obj.GetCurrentHeight();
 
                 // Collisions are ignored when the height gap exceeds the other object's jump
                 // height. For example, jump 1 and heights 3 and 1 give a gap of 2, which is
                 // ignored.
-                if (icHeight < (targetCurHeight - CurrentHeight).FastAbs())
+                if (jumpHeight < (targetCurHeight - CurrentHeight).FastAbs())
                 {
                     return;
                 }

@@ -60,7 +60,7 @@ namespace RB
             DataClass.EffectData data = GameMgr.DataMgr.EffectDataMgr.GetData(key);
             if (data.ID != 0)
             {
-                GameObject OringinObject = ResourceMgr.LoadPrefab(EffectPath + data.ResourceName);
+                GameObject OriginObject = ResourceMgr.LoadPrefab(EffectPath + data.ResourceName);
 
                 GameObject NewPooler = new GameObject(data.ResourceName + "Pool");
 
@@ -70,13 +70,13 @@ namespace RB
                 }
 
                 GameObjectPool Pool = NewPooler.AddComponent<GameObjectPool>();
-                Pool.OriginObject = OringinObject;
+                Pool.OriginObject = OriginObject;
 
                 // The loaded prefab is parented under the pool object and used as the template for
                 // pooled copies.
-                OringinObject.transform.SetParent(NewPooler.transform);
-                OringinObject.transform.localPosition = data.GetLocalPosition();
-                OringinObject.SetActive(false); // 미리 비활성화 해주어야 Awake가 불리지 않습니다.
+                OriginObject.transform.SetParent(NewPooler.transform);
+                OriginObject.transform.localPosition = data.GetLocalPosition();
+                OriginObject.SetActive(false); // 미리 비활성화 해주어야 Awake가 불리지 않습니다.
 
                 // Starts with five instances and lets the pool grow past that when all are in use.
                 Pool.ReservedAmount = 5;

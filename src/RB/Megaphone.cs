@@ -34,12 +34,12 @@ namespace RB
                             // sleeps instead.
                             if (!obj.StartComponent("BuffMegaphone"))
                             {
-                                var temp = new CBuffMegaphone { Caller = this };
-                                temp.SetKey("BuffMegaphone");
+                                var buff = new CBuffMegaphone { Caller = this };
+                                buff.SetKey("BuffMegaphone");
 
                                 // The buff is added through the object's component queue, not
                                 // added at once.
-                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = temp });
+                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = buff });
                             }
                             else
                             {

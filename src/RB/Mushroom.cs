@@ -30,10 +30,10 @@ namespace RB
                             // the mushroom sleeps afterwards, so it acts once.
                             if (!obj.StartComponent("BuffMushroom"))
                             {
-                                var temp = new CBuffMushroom { Caller = this };
-                                temp.SetKey("BuffMushroom");
+                                var buff = new CBuffMushroom { Caller = this };
+                                buff.SetKey("BuffMushroom");
 
-                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = temp });
+                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = buff });
                             }
 
                             // Unlike the megaphone, the mushroom sleeps in both branches.

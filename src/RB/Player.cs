@@ -34,8 +34,8 @@ namespace RB
 				default:
 					var skin = RBUtil.CreateObject( skinData.ObjectId );
 					var rabbitData = GameMgr.DataMgr.ObjectDataMgr.GetData( GameMgr.ClientConfigData.PlayerBaseObjectId );
-					var resourcePath2 = RabbitObjectMgr.GetTypePath( rabbitData.Type ) + rabbitData.ResourceName;
-					yield return StartCoroutine( ResourceMgr.LoadPrefabAsync( resourcePath2, (loadedObj) => { obj = loadedObj; }) );
+					var basePath = RabbitObjectMgr.GetTypePath( rabbitData.Type ) + rabbitData.ResourceName;
+					yield return StartCoroutine( ResourceMgr.LoadPrefabAsync( basePath, (loadedObj) => { obj = loadedObj; }) );
 					// Must come after the prefab load finishes, because obj stays null until the
 					// callback runs.
 					obj.GetComponent<MeshFilter>().mesh = skin.GetComponent<MeshFilter>().mesh;

@@ -28,10 +28,10 @@ namespace RB
                             // slime sleeps.
                             if (!obj.StartComponent("BuffSlime"))
                             {
-                                var temp = new CBuffSlime { Caller = this };
-                                temp.SetKey("BuffSlime");
+                                var buff = new CBuffSlime { Caller = this };
+                                buff.SetKey("BuffSlime");
 
-                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = temp });
+                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = buff });
                             }
                             else
                             {

@@ -23,10 +23,10 @@ namespace RB
                             // sleeps either way.
                             if (!obj.StartComponent("BuffToadstool"))
                             {
-                                var temp = new CBuffToadstool { Caller = this };
-                                temp.SetKey("BuffToadstool");
+                                var buff = new CBuffToadstool { Caller = this };
+                                buff.SetKey("BuffToadstool");
 
-                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = temp });
+                                obj.EnqueueComponent(new Common.QueueData<RabbitComponent> { Command = Common.Command.Add, Data = buff });
                             }
 
                             ReserveSleep();
