@@ -396,8 +396,8 @@ namespace RB
                 _rewardObj.transform.position = GachaRoot.position;
                 _rewardObj.SetActive(false);
 
-                DataClass.ObjectData obj = GameMgr.DataMgr.ObjectDataMgr.GetData(rewardData.ObjectId);
-                AnalyticsMgr.LogEvent("GachaBox", "Open", obj.ResourceName, rewardData.Grade);
+                DataClass.ObjectData objectData = GameMgr.DataMgr.ObjectDataMgr.GetData(rewardData.ObjectId);
+                AnalyticsMgr.LogEvent("GachaBox", "Open", objectData.ResourceName, rewardData.Grade);
                 boxCtrl.OnFinish += () =>
                 {
                     DirectGradeEffect(rewardData.Grade);

@@ -51,14 +51,14 @@ namespace RB
         {
             GameMgr.SetGameState(GameMgr.GameState.Play);
 
-            foreach (KeyValuePair<int, RabbitObject> Object in RabbitObjectMgr.MapObjects)
+            foreach (KeyValuePair<int, RabbitObject> pair in RabbitObjectMgr.MapObjects)
             {
-                Object.Value.DispatchMessage("GameReady");
+                pair.Value.DispatchMessage("GameReady");
             }
 
-            foreach (KeyValuePair<int, RabbitObject> Object in RabbitObjectMgr.MapObjects)
+            foreach (KeyValuePair<int, RabbitObject> pair in RabbitObjectMgr.MapObjects)
             {
-                Object.Value.DispatchMessage("GameStart");
+                pair.Value.DispatchMessage("GameStart");
             }
 
             TileMgr.InitArrive();

@@ -339,21 +339,21 @@ namespace RB
                 // Only active objects in DeadObjects are toggled. A kinematic body gets back the
                 // velocity stored at pause; a moving body saves its velocity before it becomes
                 // kinematic.
-                var go = baseObject.Value;
-                if (go.IsActive())
+                var deadObject = baseObject.Value;
+                if (deadObject.IsActive())
                 {
-                    var rigidbody = go.Rigidbody;
+                    var rigidbody = deadObject.Rigidbody;
                     if (rigidbody)
                     {
                         if (rigidbody.isKinematic)
                         {
-                            rigidbody.velocity = go.Velocity;
-                            rigidbody.angularVelocity = go.GetAngluarVelocity();
+                            rigidbody.velocity = deadObject.Velocity;
+                            rigidbody.angularVelocity = deadObject.GetAngluarVelocity();
                         }
                         else
                         {
-                            go.SetVelocity(rigidbody.velocity);
-                            go.SetAngluarVelocity(rigidbody.angularVelocity);
+                            deadObject.SetVelocity(rigidbody.velocity);
+                            deadObject.SetAngluarVelocity(rigidbody.angularVelocity);
                         }
                         // Each call flips the state, so pause and resume must come in pairs or
                         // bodies end up frozen or moving the wrong way.
@@ -783,25 +783,25 @@ namespace RB
 
         public void AddStepsCount()
         {
-            int temp = CryptMgr.Decode(StepsCount);
-            temp++;
+            int stepsCount = CryptMgr.Decode(StepsCount);
+            stepsCount++;
             // Steps are capped at 999, which matches the 3-character step string buffer.
-            if (999 < temp)
-                temp = 999;
+            if (999 < stepsCount)
+                stepsCount = 999;
 
-            StepsCount = CryptMgr.Encode(temp);
+            StepsCount = CryptMgr.Encode(stepsCount);
 
             _stepString.Clear();
-            _stepString.Append(temp);
+            _stepString.Append(stepsCount);
             _stepString.SetText(ref StepsCountText);
         }
 
         public void AddGold()
         {
-            int temp = CryptMgr.Decode(Gold);
-            temp++;
-            Gold = CryptMgr.Encode(temp);
-            GoldText.text = temp.ToString();
+            int gold = CryptMgr.Decode(Gold);
+            gold++;
+            Gold = CryptMgr.Encode(gold);
+            GoldText.text = gold.ToString();
         }
 
         private void UpdateTimeText()
