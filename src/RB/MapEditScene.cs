@@ -39,7 +39,7 @@ namespace RB {
         /// Sequence ids freed by removal; GetSeqId hands these back, lowest first, before it issues
         /// a new one.
         /// </summary>
-        public List<int> RemovedIndeies;
+        public List<int> RemovedSeqIds;
 
         [Serializable]
         public class MapObjectPair {
@@ -89,7 +89,7 @@ namespace RB {
 
             FloorCount = 1;
 
-            RemovedIndeies = new List<int>();
+            RemovedSeqIds = new List<int>();
 
             // Registers this scene's GameMgr as the shared instance, so DataMgr is reachable
             // before data tables load.
@@ -128,8 +128,8 @@ namespace RB {
             resourceName = resourceName.Replace("(Clone)", string.Empty);
             // The stored rows are encoded, so each name is decoded before comparing. No matching
             // entry yields a default row.
-            DataClass.ObjectData pair = GameMgr.DataMgr.ObjectDataMgr.GetWholeDatas().FirstOrDefault( x => CryptMgr.Decode(x.Value.ResourceName) == resourceName ).Value;
-            return ClassSerializer.Decode<DataClass.ObjectData>(pair);
+            DataClass.ObjectData encodedData = GameMgr.DataMgr.ObjectDataMgr.GetWholeDatas().FirstOrDefault( x => CryptMgr.Decode(x.Value.ResourceName) == resourceName ).Value;
+            return ClassSerializer.Decode<DataClass.ObjectData>(encodedData);
         }
 
         RabbitObjectType GetObjectType(GameObject obj) {
@@ -317,7 +317,7 @@ namespace RB {
         public void ClearMap() {
             GlobalSequenceId = 0;
             // Ids freed in the cleared map must not be handed to objects of the next one.
-            RemovedIndeies.Clear();
+            RemovedSeqIds.Clear();
             foreach(KeyValuePair<int, RabbitObject> mapObj in RabbitObjectMgr.MapObjects) {
                 GameObject gameObject = mapObj.Value.GameObject;
                 if(gameObject) {
@@ -389,11 +389,11 @@ namespace RB {
             case RabbitObjectType.Tile:
                 break;
             case RabbitObjectType.Static:
-                RabbitObject gameObj = gameObject.GetComponent<RabbitObject>();
+                RabbitObject hitObject = gameObject.GetComponent<RabbitObject>();
                 // A hit on a static object that cannot be ridden is redirected to the tile under
                 // it, so placement happens relative to that tile.
-                if( gameObj.HasFlag(StateFlag.CanRide) == false && TileMgr.IsValidTile( gameObj.GetIndex() ) != -1 ) {
-                    gameObject = TileMgr.GetTile( gameObj.GetIndex() ).GameObject;
+                if( hitObject.HasFlag(StateFlag.CanRide) == false && TileMgr.IsValidTile( hitObject.GetIndex() ) != -1 ) {
+                    gameObject = TileMgr.GetTile( hitObject.GetIndex() ).GameObject;
                 } else {
                 }
                 break;
@@ -454,11 +454,11 @@ namespace RB {
             RemoveObject( baseObject );
 
             DataClass.MapObjectData newObjData = objectData.Clone();
-            DataClass.ObjectData objects = GetObjectData( CurrentObject.name );
-            newObjData.Id = objects.ID;
+            DataClass.ObjectData currentObjectData = GetObjectData( CurrentObject.name );
+            newObjData.Id = currentObjectData.ID;
             // A decoration loads the prefab its options name, so it records its own, as in
             // CreateObject.
-            if( objects.SubType == StaticObject.StaticType.Decoration.ToString() ) {
+            if( currentObjectData.SubType == StaticObject.StaticType.Decoration.ToString() ) {
                 newObjData.Options = new string[] { CurrentObject.name };
             }
             GameObject newObj = ReplaceObject( newObjData );
@@ -477,7 +477,7 @@ namespace RB {
             RabbitObject baseObject = GetBaseObject( hit.collider.gameObject );
             if( baseObject != null ) {
                 // The SeqId is freed for reuse before the object is removed.
-                RemovedIndeies.Add( baseObject.GetSeqId() );
+                RemovedSeqIds.Add( baseObject.GetSeqId() );
                 RemoveObject( baseObject );
                 DestroyImmediate( hit.collider.gameObject );
             } else {
@@ -541,24 +541,24 @@ namespace RB {
                 return null;
             }
 
-            DataClass.ObjectData objects = GetObjectData( CurrentObject.name );
-            int index = objects.Type == RabbitObjectType.Tile ? GetIndexByTilePosition( pos ) : GetIndexByPosition( pos );
+            DataClass.ObjectData currentObjectData = GetObjectData( CurrentObject.name );
+            int index = currentObjectData.Type == RabbitObjectType.Tile ? GetIndexByTilePosition( pos ) : GetIndexByPosition( pos );
 
             // A tile is refused where TileMgr reports the index as already stacked too high.
-            if( objects.Type == RabbitObjectType.Tile && TileMgr.IsStackedTile( index ) ) {
+            if( currentObjectData.Type == RabbitObjectType.Tile && TileMgr.IsStackedTile( index ) ) {
                 Debug.Log( "x 높이 이상 연속해서 쌓이도록 타일을 놓을 수 없습니다." );
                 return null;
             }
 
             DataClass.MapObjectData data;
             data = new DataClass.MapObjectData();
-            data.Id = objects.ID;
+            data.Id = currentObjectData.ID;
             data.SeqId = GetSeqId();
-            data.Index = objects.Type == RabbitObjectType.Tile ? GetIndexByTilePosition( pos ) : GetIndexByPosition( pos );
+            data.Index = currentObjectData.Type == RabbitObjectType.Tile ? GetIndexByTilePosition( pos ) : GetIndexByPosition( pos );
             data.Position = ClassSerializer.ToJson<Point3>( new Point3( pos ) );
 			// Decoration objects record their resource name as an option, so the same prefab can
 			// be restored when the level loads.
-			if ( objects.SubType == StaticObject.StaticType.Decoration.ToString() ) {
+			if ( currentObjectData.SubType == StaticObject.StaticType.Decoration.ToString() ) {
                 data.Options = new string[] { CurrentObject.name };
             }
 
@@ -571,13 +571,13 @@ namespace RB {
         /// </summary>
         int GetSeqId() {
             int id = -1;
-            if( 0 < RemovedIndeies.Count ) {
-                RemovedIndeies.Sort(delegate(int lhs, int rhs) {
+            if( 0 < RemovedSeqIds.Count ) {
+                RemovedSeqIds.Sort(delegate(int lhs, int rhs) {
                     return lhs.CompareTo(rhs);
                 });
 
-                id = RemovedIndeies[0];
-                RemovedIndeies.RemoveAt( 0 );
+                id = RemovedSeqIds[0];
+                RemovedSeqIds.RemoveAt( 0 );
             } else {
                 ++GlobalSequenceId;
                 id = GlobalSequenceId;

@@ -33,7 +33,7 @@ namespace RB
         /// Trigger 발동 여부.
         /// </summary>
         [Header("Trigger Event Things")]
-        public bool IsTrigged;
+        public bool IsTriggered;
 
         /// <summary>
         /// 트리거 옵션.
@@ -186,7 +186,7 @@ namespace RB
                 return;
             }
 
-            if (Options.IsOnce && IsTrigged)
+            if (Options.IsOnce && IsTriggered)
             {
                 return;
             }
@@ -221,7 +221,7 @@ namespace RB
             // contact during Process cannot fire it a second time.
             if (Options.IsOnce)
             {
-                IsTrigged = true;
+                IsTriggered = true;
                 BoxCollider.enabled = false;
             }
 
