@@ -317,7 +317,7 @@ namespace RB
                 ProbabilityData probabilityData = GameMgr.DataMgr.ProbabilityDataMgr.GetData(GachaBoxData.IdBase + gachaBox.GachaBoxKey);
 
                 //스킨 뽑기
-                int rewardSkinId = RewardMgr.Lotter(probabilityData.Datas);
+                int rewardSkinId = RewardMgr.DrawLot(probabilityData.Datas);
 
                 //중복 검사
                 bool isDuplication = GameMgr.AccountMgr.HasSkin(rewardSkinId);

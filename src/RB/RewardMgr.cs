@@ -153,7 +153,7 @@ namespace RB
             IEnumerable<KeyValuePair<int, DataClass.RewardSetData>> RewardSet = GameMgr.DataMgr.RewardSetDataMgr.GetWholeDatas();
             IEnumerable<KeyValuePair<int, DataClass.RewardSetData>> FilteredReward = System.Linq.Enumerable.Where(RewardSet, data => CryptMgr.Decode(data.Value.Type) == rewardType && CryptMgr.Decode(data.Value.Reason) == reason);
             DataClass.RewardSetData rewardSet = System.Linq.Enumerable.First(FilteredReward).Value;
-            int rewardId = Lotter(CryptMgr.Decode(rewardSet.Datas));
+            int rewardId = DrawLot(CryptMgr.Decode(rewardSet.Datas));
 
             return Reward(rewardId, CryptMgr.Decode(rewardSet.DescriptionId));
         }
@@ -189,7 +189,7 @@ namespace RB
         /// datas is a flat list of id and weight pairs; e.g. [101,3,102,7] builds running sums
         /// [3,10], and a draw of 0 to 2 gives 101 while 3 to 9 gives 102.
         /// </summary>
-        public static int Lotter(int[] datas)
+        public static int DrawLot(int[] datas)
         {
             List<int> LotteryList = new List<int>();
 
@@ -200,11 +200,11 @@ namespace RB
                 LotteryList.Add(Sum);
             }
 
-            int Lotted = Random.Range(0, Sum);
+            int Drawn = Random.Range(0, Sum);
 
             for (int i = 0; i < LotteryList.Count; i++)
             {
-                if (Lotted < LotteryList[i])
+                if (Drawn < LotteryList[i])
                 {
                     if (i * 2 < datas.Length)
                     {

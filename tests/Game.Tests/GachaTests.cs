@@ -66,13 +66,13 @@ public class GachaTests
 	static int SkinCount() => GameMgr.AccountMgr.GetUserSkinDatas().Count;
 
 	[Fact]
-	public void LotterDrawsByWeightAndNeverAZeroWeight()
+	public void DrawLotDrawsByWeightAndNeverAZeroWeight()
 	{
 		Random.InitState(7);
 		int[] datas = { 101, 3, 102, 0, 103, 7 };
-		var counts = Enumerable.Range(0, 2000).Select(_ => RewardMgr.Lotter(datas)).GroupBy(x => x).ToDictionary(g => g.Key, g => g.Count());
+		var counts = Enumerable.Range(0, 2000).Select(_ => RewardMgr.DrawLot(datas)).GroupBy(x => x).ToDictionary(g => g.Key, g => g.Count());
 		Assert.Equal(new[] { 101, 103 }, counts.Keys.OrderBy(k => k));
 		Assert.InRange(counts[101], 500, 700);
-		Assert.Equal(-1, RewardMgr.Lotter(new[] { 101, 0 }));
+		Assert.Equal(-1, RewardMgr.DrawLot(new[] { 101, 0 }));
 	}
 }
