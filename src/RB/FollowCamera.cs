@@ -94,8 +94,8 @@ namespace RB
 
             for (int i = 0; i < CullingObjects.Length; ++i)
             {
-                GameObject Object = CullingObjects[i].collider.gameObject;
-                RabbitObject RbObject = Object.GetComponent<RabbitObject>();
+                GameObject HitObject = CullingObjects[i].collider.gameObject;
+                RabbitObject RbObject = HitObject.GetComponent<RabbitObject>();
 
                 if (RbObject)
                 {

@@ -109,14 +109,14 @@ namespace RB
                     if (!item.IsActive()) continue;
                     if (item.HasFlag(StateFlag.Dead)) continue;
                     if (item.HasFlag(StateFlag.CheckIgnore)) continue;
-                    for (int ii = i; ii < Listeners.Count; ii++)
+                    for (int j = i; j < Listeners.Count; j++)
                     {
-                        var item2 = Listeners[ii];
-                        if (item == item2) continue;
-                        if (!item2.IsActive()) continue;
-                        if (item2.HasFlag(StateFlag.Dead)) continue;
-                        if (item2.HasFlag(StateFlag.CheckIgnore)) continue;
-                        item2.DispatchMessage("OnArrive", item);
+                        var other = Listeners[j];
+                        if (item == other) continue;
+                        if (!other.IsActive()) continue;
+                        if (other.HasFlag(StateFlag.Dead)) continue;
+                        if (other.HasFlag(StateFlag.CheckIgnore)) continue;
+                        other.DispatchMessage("OnArrive", item);
                     }
                 }
             }

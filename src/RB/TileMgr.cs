@@ -770,14 +770,14 @@ namespace RB
         /// </summary>
         public static void RotateQuad(int from)
         {
-            var trfrom = from * 3 / 2;
+            var slot = from * 3 / 2;
 
-            _newTriangles[trfrom + 0] = from + 3;
-            _newTriangles[trfrom + 1] = from + 0;
-            _newTriangles[trfrom + 2] = from + 1;
-            _newTriangles[trfrom + 3] = from + 3;
-            _newTriangles[trfrom + 4] = from + 1;
-            _newTriangles[trfrom + 5] = from + 2;
+            _newTriangles[slot + 0] = from + 3;
+            _newTriangles[slot + 1] = from + 0;
+            _newTriangles[slot + 2] = from + 1;
+            _newTriangles[slot + 3] = from + 3;
+            _newTriangles[slot + 4] = from + 1;
+            _newTriangles[slot + 5] = from + 2;
         }
 
         /// <summary>
@@ -798,15 +798,15 @@ namespace RB
         /// </summary>
         public static void FlipQuad(int from)
         {
-            var trfrom = from * 3 / 2;
+            var slot = from * 3 / 2;
 
-            var temp = _newTriangles[trfrom + 1];
-            _newTriangles[trfrom + 1] = _newTriangles[trfrom + 2];
-            _newTriangles[trfrom + 2] = temp;
+            var temp = _newTriangles[slot + 1];
+            _newTriangles[slot + 1] = _newTriangles[slot + 2];
+            _newTriangles[slot + 2] = temp;
 
-            temp = _newTriangles[trfrom + 4];
-            _newTriangles[trfrom + 4] = _newTriangles[trfrom + 5];
-            _newTriangles[trfrom + 5] = temp;
+            temp = _newTriangles[slot + 4];
+            _newTriangles[slot + 4] = _newTriangles[slot + 5];
+            _newTriangles[slot + 5] = temp;
         }
 
         /// <summary>
