@@ -163,7 +163,7 @@ namespace RB
         private IEnumerator RandGachaBox(int key, int amount)
         {
             // Box data ids are the box key plus 50000; for example, key 3 reads entry 50003.
-            GachaBoxData gachaData = GameMgr.DataMgr.GachaBoxDataMgr.GetData(50000 + key);
+            GachaBoxData gachaData = GameMgr.DataMgr.GachaBoxDataMgr.GetData(GachaBoxData.IdBase + key);
 
             int maxAmount = 100; // 한번에 만들 수 있는 상자의 최대 개수
             // At most 100 boxes of one type are spawned even when the player owns more.
@@ -314,10 +314,10 @@ namespace RB
                 else if (_gachaBoxPanels.TryGetValue(data.GachaBoxId, out GachaBoxPanel panel))
                     panel.UpdateData(data.Amount);
 
-                ProbabilityData probabilityData = GameMgr.DataMgr.ProbabilityDataMgr.GetData(50000 + gachaBox.GachaBoxKey);
+                ProbabilityData probabilityData = GameMgr.DataMgr.ProbabilityDataMgr.GetData(GachaBoxData.IdBase + gachaBox.GachaBoxKey);
 
                 //스킨 뽑기
-                int rewardSkinId = RewardMgr.Lotter(probabilityData.Datas);
+                int rewardSkinId = RewardMgr.DrawLot(probabilityData.Datas);
 
                 //중복 검사
                 bool isDuplication = GameMgr.AccountMgr.HasSkin(rewardSkinId);
@@ -396,8 +396,8 @@ namespace RB
                 _rewardObj.transform.position = GachaRoot.position;
                 _rewardObj.SetActive(false);
 
-                DataClass.ObjectData obj = GameMgr.DataMgr.ObjectDataMgr.GetData(rewardData.ObjectId);
-                AnalyticsMgr.LogEvent("GachaBox", "Open", obj.ResourceName, rewardData.Grade);
+                DataClass.ObjectData objectData = GameMgr.DataMgr.ObjectDataMgr.GetData(rewardData.ObjectId);
+                AnalyticsMgr.LogEvent("GachaBox", "Open", objectData.ResourceName, rewardData.Grade);
                 boxCtrl.OnFinish += () =>
                 {
                     DirectGradeEffect(rewardData.Grade);

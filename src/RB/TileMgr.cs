@@ -71,9 +71,9 @@ namespace RB
         /// </summary>
         public static void Clear()
         {
-            foreach (var hash in _tilesByFloor)
+            foreach (var floorTiles in _tilesByFloor)
             {
-                hash.Value.Clear();
+                floorTiles.Value.Clear();
             }
             _tilesByFloor.Clear();
             _mapTiles.Clear();
@@ -89,9 +89,9 @@ namespace RB
 
         public static void InitArrive()
         {
-            foreach (var hash in _mapTiles)
+            foreach (var kvp in _mapTiles)
             {
-                hash.Value.InitArrive();
+                kvp.Value.InitArrive();
             }
         }
 
@@ -394,9 +394,9 @@ namespace RB
         {
             // High means a step down from fromIndex onto toIndex, Low a step up; on the same floor
             // nothing can close the way, so the method returns false.
-            var fromT = RabbitObjectMgr.MapProperty.IsHigher(toIndex, fromIndex);
+            var heightOrder = RabbitObjectMgr.MapProperty.IsHigher(toIndex, fromIndex);
 
-            switch (fromT)
+            switch (heightOrder)
             {
                 case IntCompare.High:  //  2 -> 1 : 내려가는 기준
                     {
@@ -524,8 +524,7 @@ namespace RB
             var x = (index % RabbitObjectMgr.MapProperty.AreaSize()) % RabbitObjectMgr.MapProperty.Width;
             var z = (index % RabbitObjectMgr.MapProperty.AreaSize()) / RabbitObjectMgr.MapProperty.Width;
 
-            var floor = y;
-            return new Vector3(x, floor, z);
+            return new Vector3(x, y, z);
         }
 
         /// <summary>
@@ -673,24 +672,24 @@ namespace RB
         /// </summary>
         public static bool SetFloorTransparent(int index)
         {
-            bool isGoted = false;
+            bool anyTransparent = false;
 
             var targetTile = _mapTiles[index];
 
-            foreach (var hash in _tilesByFloor)
+            foreach (var floorTiles in _tilesByFloor)
             {
-                var floors = hash.Key;
-                if (floors < targetTile.CurrentHeight)
+                var floor = floorTiles.Key;
+                if (floor < targetTile.CurrentHeight)
                     continue;
 
-                foreach (var hh in _tilesByFloor[floors])
+                foreach (var kvp in _tilesByFloor[floor])
                 {
-                    if (SetTransparent(hh.Value.CurrentIndex))
-                        isGoted = true;
+                    if (SetTransparent(kvp.Value.CurrentIndex))
+                        anyTransparent = true;
                 }
             }
 
-            return isGoted;
+            return anyTransparent;
         }
 
         private static void AddTransparentObject(RabbitObject obj)
@@ -771,27 +770,26 @@ namespace RB
         /// </summary>
         public static void RotateQuad(int from)
         {
-            var trfrom = from * 3 / 2;
+            var slot = from * 3 / 2;
 
-            _newTriangles[trfrom + 0] = from + 3;
-            _newTriangles[trfrom + 1] = from + 0;
-            _newTriangles[trfrom + 2] = from + 1;
-            _newTriangles[trfrom + 3] = from + 3;
-            _newTriangles[trfrom + 4] = from + 1;
-            _newTriangles[trfrom + 5] = from + 2;
+            _newTriangles[slot + 0] = from + 3;
+            _newTriangles[slot + 1] = from + 0;
+            _newTriangles[slot + 2] = from + 1;
+            _newTriangles[slot + 3] = from + 3;
+            _newTriangles[slot + 4] = from + 1;
+            _newTriangles[slot + 5] = from + 2;
         }
 
         /// <summary>
-        /// Indexes 3, 0 and 5 are the Right, Up and Back neighbours; a solid one there reverses the
-        /// winding of vertex quads 0, 12 and 20.
+        /// A solid Right, Up or Back neighbour reverses the winding of vertex quads 0, 12 and 20.
         /// </summary>
         public static void FlipQuads(List<int> indexes)
         {
-            if (IsSolidTile(indexes[3]) != -1)
+            if (IsSolidTile(indexes[(int)NearTilePosition.Right]) != -1)
                 FlipQuad(0);
-            if (IsSolidTile(indexes[0]) != -1)
+            if (IsSolidTile(indexes[(int)NearTilePosition.Up]) != -1)
                 FlipQuad(12);
-            if (IsSolidTile(indexes[5]) != -1)
+            if (IsSolidTile(indexes[(int)NearTilePosition.Back]) != -1)
                 FlipQuad(20);
         }
 
@@ -800,15 +798,15 @@ namespace RB
         /// </summary>
         public static void FlipQuad(int from)
         {
-            var trfrom = from * 3 / 2;
+            var slot = from * 3 / 2;
 
-            var temp = _newTriangles[trfrom + 1];
-            _newTriangles[trfrom + 1] = _newTriangles[trfrom + 2];
-            _newTriangles[trfrom + 2] = temp;
+            var temp = _newTriangles[slot + 1];
+            _newTriangles[slot + 1] = _newTriangles[slot + 2];
+            _newTriangles[slot + 2] = temp;
 
-            temp = _newTriangles[trfrom + 4];
-            _newTriangles[trfrom + 4] = _newTriangles[trfrom + 5];
-            _newTriangles[trfrom + 5] = temp;
+            temp = _newTriangles[slot + 4];
+            _newTriangles[slot + 4] = _newTriangles[slot + 5];
+            _newTriangles[slot + 5] = temp;
         }
 
         /// <summary>
@@ -865,85 +863,85 @@ namespace RB
                         _newVertexColor[i] = DefaultColor;
                     }
 
-                    if (IsSolidTile(nearIndexes[21]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownBack]) != -1)
                     {
                         AdjustVertexColor(21);
                         AdjustVertexColor(22);
                     }
-                    if (IsSolidTile(nearIndexes[19]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownRight]) != -1)
                     {
                         AdjustVertexColor(1);
                         AdjustVertexColor(2);
                     }
-                    if (IsSolidTile(nearIndexes[23]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownLeftBack]) != -1)
                     {
                         AdjustVertexColor(22);
                     }
-                    if (IsSolidTile(nearIndexes[24]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownRightForward]) != -1)
                     {
                         AdjustVertexColor(1);
                     }
-                    if (IsSolidTile(nearIndexes[25]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.DownRightBack]) != -1)
                     {
                         AdjustVertexColor(2);
                         AdjustVertexColor(21);
                     }
-                    if (IsSolidTile(nearIndexes[7]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.LeftBack]) != -1)
                     {
                         AdjustVertexColor(22);
                         AdjustVertexColor(23);
                     }
-                    if (IsSolidTile(nearIndexes[8]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.RightForward]) != -1)
                     {
                         AdjustVertexColor(0);
                         AdjustVertexColor(1);
                     }
-                    if (IsSolidTile(nearIndexes[9]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.RightBack]) != -1)
                     {
                         AdjustVertexColor(2);
                         AdjustVertexColor(3);
                         AdjustVertexColor(20);
                         AdjustVertexColor(21);
                     }
-                    if (IsSolidTile(nearIndexes[10]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpLeft]) != -1)
                     {
                         AdjustVertexColor(12);
                         AdjustVertexColor(15);
                     }
-                    if (IsSolidTile(nearIndexes[11]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpRight]) != -1)
                     {
                         AdjustVertexColor(0);
                         AdjustVertexColor(3);
                         AdjustVertexColor(13);
                         AdjustVertexColor(14);
                     }
-                    if (IsSolidTile(nearIndexes[12]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpForward]) != -1)
                     {
                         AdjustVertexColor(12);
                         AdjustVertexColor(13);
                     }
-                    if (IsSolidTile(nearIndexes[13]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpBack]) != -1)
                     {
                         AdjustVertexColor(14);
                         AdjustVertexColor(15);
                         AdjustVertexColor(20);
                         AdjustVertexColor(23);
                     }
-                    if (IsSolidTile(nearIndexes[14]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpLeftForward]) != -1)
                     {
                         AdjustVertexColor(12);
                     }
-                    if (IsSolidTile(nearIndexes[16]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpRightForward]) != -1)
                     {
                         AdjustVertexColor(0);
                         AdjustVertexColor(13);
                     }
-                    if (IsSolidTile(nearIndexes[15]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpLeftBack]) != -1)
                     {
                         AdjustVertexColor(15);
                         AdjustVertexColor(23);
                     }
-                    if (IsSolidTile(nearIndexes[17]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.UpRightBack]) != -1)
                     {
                         AdjustVertexColor(3);
                         AdjustVertexColor(14);
@@ -952,7 +950,7 @@ namespace RB
 
                     // A face covered by a solid neighbour gets no shading; otherwise the quad is
                     // re-split along the brighter diagonal so the darkening interpolates evenly.
-                    if (IsSolidTile(nearIndexes[3]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.Right]) != -1)
                     {
                         _newVertexColor[0] = DefaultColor;
                         _newVertexColor[1] = DefaultColor;
@@ -963,7 +961,7 @@ namespace RB
                     {
                         RotateQuad(0);
                     }
-                    if (IsSolidTile(nearIndexes[0]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.Up]) != -1)
                     {
                         _newVertexColor[12] = DefaultColor;
                         _newVertexColor[13] = DefaultColor;
@@ -974,7 +972,7 @@ namespace RB
                     {
                         RotateQuad(12);
                     }
-                    if (IsSolidTile(nearIndexes[5]) != -1)
+                    if (IsSolidTile(nearIndexes[(int)NearTilePosition.Back]) != -1)
                     {
                         _newVertexColor[20] = DefaultColor;
                         _newVertexColor[21] = DefaultColor;
