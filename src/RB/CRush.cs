@@ -118,28 +118,26 @@ namespace RB
         }
 
         /// <summary>
-        /// The variable names are crossed: ownerAreaIndex belongs to the target, and
-        /// targetAreaIndex to the owner. The floor is ignored by taking each index modulo the area
-        /// size. For example, with width 5, the owner at 7 and the target at 9 share row 1, so the
-        /// result is Right.
+        /// The floor is ignored by taking each index modulo the area size. For example, with width
+        /// 5, the owner at 7 and the target at 9 share row 1, so the result is Right.
         /// </summary>
         private DirectionType GetCrossSightDirection(int targetIndex)
         {
-            int ownerAreaIndex = targetIndex % RabbitObjectMgr.MapProperty.AreaSize();
-            int targetAreaIndex = Owner.GetIndex() % RabbitObjectMgr.MapProperty.AreaSize();
+            int targetAreaIndex = targetIndex % RabbitObjectMgr.MapProperty.AreaSize();
+            int ownerAreaIndex = Owner.GetIndex() % RabbitObjectMgr.MapProperty.AreaSize();
 
             // Cross Check
-            int ownerHeight = targetAreaIndex / RabbitObjectMgr.MapProperty.Width;
-            int ownerWidth = targetAreaIndex % RabbitObjectMgr.MapProperty.Width;
-            int targetHeight = ownerAreaIndex / RabbitObjectMgr.MapProperty.Width;
-            int targetWidth = ownerAreaIndex % RabbitObjectMgr.MapProperty.Width;
+            int ownerHeight = ownerAreaIndex / RabbitObjectMgr.MapProperty.Width;
+            int ownerWidth = ownerAreaIndex % RabbitObjectMgr.MapProperty.Width;
+            int targetHeight = targetAreaIndex / RabbitObjectMgr.MapProperty.Width;
+            int targetWidth = targetAreaIndex % RabbitObjectMgr.MapProperty.Width;
             if (ownerHeight == targetHeight)
             {
-                return (targetAreaIndex < ownerAreaIndex) ? DirectionType.Right : DirectionType.Left;
+                return (ownerAreaIndex < targetAreaIndex) ? DirectionType.Right : DirectionType.Left;
             }
             if (ownerWidth == targetWidth)
             {
-                return (targetAreaIndex < ownerAreaIndex) ? DirectionType.Forward : DirectionType.Back;
+                return (ownerAreaIndex < targetAreaIndex) ? DirectionType.Forward : DirectionType.Back;
             }
             return DirectionType.None;
         }
