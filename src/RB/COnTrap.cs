@@ -61,15 +61,15 @@ namespace RB
         {
             ElapsedTime = 0;
 
-            CBuffTrap compent = new CBuffTrap();
-            compent.SetKey("BuffTrap");
+            CBuffTrap component = new CBuffTrap();
+            component.SetKey("BuffTrap");
 
             // The debuff is queued rather than added directly, so the caller's component list is
             // not changed in the middle of message handling.
             Caller.EnqueueComponent(new Common.QueueData<RabbitComponent>
             {
                 Command = Common.Command.Add,
-                Data = compent
+                Data = component
             });
 
             PlayEffect(0, Owner.Transform);
