@@ -24,10 +24,10 @@ namespace RB
         //==============================================================================
         protected override void SetData()
         {
-            DataClass.ComponentData buffData2 = GameMgr.DataMgr.ComponentDataMgr.GetData(Key);
+            DataClass.ComponentData buffData = GameMgr.DataMgr.ComponentDataMgr.GetData(Key);
             // RunTime comes from the per-mil table value, e.g. 5000 becomes 5.0, then goes through
             // CalcRunTime with the clover increase and decrease keys.
-            RunTime = CalcRunTime("IncreaseClover", "DecreaseClover", BRIVETIXUtil.PerMil(buffData2.RunTime));
+            RunTime = CalcRunTime("IncreaseClover", "DecreaseClover", BRIVETIXUtil.PerMil(buffData.RunTime));
             ElapsedTime = 0.0f;
         }
 
