@@ -294,22 +294,22 @@ namespace RB
             }
 
             // 이동 노드 판단
-            PoolNode<AStarNode> temp = null;
+            PoolNode<AStarNode> openNode = null;
             for (int i = 0; i < OpenNodes.Count; i++)
             {
                 if (OpenNodes[i].Data.Index == index)
                 {
-                    temp = this.OpenNodes[i];
+                    openNode = this.OpenNodes[i];
                     break;
                 }
             }
 
-            if (temp != null)
+            if (openNode != null)
             {
                 // 현재 인덱스와 부모 인덱스 값을 보고 이동거리 측정
-                if (temp.Data.MoveFromStart < node.Data.MoveFromStart)
+                if (openNode.Data.MoveFromStart < node.Data.MoveFromStart)
                 {
-                    node.Data.ParentIndex = temp.Data.Index;
+                    node.Data.ParentIndex = openNode.Data.Index;
                 }
             }
             else
@@ -385,8 +385,8 @@ namespace RB
                 {
                     case SearchType.Normal:
                         int fail = 0;
-                        // AddOpenNode returns false only through AddNode, which in the shown code
-                        // always returns true, so fail stays 0.
+                        // AddOpenNode returns false only through AddNode, which always returns true,
+                        // so fail stays 0.
                         fail += AddOpenNode(CurrentNode, DirectionType.Forward) ? (0) : (1);
                         fail += AddOpenNode(CurrentNode, DirectionType.Back) ? (0) : (1);
                         fail += AddOpenNode(CurrentNode, DirectionType.Left) ? (0) : (1);
