@@ -758,16 +758,16 @@ namespace DataClass
 				{
 					if ( _sightArray[1] != InvalidPosition && _sightArray[2] != InvalidPosition )
 					{
-						voxelTraverseData.checkedPosition[ 0 ] = (int)_sequenceArray[ 1 ];
-						voxelTraverseData.checkedPosition[ 1 ] = (int)_sequenceArray[ 2 ];
+						voxelTraverseData.checkedPosition[ 0 ] = _sequenceArray[ 1 ];
+						voxelTraverseData.checkedPosition[ 1 ] = _sequenceArray[ 2 ];
 						voxelTraverseData.checkedPosition[ 2 ] = -1;
 						firstBlockPosition = FirstBlocker(ignoreSameHeight);
 					}
 				}
 				else if ( _sightArray[3] != InvalidPosition && _sightArray[4] != InvalidPosition )
 				{
-					voxelTraverseData.checkedPosition[ 0 ] = (int)_sequenceArray[ 3 ];
-					voxelTraverseData.checkedPosition[ 1 ] = (int)_sequenceArray[ 4 ];
+					voxelTraverseData.checkedPosition[ 0 ] = _sequenceArray[ 3 ];
+					voxelTraverseData.checkedPosition[ 1 ] = _sequenceArray[ 4 ];
 					voxelTraverseData.checkedPosition[ 2 ] = -1;
 					firstBlockPosition = FirstBlocker(ignoreSameHeight);
 				}
