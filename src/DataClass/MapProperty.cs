@@ -296,20 +296,20 @@ namespace DataClass
 		/// Reuses one list across calls, so this method is not re-entrant. The list is cleared
 		/// before returning.
 		/// </summary>
-		public int GetRandomNeerIndex( int index )
+		public int GetRandomNearIndex( int index )
 		{
-			_nearIndexList.Add( GetValidIndexByGausian( GetForward , GetForward( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetForward , GetForward( index ) ) );
 
-			_nearIndexList.Add( GetValidIndexByGausian( GetLeftForward , GetLeftForward( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetRightForward , GetRightForward( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetBack , GetBack( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetLeftBack , GetLeftBack( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetRightBack , GetRightBack( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetLeft , GetLeft( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetRight , GetRight( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetLeftForward , GetLeftForward( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetRightForward , GetRightForward( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetBack , GetBack( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetLeftBack , GetLeftBack( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetRightBack , GetRightBack( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetLeft , GetLeft( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetRight , GetRight( index ) ) );
 
-			_nearIndexList.Add( GetValidIndexByGausian( GetDown , GetDown( index ) ) );
-			_nearIndexList.Add( GetValidIndexByGausian( GetUp , GetUp( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetDown , GetDown( index ) ) );
+			_nearIndexList.Add( GetValidIndexByGaussian( GetUp , GetUp( index ) ) );
 
 			int foundIndex = -1;
 			int diff = 0;
@@ -333,7 +333,7 @@ namespace DataClass
 		/// tries again one step further along func. Recursion ends when func leaves the map and
 		/// returns -1.
 		/// </summary>
-		public int GetValidIndexByGausian( IndexFunc func, int index )
+		public int GetValidIndexByGaussian( IndexFunc func, int index )
 		{
 			// 인덱스가 맵 내에 있는지
 			if ( IsValidIndex ( index ) == false ) return -1; 
@@ -363,7 +363,7 @@ namespace DataClass
 			forward = GetRight( index );
 			if ( TileMgr.IsValidTile( forward ) != -1 ) return forward;
 
-			return GetValidIndexByGausian( func, func( index ) );
+			return GetValidIndexByGaussian( func, func( index ) );
 		}
 
 		/// <summary>

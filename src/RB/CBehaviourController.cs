@@ -155,7 +155,7 @@ namespace RB
             // invalid, it falls back to the last target tile.
             if (HomeTile.HasFlag(StateFlag.Dead))
             {
-                int index = RabbitObjectMgr.MapProperty.GetRandomNeerIndex(HomeTile.GetIndex());
+                int index = RabbitObjectMgr.MapProperty.GetRandomNearIndex(HomeTile.GetIndex());
                 if (TileMgr.IsValidTile(index) == -1)
                 {
                     HomeTile = Owner.GetLastTargetTile();
