@@ -453,9 +453,9 @@ namespace DataClass
 				}
 				else
 				{
-					var gold = (mapData.X * mapData.Y) / 100 / 2 * 100 ;
-					var ran = UnityEngine.Random.Range( 0, 100 + 1 );
-					if( ran <= gold )
+					var chance = (mapData.X * mapData.Y) / 100 / 2 * 100 ;
+					var roll = UnityEngine.Random.Range( 0, 100 + 1 );
+					if( roll <= chance )
 					{
 						return 1;
 					}
