@@ -1,4 +1,4 @@
-// Enums the game names but did not ship; each sits in the namespace its callers force.
+// Enums of the game; each sits in the namespace its callers use.
 
 /// <summary>
 /// Object states kept as a set (RabbitObject holds them in a dictionary), not bit flags.
